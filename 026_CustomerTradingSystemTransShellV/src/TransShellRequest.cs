@@ -1,0 +1,9 @@
+namespace CustomerTradingSystem.TransShell.ViewModels
+{
+	/// <summary>
+	/// Deliberately empty; other code can reference this type before it carries data.
+	/// </summary>
+	public class TransShellRequest
+	{
+	}
+}
