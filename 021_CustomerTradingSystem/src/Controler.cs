@@ -164,15 +164,10 @@ namespace CustomerTradingSystem
         private static string Hex_2To16(byte[] bytes)
         {
             string returnStr = String.Empty;
-            var length = 65535;
             if (bytes != null)
             {
                 StringBuilder sb = new StringBuilder();
-                if (bytes.Length < length)
-                {
-                    length = bytes.Length;
-                }
-                for (int i = 0; i < length; i++)
+                for (int i = 0; i < bytes.Length; i++)
                 {
                     sb.Append(bytes[i].ToString("X2"));
                 }
