@@ -141,6 +141,9 @@ internal sealed class _IAxInputControlEvents_EventProvider : _IAxInputControlEve
       }
     }
   }
+  // C# cannot let plain add_/remove_ methods implement an interface event, so these forward to them.
+  event _IAxInputControlEvents_OnFocus2EventHandler _IAxInputControlEvents_Event.OnFocus2 { add { this.add_OnFocus2(value); } remove { this.remove_OnFocus2(value); } }
+  event _IAxInputControlEvents_OnBlur2EventHandler _IAxInputControlEvents_Event.OnBlur2 { add { this.add_OnBlur2(value); } remove { this.remove_OnBlur2(value); } }
   public _IAxInputControlEvents_EventProvider(object container)
   {
     this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;
