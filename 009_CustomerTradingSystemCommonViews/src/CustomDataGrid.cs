@@ -1,4 +1,4 @@
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using System.Windows.Automation.Peers;
 
 namespace CustomerTradingSystem.Common.Views.Views
