@@ -47,7 +47,14 @@ namespace CustomerTradingSystem.Common.Models
         /// 密码控件加密算法
         /// </summary>
         public static int ControlFlag = 0;
-        public static Window LoginLoadingWindow;
+        /// <summary>
+        /// 登录前的加载窗口
+        /// </summary>
+        public static Window LoginLoadingWindow
+        {
+            get { return WindowValues.LoginLoadingWindow; }
+            set { WindowValues.LoginLoadingWindow = value; }
+        }
 
         #endregion
 
@@ -149,11 +156,18 @@ namespace CustomerTradingSystem.Common.Models
         /// </summary>
         public static bool TransQuoteDataGetType = true;
         public static bool isQuickTransDone = false;
-        public static Window TransSmallWindow;
+        public static Window TransSmallWindow
+        {
+            get { return WindowValues.TransSmallWindow; }
+            set { WindowValues.TransSmallWindow = value; }
+        }
         /// <summary>
         /// 打开中的CTS窗口，强制退出时全部关闭
         /// </summary>
-        public static List<Window> OpenedWindow = new List<Window>();
+        public static List<Window> OpenedWindow
+        {
+            get { return WindowValues.OpenedWindow; }
+        }
         /// <summary>
         /// 交易窗口退出方式：0..3
         /// </summary>
@@ -193,6 +207,16 @@ namespace CustomerTradingSystem.Common.Models
         public static string FreignTipsLog = string.Empty;
 
         #endregion
+
+        /// <summary>
+        /// 窗口类型的全局数据单独存放，GlobalValues本身不含界面类型的字段
+        /// </summary>
+        private static class WindowValues
+        {
+            internal static Window LoginLoadingWindow;
+            internal static Window TransSmallWindow;
+            internal static List<Window> OpenedWindow = new List<Window>();
+        }
 
         #region 服务器时间
 
