@@ -34,7 +34,7 @@ namespace CustomerTradingSystem.Login.Views.Views
             InitializeComponent();
 
             //快客交易壳模块服务
-            m_QuotaShellModuleService = ModuleManager.ModuleDic[ModuleName.TradeShellModule.ToString()];
+            m_QuotaShellModuleService = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
 
             safePwdHost.Child = m_InputPwdControl;
             safeVCHost.Child = m_InputValidationCodeControl;
@@ -53,6 +53,9 @@ namespace CustomerTradingSystem.Login.Views.Views
             
             safeVCHost.Child.PreviewKeyDown += new PreviewKeyDownEventHandler(Child_PreviewKeyDown);
             safeVCHost.Child.KeyDown += Child_KeyDown;
+            //回车：密码→验证码，验证码→登录
+            m_InputPwdControl.PreviewKeyDown += m_InputPwdControl_PreviewKeyDown;
+            m_InputValidationCodeControl.PreviewKeyDown += m_InputValidationCodeControl_PreviewKeyDown;
 
             //绑定窗口键盘事件
             this.KeyDown += LoginWindow_KeyDown;
