@@ -54,7 +54,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
 
         bool IKeyboardInputSink.TranslateAccelerator(ref System.Windows.Interop.MSG msg, System.Windows.Input.ModifierKeys modifiers)
         {
-            uint nRet = NativeMethods.MfcPreTranslateMessage(msg.hwnd, (uint)msg.message, (uint)msg.wParam,
+            int nRet = NativeMethods.MfcPreTranslateMessage(msg.hwnd, (uint)msg.message, (uint)msg.wParam,
                  (uint)msg.lParam, msg.pt_x, msg.pt_y, (uint)msg.time);
 
             // A nonzero result means the native side consumed the message, so WPF must not process

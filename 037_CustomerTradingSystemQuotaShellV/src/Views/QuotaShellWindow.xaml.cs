@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using CustomerTradingSystem.Common.Views.Controls;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.QuotaShell.ViewModels.ViewModels;
@@ -118,7 +117,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         {
             get
             {
-                QuotaShellModuleService uiModuleService = (QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.ModuleQuotaShell.ToString()];
+                QuotaShellModuleService uiModuleService = (QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
                 return uiModuleService.QuotaShellViewModel;
             }
         }
@@ -445,7 +444,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
             GlobalValues.OpenedWindow.Clear();
 
             //关闭登录窗口
-            Window loginWindow = ModuleManager.ModuleDic[ModuleName.ModuleLogin.ToString()].GetMainWindow();
+            Window loginWindow = ModuleManager.ModuleDic[ModuleName.LoginModule.ToString()].GetMainWindow();
             if (loginWindow != null)
             {
                 loginWindow.Close();
@@ -971,7 +970,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
             //如果中转小窗口已经开启，中转小窗口也需要处理锁定界面
             if (ViewModel.IsTransShellWindowShow)
             {
-                IModuleService uiModuleService = (IModuleService)ModuleManager.ModuleDic[ModuleName.ModuleTransShell.ToString()];
+                IModuleService uiModuleService = (IModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
                 uiModuleService.LockScreen(isLock);
             }
 
@@ -986,7 +985,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
             //如果中转小窗口已经开启，中转小窗口也需要处理锁定界面
             if (ViewModel.IsTransShellWindowShow)
             {
-                IModuleService uiModuleService = (IModuleService)ModuleManager.ModuleDic[ModuleName.ModuleTransShell.ToString()];
+                IModuleService uiModuleService = (IModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
                 uiModuleService.LockScreen(true);
             }
 
@@ -1005,7 +1004,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         /// </summary>
         private void ExitProgram()
         {
-            IModuleService listUINewAppModuleService = ModuleManager.ModuleDic[ModuleName.ModuleTransShell.ToString()];
+            IModuleService listUINewAppModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             Window smallWindow = GlobalValues.TransSmallWindow;
             if (smallWindow != null)
@@ -1039,7 +1038,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
                (() =>
                {
                    //取出modules中的窗口，并close
-                   IModuleService uiModuleService = ModuleManager.ModuleDic[ModuleName.ModuleLogin.ToString()];
+                   IModuleService uiModuleService = ModuleManager.ModuleDic[ModuleName.LoginModule.ToString()];
 
                    if (uiModuleService != null)
                    {

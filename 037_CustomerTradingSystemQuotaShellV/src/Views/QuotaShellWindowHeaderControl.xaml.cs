@@ -2,7 +2,6 @@ using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.QuotaShell.Views.Services;
-using CustomerTradingSystem.QuotaShell.ViewModels.Interface;
 using CustomerTradingSystem.QuotaShell.ViewModels.ViewModels;
 using System;
 using System.ComponentModel;
@@ -379,7 +378,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
             GlobalValues.IsSimulationInterface = !GlobalValues.IsSimulationInterface;
             GlobalValues.IsSimulationGame = false;
 
-            CommonViewModel.SwitchSimulationBroadcast();
+            CommonViewModel.SwitchSimulationBroadcast(0, string.Empty);
         }
 
         /// <summary>
@@ -523,7 +522,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
             // A stored value of "0" skips the confirmation and logs out straight away.
             if (!string.IsNullOrEmpty(logoutTip) && logoutTip.Equals("0"))
             {
-                CommonViewModel.LogoutBroadcast();
+                CommonViewModel.LogoutBroadcast(1, string.Empty);
                 return;
             }
 
@@ -534,7 +533,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
             {
                 case CTSMessageBoxResult.OK:
                     // 如果确认，通知退出-交易函数
-                    CommonViewModel.LogoutBroadcast();
+                    CommonViewModel.LogoutBroadcast(2, string.Empty);
                     break;
                 default:
                     break;
@@ -625,7 +624,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         {
             if (ViewModel != null)
             {
-                ViewModel.ShowLogin(canGetFocus: true);
+                ViewModel.ShowLogin(true, 1, string.Empty, string.Empty, true, string.Empty);
             }
         }
         #endregion

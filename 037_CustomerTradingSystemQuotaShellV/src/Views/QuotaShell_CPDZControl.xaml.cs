@@ -85,7 +85,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         {
             get
             {
-                return (QuotaShellViewModel)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.行情.ToString()]).QuotaShellViewModel;
+                return (QuotaShellViewModel)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()]).QuotaShellViewModel;
             }
         }
 
@@ -94,7 +94,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         {
             get
             {
-                return (QuotaShellWindow)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.行情.ToString()]).QuotaShellWindow;
+                return (QuotaShellWindow)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()]).QuotaShellWindow;
             }
         }
 

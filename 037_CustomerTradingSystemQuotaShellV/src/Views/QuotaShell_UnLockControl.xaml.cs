@@ -167,7 +167,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
             get
             {
                 // Throws if the quote module is not registered in ModuleDic.
-                return (QuotaShellWindow)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.行情.ToString()]).QuotaShellWindow;
+                return (QuotaShellWindow)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()]).QuotaShellWindow;
             }
         }
 
@@ -175,7 +175,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         {
             get
             {
-                return (QuotaShellViewModel)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.行情.ToString()]).QuotaShellViewModel;
+                return (QuotaShellViewModel)((QuotaShellModuleService)ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()]).QuotaShellViewModel;
             }
         }
 
@@ -191,7 +191,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         private void btExit_Click(object sender, RoutedEventArgs e)
         {
             CTSMessageBoxResult result = CTSMessageBox.Show("退出提示", "您即将退出" + DefaultValues.SystemTitle + "，请确认", "确定", "取消");
-            if (result == CTSMessageBoxResult.Yes)
+            if (result == CTSMessageBoxResult.OK)
             {
                 // The native modal teardown call runs off the UI thread; windows close only in the
                 // completion handler, back on the UI thread.
@@ -217,7 +217,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         {
             // The window taken here belongs to the trading module even though the variable is
             // named for the quote module.
-            CustomerTradingSystem.Common.ViewModels.Services.IModuleService QuotaModule = ModuleManager.ModuleDic[ModuleName.交易.ToString()];
+            CustomerTradingSystem.Common.ViewModels.Services.IModuleService QuotaModule = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             Window smallWindow = GlobalValues.TransSmallWindow;
             if (smallWindow != null)
             {

@@ -44,7 +44,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
                 // Each access looks the module up again. The QuotaShell module must already be
                 // registered when the constructor runs, because the constructor subscribes to
                 // ShellViewModel.
-                QuotaShellModuleService module = ModuleManager.ModuleDic[((int)(ModuleName.QuotaShell)).ToString()] as QuotaShellModuleService;
+                QuotaShellModuleService module = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()] as QuotaShellModuleService;
                 return module.QuotaShellViewModel as QuotaShellViewModel;
             }
         }
@@ -56,7 +56,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         {
             get
             {
-                QuotaShellModuleService module = ModuleManager.ModuleDic[((int)(ModuleName.QuotaShell)).ToString()] as QuotaShellModuleService;
+                QuotaShellModuleService module = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()] as QuotaShellModuleService;
 
                 return module.QuotaShellWindow as QuotaShellWindow;
             }

@@ -206,7 +206,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
         /// </summary>
         bool IKeyboardInputSink.TranslateAccelerator(ref System.Windows.Interop.MSG msg, System.Windows.Input.ModifierKeys modifiers)
         {
-            uint nRet = NativeMethods.MfcPreTranslateMessage(msg.hwnd, (uint)msg.message, (uint)msg.wParam,
+            int nRet = NativeMethods.MfcPreTranslateMessage(msg.hwnd, (uint)msg.message, (uint)msg.wParam,
                 (uint)msg.lParam, msg.pt_x, msg.pt_y, (uint)msg.time);
             if(nRet==0)
             {

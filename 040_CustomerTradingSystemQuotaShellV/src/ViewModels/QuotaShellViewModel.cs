@@ -1,7 +1,6 @@
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.ViewModels.Services;
-using CustomerTradingSystem.Common.ViewModels.XmlToObject;
 using System;
 
 using System.Text;
@@ -48,9 +47,9 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
         {
             // Throws if any of these modules has not been registered before this view model is
             // built.
-            m_QuotaShellModuleService = ModuleManager.ModuleDic[ModuleName.Quota.ToString()];
-            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.Trans.ToString()];
-            m_LoginModuleService = ModuleManager.ModuleDic[ModuleName.Login.ToString()];
+            m_QuotaShellModuleService = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
+            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
+            m_LoginModuleService = ModuleManager.ModuleDic[ModuleName.LoginModule.ToString()];
             //初始化服务器时间，使用异步方式获取当前服务器时间
             UpdateServerTime();
             //注册登入成功事件
@@ -1380,7 +1379,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
                 #endregion
                 // The embedded browser is first reset to an empty address before a local page
                 // takes over the main area.
-                m_QuotaShellModuleService.ShowWebBrowser(ViewNames.WebBrowsers, string.Empty);
+                m_QuotaShellModuleService.ShowWebBrowser(ViewNames.ServerPage, string.Empty);
 
                 switch (menu.Key)
                 {
@@ -1560,7 +1559,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
                             // opened.
                             if (menu.Key.Equals(DefaultValues.simulationGameAllKey))
                             {
-                                ModuleManager.ModuleDic[ModuleName.Quota.ToString()].OpenPoductMenuPage("menuMetalBuySendTrade", true);
+                                ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()].OpenPoductMenuPage("menuMetalBuySendTrade", true);
                                 return;
                             }
                         }
@@ -1574,14 +1573,14 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
                 }
                 else
                 {
-                    m_QuotaShellModuleService.ShowWebBrowser(ViewNames.WebBrowsers, string.Empty);
+                    m_QuotaShellModuleService.ShowWebBrowser(ViewNames.ServerPage, string.Empty);
                     WriteRuntimeLog("调用方法[GotoPage]，点击" + menu.Key + "，Action地址为空");
                     MainContent = null;
                 }
             }
             else
             {
-                m_QuotaShellModuleService.ShowWebBrowser(ViewNames.WebBrowsers, string.Empty);
+                m_QuotaShellModuleService.ShowWebBrowser(ViewNames.ServerPage, string.Empty);
                 WriteRuntimeLog("调用方法[GotoPage]，点击" + menu.Key + "，ActionType的类型异常");
                 MainContent = null;
             }
@@ -1618,7 +1617,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
         /// </summary>
         public void InitWin32Control()
         {
-            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.ChartView, string.Empty, string.Empty);
+            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.QuotaWin32Host, string.Empty, string.Empty);
         }
 
         #region 需要升级
@@ -1883,7 +1882,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
         {
             // These handlers read m_CurrentSecondMenuItem.Key without a null check, so they depend
             // on a second-level item having been selected first.
-            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.ChartView, m_CurrentSecondMenuItem.Key, "");
+            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.QuotaWin32Host, m_CurrentSecondMenuItem.Key, "");
         }
 
         #endregion
@@ -1895,7 +1894,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
         /// </summary>
         public void PageHandler_Information(string url)
         {
-            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.ChartView, m_CurrentSecondMenuItem.Key, url);
+            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.QuotaWin32Host, m_CurrentSecondMenuItem.Key, url);
         }
 
         #endregion
@@ -1907,7 +1906,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
         /// </summary>
         public void PageHandler_Home(string url)
         {
-            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.ChartView, "Home", url);
+            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.QuotaWin32Host, "Home", url);
             SwitchRoolNews("Home");
         }
 
@@ -1920,7 +1919,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
         /// </summary>
         private void PageHandler_MyOptional()
         {
-            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.ChartView, m_CurrentSecondMenuItem.Key, "");
+            MainContent = m_QuotaShellModuleService.ShowView(ViewNames.QuotaWin32Host, m_CurrentSecondMenuItem.Key, "");
         }
 
         #endregion
@@ -1935,7 +1934,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
             // Setting null first makes a property change fire even if ShowWebBrowser returns the
             // same control instance, so the view always rebinds.
             MainContent = null;
-            MainContent = m_QuotaShellModuleService.ShowWebBrowser(ViewNames.WebBrowsers, url);
+            MainContent = m_QuotaShellModuleService.ShowWebBrowser(ViewNames.ServerPage, url);
         }
 
         #endregion

@@ -102,7 +102,7 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
         {
             // Throws if the QuotaShell module is not yet registered, so this view model must be
             // built after module setup.
-            m_QuotaShellModuleService = Common.ViewModels.ModuleManager.ModuleDic[ModuleName.QuotaShell.ToString()];
+            m_QuotaShellModuleService = Common.ViewModels.ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
             LoginedUserName = GlobalValues.LoginedName;
             DisplayedLoginedUserName = GlobalValues.LoginedNameWithCover;
             // The random id must exist before any captcha image is requested, since the image is
