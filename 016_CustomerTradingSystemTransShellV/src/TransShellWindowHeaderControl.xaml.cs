@@ -26,7 +26,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
             this.Loaded += new RoutedEventHandler(TransShellWindowHeaderControl_Loaded);
             this.Unloaded += new RoutedEventHandler(TransShellWindowHeaderControl_Unloaded);
 
-            // The view model is fetched from the module registry, so the MDITransShell module must
+            // The view model is fetched from the module registry, so the TransShellModule module must
             // already be registered when this control is built.
             ViewModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ViewModel_PropertyChanged);
 
@@ -45,7 +45,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
             {
                 // The module is looked up each time, so a missing module key throws
                 // KeyNotFoundException and the view model is never null from this getter.
-                return (TransShellViewModel)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.MDITransShell.ToString()]).TransShellViewModel;
+                return (TransShellViewModel)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]).TransShellViewModel;
             }
         }
 
@@ -53,7 +53,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         {
             get 
             {
-                return (TransShellWindow)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.MDITransShell.ToString()]).TransShellWindow;
+                return (TransShellWindow)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]).TransShellWindow;
             }
         }
         #endregion
@@ -327,7 +327,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
                 }
                 );
 
-                SecurityControl ctlSecurity = (SecurityControl)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.MDITransShell.ToString()]).ShowView(ViewNames.SecurityControl);
+                SecurityControl ctlSecurity = (SecurityControl)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]).ShowView(ViewNames.SecuritySetting);
                 //设置弹出框
                 ctlSecurity.parentWindows = Security;
                 Security.ContentPresenter.Content = ctlSecurity;
@@ -429,7 +429,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         /// </summary>
         private void btnBackToHQ_Click(object sender, RoutedEventArgs e)
         {
-            IModuleService moduleService = ModuleManager.ModuleDic[ModuleName.MDIHQ.ToString()];
+            IModuleService moduleService = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
 
             Window hQWindow = moduleService.GetMainWindow();            
             if (hQWindow != null)
@@ -489,7 +489,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
             }
             );
 
-            SecurityControl ctlSecurity = (SecurityControl)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.MDITransShell.ToString()]).ShowView(ViewNames.SecurityControl);
+            SecurityControl ctlSecurity = (SecurityControl)((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]).ShowView(ViewNames.SecuritySetting);
             //设置弹出框
             ctlSecurity.parentWindows = Security;
             Security.ContentPresenter.Content = ctlSecurity;

@@ -108,7 +108,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         {
             get
             {
-                return ((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShell.ToString()]).TransShellViewModel;
+                return ((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]).TransShellViewModel;
             }
         }
 
@@ -116,7 +116,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         {
             get
             {
-                return ((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShell.ToString()]).TransShellWindow;
+                return ((TransShellModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]).TransShellWindow;
             }
         }
 
@@ -477,7 +477,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         /// <param name="menuKey">菜单Key</param>
         public void OpenPoductMenuPage(string menuKey)
         {
-            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             transShellService.OpenPoductMenuPage(menuKey, true);
         }
 
@@ -487,7 +487,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         /// <param name="menuKey">菜单Key</param>
         public void OpenPoductMenuPageForSimGame(string menuKey)
         {
-            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             // Sets the global simulation-game flag before opening the page; nothing here clears it
             // again.
             GlobalValues.IsSimulationGame = true;
@@ -500,7 +500,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         /// <param name="menuKey">菜单Key</param>
         public void CheckedPoductMenuPage(string menuKey)
         {
-            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             transShellService.OpenPoductMenuPage(menuKey, false);
         }
 
@@ -510,7 +510,7 @@ namespace CustomerTradingSystem.TransShell.Views.Views
         /// <param name="menuKey">菜单Key</param>
         public void OpenSystemMenuPage(string menuKey)
         {
-            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            IModuleService transShellService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             transShellService.OpenSystemMenuPage(menuKey);
         }
 

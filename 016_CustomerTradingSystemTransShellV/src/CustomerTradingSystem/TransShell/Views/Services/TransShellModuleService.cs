@@ -54,7 +54,7 @@ namespace CustomerTradingSystem.TransShell.Views.Services
 
         public TransShellModuleService()
         {
-            DisplayName = ModuleName.TransShell.ToString();
+            DisplayName = ModuleName.TransShellModule.ToString();
         }
 
         public override void Initialize()
@@ -86,7 +86,7 @@ namespace CustomerTradingSystem.TransShell.Views.Services
                 case ViewNames.VertifyMessageChange:
                     control = new Security_VertifyMessageChangeControl();
                     break;
-                case ViewNames.Security:
+                case ViewNames.SecuritySetting:
                     control = new SecurityControl();
                     break;
             }
