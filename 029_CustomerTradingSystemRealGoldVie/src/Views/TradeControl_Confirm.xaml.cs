@@ -20,7 +20,7 @@ namespace CustomerTradingSystem.RealGold.Views.Views
         {
             get
             {
-                return ModuleManager.ModuleDic[((int)ModuleName.RealGold_Trade).ToString()].GetMainWindow();
+                return ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()].GetMainWindow();
             }
         }
         private RealGoldViewModel ViewModel = null;

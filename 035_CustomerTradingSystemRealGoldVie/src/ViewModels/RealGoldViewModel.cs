@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.ViewModels.Services;
-using CustomerTradingSystem.Common.ViewModels.Views;
 using MessageBox = CustomerTradingSystem.Common.Views.Views.CTSMessageBox;
 using MessageBoxResult = CustomerTradingSystem.Common.Views.Views.CTSMessageBoxResult;
 using CustomerTradingSystem.RealGold.Models;
@@ -892,8 +891,8 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
             }
             // Both module services must already be registered; indexing the dictionary throws
             // otherwise.
-            m_RealGoldModuleService = ModuleManager.ModuleDic[ModuleName.RealGold.ToString()];
-            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            m_RealGoldModuleService = ModuleManager.ModuleDic[ModuleName.REALGOLD.ToString()];
+            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             IsShowBrowser = false;
             // InitRealGoldInfo also returns true when the server asks for a browser page
             // (TradeFlag "2"). In that case IsShowBrowser is set, and quotes and trade data are
@@ -2110,7 +2109,7 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
                         }
                     });
 
-                    m_RepealWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGoldRepealContent);
+                    m_RepealWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGold_RepealConfirm);
                     m_RepealWindow.ShowDialog();
                 }
                 else
@@ -2155,7 +2154,7 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
                     WriteTradeLog("[用户名：" + GlobalValues.LoginedName + "]，确认撤销一笔实物贵金属委托交易。[委托编号:" + m_Repeal_CommissionNum + "]，交易成功。");
                     Pro_Repeal_IsSuccess = true;
                     Pro_Repeal_ResultTipMsg = realGoldRepealResultResponse.TipsMsg;
-                    m_RepealWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGoldRepealResult);
+                    m_RepealWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGold_RepealResult);
                 }
                 else
                 {
@@ -2166,7 +2165,7 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
                     // The error code and message are joined with "<br>" so that the setter puts
                     // them on separate lines.
                     Pro_Repeal_ResultTipMsg = "信息代码："+realGoldRepealResultResponse.ErrorCode + "<br>提示信息：" +realGoldRepealResultResponse.ErrorMsg;
-                    m_RepealWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGoldRepealResult);
+                    m_RepealWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGold_RepealResult);
                     WriteRuntimeLog("调用方法[RepealResult]异常。realGoldRepealResultResponse返回TradeFlag不为0。");
                 }
             }
@@ -2951,7 +2950,7 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
                 });
                 // ShowDialog blocks until the window closes. Confirm and result views are swapped
                 // into this same window by the command handlers.
-                m_TradeWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGoldTradeContent);//展现交易确认界面
+                m_TradeWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGold_TradeConfirm);//展现交易确认界面
                 StayTrade_IsConfirmClick = true;
                 m_TradeWindow.ShowDialog();
             }
@@ -2997,7 +2996,7 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
                     WriteTradeLog("[用户名：" + GlobalValues.LoginedName + "]，确认提交了一笔代理实物贵金属交易。交易类型：" + CurrentProduct.ToString() + "-委托交易。交易成功。");
                     Trade_IsSuccess = true;
                     Trade_ResultTipMsg = realGoldStayTradeResultResponse.TipsMsg;
-                    m_TradeWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGoldTradeResult);
+                    m_TradeWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGold_TradeResult);
                 }
                 else if (realGoldStayTradeResultResponse.TradeFlag == "4")
                 {
@@ -3024,7 +3023,7 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
                     // The result message uses "<br>" as its line break. The Trade_ResultTipMsg
                     // setter turns it into Environment.NewLine.
                     Trade_ResultTipMsg = "信息代码：" + realGoldStayTradeResultResponse.ErrorCode + "<br>提示信息：" + realGoldStayTradeResultResponse.ErrorMsg;
-                    m_TradeWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGoldTradeResult);
+                    m_TradeWindow.ContentPresenter.Content = m_RealGoldModuleService.ShowView(ViewNames.RealGold_TradeResult);
                     WriteRuntimeLog("调用方法[TradeResult]异常。realGoldStayTradeResultResponse返回TradeFlag不为0。");
                 }
             }
