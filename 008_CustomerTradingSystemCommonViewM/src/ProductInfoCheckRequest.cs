@@ -621,6 +621,10 @@ namespace CustomerTradingSystem.Common.ViewModels
         ///下次校验时间
         /// </summary>
         public string RenovateInterval { get; set; }
+        /// <summary>
+        ///贵金属积存交易产品列表（积存金模块读取）
+        /// </summary>
+        public System.Collections.Generic.List<MetalAccrualTradeProduct> ProductIcoll { get; set; }
     }
 
     /// <summary>

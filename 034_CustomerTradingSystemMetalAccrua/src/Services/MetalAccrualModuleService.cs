@@ -3,6 +3,7 @@ using CustomerTradingSystem.Common.ViewModels.Services;
 using System.Windows;
 using System.Windows.Controls;
 using CustomerTradingSystem.Common.Models;
+using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels;
 using CustomerTradingSystem.MetalAccrual.Models;
 using CustomerTradingSystem.MetalAccrual.Views.Views;
@@ -34,7 +35,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Services
         public MetalAccrualModuleService()
         {
             // The display name is the text of the ModuleName enum member.
-            this.DisplayName = ModuleName.Metalaccrual.ToString();
+            this.DisplayName = ModuleName.MetalAccrual.ToString();
         }
         /// <summary>
         /// 初始化
@@ -51,12 +52,12 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Services
         public override UserControl ShowView(ViewNames view)
         {
             UserControl theView = null;
-            // Looked up before the switch, so the account module must be registered for every view
-            // request, not only PlanControl.
-            var AccountModule = ModuleManager.ModuleDic[ModuleName.AccountInfomation.ToString()];
+            // Looked up before the switch, so the trade shell module must be registered for every view
+            // request, not only MetalAccrual_Active.
+            var AccountModule = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             switch (view)
             {
-                case ViewNames.PlanControl:
+                case ViewNames.MetalAccrual_Active:
                     // Each request replaces the held view model with a new one; CloseView disposes
                     // only the one held here.
                     activeAccrualViewModel = new ActiveAccrualViewModel();
@@ -69,9 +70,9 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Services
                     {
                         if (activeAccrualViewModel.IsShowBrowser)
                         {
-                            // The browser screen comes from the account module, using the URL the
+                            // The browser screen comes from the trade shell module, using the URL the
                             // view model supplies.
-                            theView = AccountModule.ShowWebBrowser(ViewNames.AccountInfo, activeAccrualViewModel.OpenBrowseUrl);
+                            theView = AccountModule.ShowWebBrowser(ViewNames.ServerPage, activeAccrualViewModel.OpenBrowseUrl);
                         }
                         else
                         {
@@ -80,16 +81,16 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Services
                         }
                     }
                     break;
-                case ViewNames.TradeConfirm:
+                case ViewNames.MetalAccrual_TradeConfirm:
                     theView = new TradeControl_Confirm();
                     break;
-                case ViewNames.TradeResult:
+                case ViewNames.MetalAccrual_TradeResult:
                     theView = new TradeControl_Result();
                     break;
-                case ViewNames.RepealConfirm:
+                case ViewNames.MetalAccrual_RepealConfirm:
                     theView = new TabPlanControl_RepealConfirm();
                     break;
-                case ViewNames.RepealResult:
+                case ViewNames.MetalAccrual_RepealResult:
                     theView = new TabPlanControl_RepealResult();
                     break;
             }

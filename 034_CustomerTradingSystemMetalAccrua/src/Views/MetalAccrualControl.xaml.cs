@@ -62,7 +62,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
             // These run before the product check, so the loading overlay is cleared even when the
             // product cannot be traded.
             GlobalValues.isQuickTransDone = true;
-            IModuleService transShellMixModuleService = ModuleManager.ModuleDic[ModuleName.METALACCRUAL.ToString()];
+            IModuleService transShellMixModuleService = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
             transShellMixModuleService.ShowLoading(false);
 
             MetalAccrualTradeProduct product = null;
@@ -105,7 +105,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
             ViewModel = DataContext as MetalAccrualViewModel;
             rbPicModeChange.ToolTip = "切换为图块模式";
             rbListModeChange.ToolTip = "切换为列表模式";
-            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.MAIN.ToString()];
+            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             // Handlers are attached before IsChecked is set, so setting it raises Checked, which
             // builds the quote and trade panels.
             rbListModeChange.Checked += rbListModeChange_Checked;
@@ -119,11 +119,11 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
                 rbPicModeChange.IsChecked = true;
             }
 
-            // Restored only for AccrualTrade and only when the value contains '|'. A half that
+            // Restored only for MetalAccrual and only when the value contains '|'. A half that
             // fails to parse falls back to the XAML default of 42 or 58. Both become star weights,
             // so "41|59" keeps the same ratio at any window size; parts after the second are
             // ignored.
-            if (ViewModel.CurrentProduct == Products.AccrualTrade && !string.IsNullOrEmpty(UserDataUtility.GetUserDataConfig(UserDataUtility.MetalAccrualQuotaZoneHeightKey)))
+            if (ViewModel.CurrentProduct == Products.MetalAccrual && !string.IsNullOrEmpty(UserDataUtility.GetUserDataConfig(UserDataUtility.MetalAccrualQuotaZoneHeightKey)))
             {
                 string quotaZoneHeight = UserDataUtility.GetUserDataConfig(UserDataUtility.MetalAccrualQuotaZoneHeightKey);
                 if (quotaZoneHeight.IndexOf('|') > -1)

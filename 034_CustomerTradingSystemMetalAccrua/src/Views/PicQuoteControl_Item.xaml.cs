@@ -119,7 +119,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
             }
             gdFull.MouseLeftButtonUp += gdFull_Click;
             // This throws when the shell module is not registered in ModuleDic.
-            m_ShellModuleService = ModuleManager.ModuleDic[ModuleName.ShellModule.ToString()];
+            m_ShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             //重新添加
             rbAccrualTypeByAmount.Checked += rbAccrualTypeByAmount_Checked;
             rbAccrualTypeByMoney.Checked += rbAccrualTypeByMoney_Checked;
@@ -297,7 +297,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
                     {
                         // There is a view model only for metal-accrual quotes. Any other product,
                         // or no quote, gives null, and callers must check for that.
-                        return ((MetalAccrualModuleService)ModuleManager.ModuleDic[ModuleName.MainRegion.ToString()]).ActiveAccrualViewModel;
+                        return ((MetalAccrualModuleService)ModuleManager.ModuleDic[ModuleName.MetalAccrual.ToString()]).ActiveAccrualViewModel;
                     }
                 }
 
@@ -346,7 +346,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
         private void btnSell_Click(object sender, RoutedEventArgs e)
         {
             //20130820 当前交易字段模式为按金额时，不允许赎回操作
-            if (this.ViewModel.AccrualType != E_AccrualType.ByAmount)
+            if (this.ViewModel.AccrualType != E_AccrualType.ByQty)
             {
                 CTSMessageBox.Show("不能按金额赎回");
             }
@@ -483,7 +483,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
                     if (double.TryParse(this.ViewModel.Account_Balance, out temp))
                     {
                         //判断当前积存下的交易类型是按金额还是按积存量
-                        if (this.ViewModel.AccrualType == E_AccrualType.ByMoney)
+                        if (this.ViewModel.AccrualType == E_AccrualType.ByAmount)
                         {
                             //需先处理成交易步长的整数倍
                             if (ViewModel.Trade_Step != null)
@@ -541,12 +541,12 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
             {
                 //20130820 最大积存量按钮可用，最大赎回量按钮不可用，表明当前交易类型为按金额积存，但赎回按钮点击没有禁用，
                 //禁止当交易类型为按金额积存时，按钮“赎回”之点击是无效的，将交易类型强制为按积存量交易类型
-                if (this.ViewModel.AccrualType != E_AccrualType.ByAmount)
+                if (this.ViewModel.AccrualType != E_AccrualType.ByQty)
                 {
-                    // Redeeming is only allowed by weight, so the mode is forced to ByAmount
+                    // Redeeming is only allowed by weight, so the mode is forced to ByQty
                     // before the maximum is filled in. Setting it raises AccrualType, which clears
                     // this box through OnChangeAccrualType.
-                    this.ViewModel.AccrualType = E_AccrualType.ByAmount;
+                    this.ViewModel.AccrualType = E_AccrualType.ByQty;
                 }
 
                 MetalAccrualTradeProduct product = this.ViewModel.GetMetalAccrualProductFromID(this.m_Quote.productID);
@@ -623,18 +623,18 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
         private void rbAccrualTypeByMoney_Checked(object sender, RoutedEventArgs e)
         {
             //判断将交易类型改为按积存金额时，货币对，交易当前图块的交易类型需要改变
-            if (this.ViewModel.AccrualType != E_AccrualType.ByMoney)
+            if (this.ViewModel.AccrualType != E_AccrualType.ByAmount)
             {
-                this.ViewModel.AccrualType = E_AccrualType.ByMoney;
+                this.ViewModel.AccrualType = E_AccrualType.ByAmount;
             }
         }
 
         private void rbAccrualTypeByAmount_Checked(object sender, RoutedEventArgs e)
         {
             //判断将交易类型改为积存量时，交易当前图块的交易类型需要改变
-            if (this.ViewModel.AccrualType != E_AccrualType.ByAmount)
+            if (this.ViewModel.AccrualType != E_AccrualType.ByQty)
             {
-                this.ViewModel.AccrualType = E_AccrualType.ByAmount;
+                this.ViewModel.AccrualType = E_AccrualType.ByQty;
             }
         }
 
@@ -644,7 +644,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
         /// </summary>
         private void OnChangeAccrualType()
         {
-            if (this.ViewModel.AccrualType == E_AccrualType.ByMoney)
+            if (this.ViewModel.AccrualType == E_AccrualType.ByAmount)
             {
                 bool? temp = this.rbAccrualTypeByMoney.IsChecked;
                 // Checking the radio also runs its Checked handler, but the mode already matches,

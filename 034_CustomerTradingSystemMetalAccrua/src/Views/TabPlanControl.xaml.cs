@@ -14,15 +14,14 @@ using System.Windows.Threading;
 using System.Timers;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.MetalAccrual.ViewModels;
-using Microsoft.Windows.Controls;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.MetalAccrual.Models;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridTextColumn = Microsoft.Windows.Controls.DataGridTextColumn;
-using DataGridLength = Microsoft.Windows.Controls.DataGridLength;
-using DataGridLengthUnitType = Microsoft.Windows.Controls.DataGridLengthUnitType;
-using DataGridAutoGeneratingColumnEventArgs = Microsoft.Windows.Controls.DataGridAutoGeneratingColumnEventArgs;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridTextColumn = System.Windows.Controls.DataGridTextColumn;
+using DataGridLength = System.Windows.Controls.DataGridLength;
+using DataGridLengthUnitType = System.Windows.Controls.DataGridLengthUnitType;
+using DataGridAutoGeneratingColumnEventArgs = System.Windows.Controls.DataGridAutoGeneratingColumnEventArgs;
 
 namespace CustomerTradingSystem.MetalAccrual.Views.Views
 {

@@ -2,7 +2,6 @@ using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.MetalAccrual.Models;
 using CustomerTradingSystem.MetalAccrual.ViewModels;
 using CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels;
-using Microsoft.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,10 +11,10 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridTextColumn = Microsoft.Windows.Controls.DataGridTextColumn;
-using DataGridLength = Microsoft.Windows.Controls.DataGridLength;
-using DataGridLengthUnitType = Microsoft.Windows.Controls.DataGridLengthUnitType;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridTextColumn = System.Windows.Controls.DataGridTextColumn;
+using DataGridLength = System.Windows.Controls.DataGridLength;
+using DataGridLengthUnitType = System.Windows.Controls.DataGridLengthUnitType;
 
 namespace CustomerTradingSystem.MetalAccrual.Views.Views
 {

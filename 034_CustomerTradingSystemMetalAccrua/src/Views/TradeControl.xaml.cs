@@ -133,7 +133,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
             {
                 if (e.PropertyName == "AccrualType")
                 {
-                    bool boo = ViewModel.AccrualType == E_AccrualType.Money;
+                    bool boo = ViewModel.AccrualType == E_AccrualType.ByAmount;
                     rbAccrualTypeByMoney.IsChecked = boo;
                     rbAccrualTypeByAmount.IsChecked = !boo;
                 }
@@ -195,12 +195,24 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
         /// </summary>
         void rbAccrualTypeByMoney_Checked(object sender, RoutedEventArgs e)
         {
-            ViewModel.AccrualType = E_AccrualType.Money;
+            ViewModel.AccrualType = E_AccrualType.ByAmount;
         }
 
         void rbAccrualTypeByAmount_Checked(object sender, RoutedEventArgs e)
         {
-            ViewModel.AccrualType = E_AccrualType.Amount;
+            ViewModel.AccrualType = E_AccrualType.ByQty;
+        }
+
+        /// <summary>
+        /// 选择交易产品：只把用户选中的产品写回（清空列表时的空选择不写回，Trade_SelectedProduct 不接受 null）
+        /// </summary>
+        void cbTradeProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            Common.Models.MetalAccrualTradeProduct product = cbTradeProduct.SelectedItem as Common.Models.MetalAccrualTradeProduct;
+            if (ViewModel != null && product != null && product != ViewModel.Trade_SelectedProduct)
+            {
+                ViewModel.Trade_SelectedProduct = product;
+            }
         }
     }
 }

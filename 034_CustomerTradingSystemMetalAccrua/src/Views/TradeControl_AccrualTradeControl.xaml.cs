@@ -110,7 +110,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
         /// </summary>
         private void OnChangeAccrualType()
         {
-            if (ViewModel.AccrualType == E_AccrualType.Money)
+            if (ViewModel.AccrualType == E_AccrualType.ByAmount)
             {// 积存金额
                 txtAmtCaption.Text = "积存金额：";
                 tbCaption_TotalPrice.Text = "积存份额：";
@@ -165,7 +165,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
         private void txtAmt_GotFocus(object sender, RoutedEventArgs e)
         {
             spTradeTip.Visibility = Visibility.Visible;
-            if (ViewModel.AccrualType == E_AccrualType.Money)
+            if (ViewModel.AccrualType == E_AccrualType.ByAmount)
             {
                 double minAmt, price, amtMingm;
                 double.TryParse(ViewModel.Trade_MinAmt, out minAmt);
@@ -198,7 +198,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
             if (ViewModel != null)
             {
                 MetalAccrualValues.IsQueryingTotalPrice = "1";
-                if (ViewModel.AccrualType == E_AccrualType.Money)
+                if (ViewModel.AccrualType == E_AccrualType.ByAmount)
                     ViewModel.RealtimeTrade_CalculateTotalPrice(ViewModel.Trade_TransAmt, ViewModel.Trade_SelectedProduct.productID);
                 else
                     ViewModel.RealtimeTrade_CalculateTotalAmount(ViewModel.Trade_TransAmt, ViewModel.Trade_SelectedProduct.productID);

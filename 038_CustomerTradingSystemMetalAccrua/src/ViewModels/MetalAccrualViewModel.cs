@@ -109,7 +109,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
         /// <summary>
         /// 积存方式
         /// </summary>
-        private E_AccrualType m_AccrualType = E_AccrualType.MORE_ACCURATE;
+        private E_AccrualType m_AccrualType = E_AccrualType.ByAmount;
 
         /// <summary>
         /// 积存方向
@@ -119,7 +119,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
         /// <summary>
         /// 普通积存方式
         /// </summary>
-        private E_AccrualType m_TradeRegionAccrualType = E_AccrualType.MORE_ACCURATE;
+        private E_AccrualType m_TradeRegionAccrualType = E_AccrualType.ByAmount;
 
         /// <summary>
         /// 普通积存方向
@@ -445,15 +445,15 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
             {
                 // Only physical gold saves its display mode in the shared run settings. Other
                 // products keep the mode in this instance only.
-                if (CurrentProduct == Products.PreciousGold)  // 实物金
+                if (CurrentProduct == Products.MetalAccrual)  // 实物金
                 {
-                    if (GlobalValues.RunPriceMode.ContainsKey(Products.PreciousGold.ToString()))
+                    if (GlobalValues.RunPriceMode.ContainsKey(Products.MetalAccrual.ToString()))
                     {
-                        GlobalValues.RunPriceMode[Products.PreciousGold.ToString()] = value;
+                        GlobalValues.RunPriceMode[Products.MetalAccrual.ToString()] = value;
                     }
                     else
                     {
-                        GlobalValues.RunPriceMode.Add(Products.PreciousGold.ToString(), value);
+                        GlobalValues.RunPriceMode.Add(Products.MetalAccrual.ToString(), value);
                     }
                 }
 
@@ -467,15 +467,15 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
             get { return m_PicPricePosition; }
             set
             {
-                if (CurrentProduct == Products.PreciousGold) // 实物金
+                if (CurrentProduct == Products.MetalAccrual) // 实物金
                 {
-                    if (GlobalValues.RunPicPricePosition.ContainsKey(Products.PreciousGold.ToString()))
+                    if (GlobalValues.RunPicPricePosition.ContainsKey(Products.MetalAccrual.ToString()))
                     {
-                        GlobalValues.RunPicPricePosition[Products.PreciousGold.ToString()] = value;
+                        GlobalValues.RunPicPricePosition[Products.MetalAccrual.ToString()] = value;
                     }
                     else
                     {
-                        GlobalValues.RunPicPricePosition.Add(Products.PreciousGold.ToString(), value);
+                        GlobalValues.RunPicPricePosition.Add(Products.MetalAccrual.ToString(), value);
                     }
                 }
                 m_PicPricePosition = value;
@@ -634,7 +634,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                         Trade_TransAmt = "";
                         Trade_TransCode = "";
                         AccrualTrade_TradePrice = RealtimeTrade_GetTradePrice(this.Trade_SelectedProduct);
-                        if (AccrualType == E_AccrualType.MORE_ACCURATE)
+                        if (AccrualType == E_AccrualType.ByAmount)
                         {
                             RealtimeTrade_CalculateTotalPrice(this.Trade_TransAmt, this.Trade_SelectedProduct.productID);
                         }
@@ -800,7 +800,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                     Trade_TransCode = "";
 
                     AccrualTrade_TradePrice = RealtimeTrade_GetTradePrice(value);
-                    if (AccrualType == E_AccrualType.MORE_ACCURATE)
+                    if (AccrualType == E_AccrualType.ByAmount)
                     {
                         RealtimeTrade_CalculateTotalPrice(this.Trade_TransAmt, value.productID);
                     }
@@ -1443,8 +1443,8 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
 
         protected void InitViewModel()
         {
-            m_MetalAccrualModuleService = ModuleManager.ModuleDic[ModuleName.MetalAccrualModule.ToString()];
-            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            m_MetalAccrualModuleService = ModuleManager.ModuleDic[ModuleName.MetalAccrual.ToString()];
+            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             IsShowBrowser = false;
             // 初始化 产品资质
@@ -2072,8 +2072,8 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
 
                     MetalAccrualPro_ProductIcollEx productIcollEx = metalAccrualProResponse.ProductIcollEx;
                     int index = 0;
-                    // The first row is the header. It is '#'-separated "width|wrap|title" items,
-                    // for example "120|1|Name", which gives width 120, wrap true and title Name.
+                    // The first row is the header. It is '#'-separated "index|show|title" items,
+                    // for example "0|1|Name", which gives index 0, a visible column and title Name.
                     // Later rows are '#'-separated values in column order.
                     foreach (MetalAccrualPro_ProductIcoll p in metalAccrualProResponse.ProductIcoll)
                     {
@@ -2085,10 +2085,10 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                             {
                                 string[] child = s.Split(new char[] { '|' });
                                 dt.Columns.Add(new DataColumn(child[2], typeof(string)));
-                                int width = Convert.ToInt32(child[0]);
-                                bool isWrap = Convert.ToBoolean(Convert.ToInt32(child[1]));
+                                int index1 = Convert.ToInt32(child[0]);
+                                bool isShow = Convert.ToBoolean(Convert.ToInt32(child[1]));
                                 string header = child[2];
-                                cdt.Add(new CustomDataHeader(width, isWrap, header));
+                                cdt.Add(new CustomDataHeader(index1, isShow, header));
                             }
                         }
                         else
@@ -2353,10 +2353,10 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                             {
                                 string[] child = s.Split(new char[] { '|' });
                                 dt.Columns.Add(new DataColumn(child[2], typeof(string)));
-                                int width = Convert.ToInt32(child[0]);
-                                bool isWrap = Convert.ToBoolean(Convert.ToInt32(child[1]));
+                                int index1 = Convert.ToInt32(child[0]);
+                                bool isShow = Convert.ToBoolean(Convert.ToInt32(child[1]));
                                 string header = child[2];
-                                cdt.Add(new CustomDataHeader(width, isWrap, header));
+                                cdt.Add(new CustomDataHeader(index1, isShow, header));
                             }
                         }
                         else
@@ -2409,7 +2409,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
             // The close button is hidden and the close handler is empty, so only the OK and Cancel
             // commands end this dialog.
             m_RepealWindow.CloseEvent += new CTSEjectWindow.CloseHandler(() => { });
-            m_RepealWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RepealConfirmView);
+            m_RepealWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_RepealConfirm);
 
             m_RepealWindow.ShowDialog();
         }
@@ -2424,14 +2424,14 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                     WriteTradeLog("[用户名：" + GlobalValues.LoginedName + "]，确认终止了一个定期积存协议。[产品ID:" + m_Repeal_productId + "]，交易成功。");
                     Pro_Repeal_IsSuccess = true;
                     Pro_Repeal_ResultTipMsg = metalAccrualRepealResultResponse.TipsMsg;
-                    m_RepealWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RepealResultView);
+                    m_RepealWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_RepealResult);
                 }
                 else
                 {
                     WriteTradeLog("[用户名：" + GlobalValues.LoginedName + "]，确认终止了一个定期积存协议。[产品ID:" + m_Repeal_productId + "]交易失败。" + "\n[交易成功标志：" + metalAccrualRepealResultResponse.TradeFlag + "][错误码:" + (string.IsNullOrEmpty(metalAccrualRepealResultResponse.ErrorCode) ? "" : metalAccrualRepealResultResponse.ErrorCode) + "][错误信息：" + (string.IsNullOrEmpty(metalAccrualRepealResultResponse.ErrorMsg) ? "" : metalAccrualRepealResultResponse.ErrorMsg) + "]");
                     Pro_Repeal_IsSuccess = false;
                     Pro_Repeal_ResultTipMsg = metalAccrualRepealResultResponse.TipsMsg;
-                    m_RepealWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RepealResultView);
+                    m_RepealWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_RepealResult);
                     
                     WriteRuntimeLog("调用方法[RepealResult]异常。metalAccrualRepealResultResponse返回TradeFlag不为0。");
                 }
@@ -2618,7 +2618,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                     return;
                 }
 
-                if (AccrualType == E_AccrualType.MORE_ACCURATE)
+                if (AccrualType == E_AccrualType.ByAmount)
                 {
                     if (int.TryParse(CurrentTradeProduct.settleCurrPre, out intSettleCurrPre))
                     {
@@ -2658,7 +2658,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                     if (double.TryParse(tradePrice.Replace(",", string.Empty), out tradePriceTemp))
                     {
                         AccrualTrade_TradePrice = tradePrice;
-                        if (AccrualType == E_AccrualType.MORE_ACCURATE && doubleTemp > transAcvountTemp)
+                        if (AccrualType == E_AccrualType.ByAmount && doubleTemp > transAcvountTemp)
                         {
                             this.Trade_TransAmt = "";
                             this.Trade_TransAmtFocus = true;
@@ -2669,7 +2669,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                 }
 
                 // 判断积存金额是否大于最小积存额，积存额减最小积存额是否积存步长的倍数
-                if (AccrualType == E_AccrualType.MORE_ACCURATE)
+                if (AccrualType == E_AccrualType.ByAmount)
                 {
                     double minTransAmt;
                     double stepTransAmt;
@@ -2762,7 +2762,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                     }
                 }
 
-                if (AccrualType == E_AccrualType.MORE_ACCURATE)
+                if (AccrualType == E_AccrualType.ByAmount)
                 {
                     // The server takes integer minor units. The amount is scaled by the settlement
                     // precision for buy-by-amount and by the product precision otherwise. For
@@ -2848,7 +2848,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                 if (double.TryParse(CurrentTradeProduct.sellMinAmt, out transAcvountTemp))
                 {
                     bool isChk = true;
-                    if (this.CurrentProduct == Products.PreciousGold)// 当为实物金时
+                    if (this.CurrentProduct == Products.MetalAccrual)// 当为实物金时
                     {
                         // Physical gold may redeem its whole available balance even when it breaks
                         // the minimum or step rule. For example, with an available 3.7 g, min 5
@@ -2955,7 +2955,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                                     m_TradeWindow.DataContext = null;
                                 }
                             });
-                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RealTrade_ConfirmView);
+                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_TradeConfirm);
                         // The timer starts before ShowDialog, because ShowDialog blocks until the
                         // window closes.
                         this.InitLockPriceTimer();
@@ -3013,7 +3013,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                                     m_TradeWindow.DataContext = null;
                                 }
                             });
-                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RealTrade_ConfirmView);
+                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_TradeConfirm);
                         this.InitLockPriceTimer();
                         m_TradeWindow.ShowDialog();
                     }
@@ -3091,7 +3091,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                             this.IsDrawVisibility = Visibility.Visible;
                             this.DrawUrl = metalAccrualRealTradeResultResponse.DrawPath;
                         }
-                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RealTrade_ResultView);
+                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_TradeResult);
                     }
                     else
                     {
@@ -3100,7 +3100,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                         // The "<br>" joining code and message is turned into a line break by the
                         // Trade_ResultTipMsg setter.
                         this.Trade_ResultTipMsg = "信息代码：" + metalAccrualRealTradeResultResponse.ErrorCode + "<br>提示信息：" + metalAccrualRealTradeResultResponse.ErrorMsg;
-                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RealTrade_ResultView);
+                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_TradeResult);
                         WriteRuntimeLog("调用方法[TradeResult]异常。metalAccrualRealTradeResultResponse返回TradeFlag不为0。");
                     }
 
@@ -3126,14 +3126,14 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                         WriteTradeLog("[用户名：" + GlobalValues.LoginedName + "]，确认提交了一笔积存金交易。交易类型：" + CurrentProduct.ToString() + "-赎回交易。交易成功。");
                         this.Trade_IsSuccess = true;
                         this.Trade_ResultTipMsg = metalAccrualReddemTradeResultResponse.TipsMsg;
-                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RealTrade_ResultView);
+                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_TradeResult);
                     }
                     else
                     {
                         WriteTradeLog("[用户名：" + GlobalValues.LoginedName + "]，确认提交了一笔积存金交易。交易类型：" + CurrentProduct.ToString() + "-赎回交易。交易失败。" + "\n[交易成功标志：" + metalAccrualReddemTradeResultResponse.TradeFlag + "][错误码:" + (string.IsNullOrEmpty(metalAccrualReddemTradeResultResponse.ErrorCode) ? "" : metalAccrualReddemTradeResultResponse.ErrorCode) + "][错误信息：" + (string.IsNullOrEmpty(metalAccrualReddemTradeResultResponse.ErrorMsg) ? "" : metalAccrualReddemTradeResultResponse.ErrorMsg) + "]");
                         this.Trade_IsSuccess = false;
                         this.Trade_ResultTipMsg = "信息代码：" + metalAccrualReddemTradeResultResponse.ErrorCode + "<br>提示信息：" + metalAccrualReddemTradeResultResponse.ErrorMsg;
-                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.RealTrade_ResultView);
+                        m_TradeWindow.ContentPresenter.Content = m_MetalAccrualModuleService.ShowView(Common.Models.ViewNames.MetalAccrual_TradeResult);
                         WriteRuntimeLog("调用方法[TradeResult]异常。metalAccrualReddemTradeResultResponse返回TradeFlag不为0。");
                     }
 
@@ -3675,9 +3675,7 @@ namespace CustomerTradingSystem.MetalAccrual.ViewModels.ViewModels
                     // 此刻我的撤单是否开启
                     if (MetalAccrualValues.MyRepealActive == "1")
                     {
-                        // A successful redeem switches to tab 2 based on the MyRepealActive
-                        // setting.
-                        this.Search_ChangeItem = 2;
+                        this.Search_ChangeItem = 3;
                     }
                 }
 
