@@ -46,7 +46,11 @@ namespace CustomerTradingSystem
             //创建并登记各模块服务
             IModuleService[] services =
             {
-                new Login.Views.Services.LoginModuleService()
+                new Login.Views.Services.LoginModuleService(),
+                new TransShell.Views.Services.TransShellModuleService(),
+                new QuotaShell.Views.Services.QuotaShellModuleService(),
+                new MetalAccrual.Views.Services.MetalAccrualModuleService(),
+                new RealGold.Views.Services.RealGoldModuleService()
             };
             foreach (IModuleService service in services)
             {
