@@ -730,7 +730,6 @@ namespace CustomerTradingSystem.TransShell.ViewModels.ViewModels
                         PageHandler_Product(ModuleName.ACCTMETAL, ViewNames.AcctMetal_SendBuy);
                         break;
                     case "menuActiveAccrual":
-                    case "menuRegularAccrual":
                         PageHandler_Product(ModuleName.MetalAccrual, ViewNames.MetalAccrual_Active);
                         break;
                     case "menuRealGoldTrade":
