@@ -9,8 +9,6 @@ using System.Windows.Controls;
 using System.Xml.XPath;
 
 
-using CustomerTradingSystem.Common.AI;
-using CustomerTradingSystem.Common.Common;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.FuturesGold.Models;

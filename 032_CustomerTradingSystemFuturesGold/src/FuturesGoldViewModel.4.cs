@@ -238,7 +238,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     }
                 };
                 //窗体显示
-                m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.ResPro_Repeal_Confirm);
+                m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_RepealConfirm);
                 m_RepealWindow.ShowDialog();
             }
             else
@@ -292,7 +292,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     {
                         isCancelBatchRepeal = true;
                     };
-                    m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.ResPro_Repeal_Confirm);
+                    m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_RepealConfirm);
                     m_RepealWindow.ShowDialog();
                 }
             }
@@ -367,7 +367,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     // On success the dialog stays open and switches to the result view.
                     // m_RepealWindow is assumed to be non-null here, unlike on the network-failure
                     // path.
-                    m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.ResPro_Repeal_Result);
+                    m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_RepealResult);
                 }
                 else
                 {
@@ -378,7 +378,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     Pro_Repeal_IsSuccess = false;
                     // The tip text uses "<br>" as a line break for the result view.
                     Pro_Repeal_ResultTipMsg = "信息代码：" + futuresGoldRepealResultResponse.ErrorCode + "<br>提示信息：" + futuresGoldRepealResultResponse.ErrorMsg + "";
-                    m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.ResPro_Repeal_Result);
+                    m_RepealWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_RepealResult);
                     WriteRuntimeLog("调用方法[RepealResult]异常。futuresGoldRepealResultResponse返回TradeFlag不为0。");
                 }
             }

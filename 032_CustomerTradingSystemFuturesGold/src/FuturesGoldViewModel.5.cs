@@ -521,7 +521,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
         {
             #region 逻辑实现段
 
-            Models.FuturesGoldReturn.ReturnForFast returnObj = new Models.FuturesGoldReturn.ReturnForFast();
+            ReturnForFast returnObj = new ReturnForFast();
             FuturesGoldStayTradeResultResponse futuresGoldStayTradeResultResponse = new FuturesGoldStayTradeResultResponse();
             FuturesGoldStayTradeResponse futuresGoldStayTradeResponse = new FuturesGoldStayTradeResponse();
             // Result code 0 means no response, from a timeout or network failure. Code 2 means a
@@ -571,7 +571,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     Trade_IsSuccess = true;
                     Trade_ResultTipMsg = futuresGoldStayTradeResultResponse.TipsMsg;
                     //处理委托、快速交易、快速平仓交易成功。
-                    this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGoldStayTradeResultView);
+                    this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_TradeResult);
                     this.m_TradeWindow.ShowDialog();
                 }
                 else if (futuresGoldStayTradeResultResponse.TradeFlag == "5")
@@ -583,7 +583,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                         this.m_TradeWindow.Close();
                     }
                     CTSMessageBoxResult mbr = CTSMessageBox.Show("可用资金不足，请转入保证金。", "确定", "返回");
-                    if (mbr == CTSMessageBoxResult.Comfirm)
+                    if (mbr == CTSMessageBoxResult.OK)
                     {
                         this.Account_GuaraBalanceTransfer();
                         return;
@@ -612,7 +612,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                         Trade_IsSuccess = false;
                         Trade_ResultTipMsg = "信息代码：" + futuresGoldStayTradeResultResponse.ErrorCode + "<br>提示信息：" + futuresGoldStayTradeResultResponse.ErrorMsg;
 
-                        this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGoldStayTradeResultView);
+                        this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_TradeResult);
                         WriteRuntimeLog("调用方法[TradeResult]异常。futuresGoldStayTradeResultResponse返回TradeFlag不为0。");
                         this.m_TradeWindow.ShowDialog();
                     }
@@ -642,7 +642,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     {
                         PassVerifyVisiblity = Visibility.Collapsed;
                     }
-                    this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGoldStayTradeConfirmView);
+                    this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_TradeConfirm);
                     // The confirm flag is set before ShowDialog, because ShowDialog blocks until
                     // the window closes.
                     StayTrade_IsConfirmClick = true;
@@ -789,7 +789,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                         this.m_TradeWindow.DataContext = null;
                     }
                 };
-                this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGoldBackHandTradeConfirmView);
+                this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_TradeConfirm_FS);
                 BackHandTrade_IsConfirmClick = true;
                 this.m_TradeWindow.ShowDialog();
             }
@@ -840,7 +840,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                 Trade_ResultTipMsg = futuresGoldStayTradeResultResponse.TipsMsg;
                 // On success the existing window's content is swapped for the result view.
                 // ShowDialog is not called again because the window is already open.
-                this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGoldStayTradeResultView);
+                this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_TradeResult);
             }
             else if (futuresGoldStayTradeResultResponse.TradeFlag == "5")
             {
@@ -853,7 +853,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                 // As in FastTrade, insufficient funds close the window and offer a margin
                 // transfer. Choosing return does nothing.
                 CTSMessageBoxResult mbr = CTSMessageBox.Show("可用资金不足，请转入保证金。", "确定", "返回");
-                if (mbr == CTSMessageBoxResult.Comfirm)
+                if (mbr == CTSMessageBoxResult.OK)
                 {
                     this.Account_GuaraBalanceTransfer();
                 }
@@ -866,7 +866,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                 Trade_IsSuccess = false;
                 Trade_ResultTipMsg = "信息代码：" + futuresGoldStayTradeResultResponse.ErrorCode + "<br>提示信息：" + futuresGoldStayTradeResultResponse.ErrorMsg;
 
-                this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGoldStayTradeResultView);
+                this.m_TradeWindow.ContentPresenter.Content = this.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_TradeResult);
                 WriteRuntimeLog("调用方法[TradeResult]异常。futuresGoldStayTradeResultResponse返回TradeFlag不为0。");
             }
         }

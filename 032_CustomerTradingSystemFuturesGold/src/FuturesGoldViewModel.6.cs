@@ -559,7 +559,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     m_UpLimitWindow.DataContext = null;
                 }
             };
-            m_UpLimitWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_P_UpLimitEjectView);
+            m_UpLimitWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_UpLimitConfirm);
             m_UpLimitWindow.ShowDialog();
         }
 
@@ -595,7 +595,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
 
                 Pro_UpLimit_IsSuccess = true;
                 Pro_UpLimit_ResultMsg = futuresGoldUpLimitResultResponse.Msg;
-                m_UpLimitWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_P_UpLimitResultView);
+                m_UpLimitWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_UpLimitResult);
             }
             //交易失败
             else
@@ -612,7 +612,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                 // The "<br>" separator means the result view is expected to render this text as
                 // markup.
                 Pro_UpLimit_ResultMsg = "信息代码：" + futuresGoldUpLimitResultResponse.ErrorCode + "<br>提示信息：" + futuresGoldUpLimitResultResponse.ErrorMsg;
-                m_UpLimitWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_P_UpLimitResultView);
+                m_UpLimitWindow.ContentPresenter.Content = m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_UpLimitResult);
                 //记录业务日志--交易
                 WriteRuntimeLog("调用方法[TradeResult]异常。futuresGoldUpLimitResultResponse返回TradeFlag不为0。");
             }

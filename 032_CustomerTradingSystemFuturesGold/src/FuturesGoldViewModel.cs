@@ -357,8 +357,8 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
 
             // The dictionary indexer throws KeyNotFoundException if either module is not
             // registered, which would abort construction before IsInitSuccess is set.
-            m_FuturesGoldModuleService = ModuleManager.ModuleDic[ModuleName.FuturesGold.ToString()];
-            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            m_FuturesGoldModuleService = ModuleManager.ModuleDic[ModuleName.FUTURESGOLD.ToString()];
+            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             IsShowBrowser = false;
 
             // Quotes and trade data load only when initialisation succeeds and the browser page is

@@ -27,7 +27,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Services
         }
         public FuturesGoldModuleService()
         {
-            DisplayName = ModuleName.FuturesGold.ToString();
+            DisplayName = ModuleName.FUTURESGOLD.ToString();
         }
 
         public override void Initialize()
@@ -44,12 +44,12 @@ namespace CustomerTradingSystem.FuturesGold.Views.Services
         public override UserControl ShowView(ViewNames view)
         {
             UserControl v = null;
-            // Browser views are shown through the ExternalStock module, so that module must be
+            // Browser views are shown through the TransShell module, so that module must be
             // registered in ModuleDic before ShowView runs; otherwise the lookup throws.
-            IModuleService futures = ModuleManager.ModuleDic[ModuleName.ExternalStock.ToString()];
+            IModuleService futures = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             switch (view)
             {
-                case ViewNames.FuturesGoldControl:
+                case ViewNames.FuturesGold_Trade:
                     // Each request for the main control replaces the stored view model without
                     // disposing the previous one.
                     this.acctFuturesGoldViewModel = new FuturesGoldViewModel();
@@ -59,7 +59,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Services
                     }
                     else if(FuturesGoldViewModel.IsShowBrowser)
                     {
-                        v = futures.ShowWebBrowser(ViewNames.FSWeb, FuturesGoldViewModel.OpenBrowseUrl);
+                        v = futures.ShowWebBrowser(ViewNames.ServerPage, FuturesGoldViewModel.OpenBrowseUrl);
                     }
                     else
                     {
@@ -67,19 +67,19 @@ namespace CustomerTradingSystem.FuturesGold.Views.Services
                         v.DataContext = this.acctFuturesGoldViewModel;
                     }
                     break;
-                case ViewNames.TradeConfirm:
+                case ViewNames.FuturesGold_TradeConfirm:
                     v = new TradeControl_Confirm();
                     break;
-                case ViewNames.TradeConfirm_FS:
+                case ViewNames.FuturesGold_TradeConfirm_FS:
                     v = new TradeControl_Confirm_FS();
                     break;
-                case ViewNames.TradeResult:
+                case ViewNames.FuturesGold_TradeResult:
                     v = new TradeControl_Result();
                     break;
-                case ViewNames.RepealConfirm:
+                case ViewNames.FuturesGold_RepealConfirm:
                     v = new SearchStayControl_RepealConfirm();
                     break;
-                case ViewNames.RepealResult:
+                case ViewNames.FuturesGold_RepealResult:
                     // Passes the batch flag through to the result screen; the flag is read from
                     // the view-model type, not this instance.
                     if (FuturesGoldViewModel.isBatchRepeal)
@@ -91,10 +91,10 @@ namespace CustomerTradingSystem.FuturesGold.Views.Services
                         v = new SearchStayControl_RepealResult(false);
                     }
                     break;
-                case ViewNames.ChangeViewConfirm:
+                case ViewNames.FuturesGold_UpLimitConfirm:
                     v = new UpLimitControl_Confirm();
                     break;
-                case ViewNames.ChangeViewConfirmResult:
+                case ViewNames.FuturesGold_UpLimitResult:
                     v = new UpLimitControl_Result();
                     break;
             }

@@ -83,7 +83,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
             // The completion flag and the loading indicator are reset even when the product turns
             // out to be untradable, so the list module does not keep spinning.
             GlobalValues.isQuickTransDone = true;
-            IModuleService service = ModuleManager.ModuleDic[ModuleName.ProductListModuleName.ToString()];
+            IModuleService service = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
             service.ShowLoading(false);
 
             FuturesGoldTradeProduct futuresGoldTradeProduct = null;
@@ -137,7 +137,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
             this.rbPicModeChange.ToolTip = "切换为图块模式";
             this.rbListModeChange.ToolTip = "切换为列表模式";
 
-            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModuleName.ToString()];
+            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             rbListModeChange.Checked += new RoutedEventHandler(rbListModeChange_Checked);
             rbPicModeChange.Checked += new RoutedEventHandler(rbPicModeChange_Checked);

@@ -34,5 +34,21 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
         {
             ViewModel = this.DataContext as FuturesGoldViewModel;
         }
+
+        /// <summary>
+        /// 选中一行即把该合约带入下单面板
+        /// </summary>
+        private void dgQuote_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            CustomerTradingSystem.FuturesGold.Models.Quote quote = dgQuote.SelectedItem as CustomerTradingSystem.FuturesGold.Models.Quote;
+            if (ViewModel != null && quote != null)
+            {
+                CustomerTradingSystem.FuturesGold.Models.FuturesGoldTradeProduct product = ViewModel.GetFuturesGoldProductFromID(quote.prodcode);
+                if (product != null)
+                {
+                    ViewModel.Trade_SelectedProduct = product;
+                }
+            }
+        }
     }
 }

@@ -93,18 +93,18 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
             ViewModel = this.DataContext as FuturesGoldViewModel;
             // Only when no run-time position exists for this product is the current order written
             // to user config and to the saved-position cache.
-            if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.FUTURESGOLD.ToString()))
+            if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.FuturesGold.ToString()))
             {
                 string savedPPP = SavePicPricePosition();
                 UserDataUtility.SaveUserDataConfig(UserDataUtility.FUTURESGOLDPicPricePositionKey, savedPPP);
 
-                if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.FUTURESGOLD.ToString()))
+                if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.FuturesGold.ToString()))
                 {
-                    GlobalValues.SavedPicPricePosition[Products.FUTURESGOLD.ToString()] = savedPPP;
+                    GlobalValues.SavedPicPricePosition[Products.FuturesGold.ToString()] = savedPPP;
                 }
                 else
                 {
-                    GlobalValues.SavedPicPricePosition.Add(Products.FUTURESGOLD.ToString(), savedPPP);
+                    GlobalValues.SavedPicPricePosition.Add(Products.FuturesGold.ToString(), savedPPP);
                 }
             }
         }

@@ -258,7 +258,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
             {
                 // This is looked up on every access instead of being cached. Every tile reads the
                 // same module entry and so drives the same view model.
-                return ((FuturesGoldModuleService)ModuleManager.ModuleDic[ModuleName.FuturesGoldModule.ToString()]).FuturesGoldViewModel;
+                return ((FuturesGoldModuleService)ModuleManager.ModuleDic[ModuleName.FUTURESGOLD.ToString()]).FuturesGoldViewModel;
             }
         }
         #endregion

@@ -99,7 +99,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
         /// </summary>
         private void tabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var st = ModuleManager.ModuleDic[ModuleName.ExternalStock.ToString()];
+            var st = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             (tabControl.Items[0] as TabItem).Content = null;
             (tabControl.Items[1] as TabItem).Content = null;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Windows.Controls;
 using CustomerTradingSystem.FuturesGold.ViewModels.ViewModels;
 using CustomerTradingSystem.FuturesGold.ViewModels;
 using CustomerTradingSystem.FuturesGold.Models;
@@ -16,10 +15,10 @@ using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.Common.ViewModels.Services;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.Views;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridTextColumn = Microsoft.Windows.Controls.DataGridTextColumn;
-using DataGridLength = Microsoft.Windows.Controls.DataGridLength;
-using DataGridLengthUnitType = Microsoft.Windows.Controls.DataGridLengthUnitType;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridTextColumn = System.Windows.Controls.DataGridTextColumn;
+using DataGridLength = System.Windows.Controls.DataGridLength;
+using DataGridLengthUnitType = System.Windows.Controls.DataGridLengthUnitType;
 
 namespace CustomerTradingSystem.FuturesGold.Views.Views
 {
@@ -51,7 +50,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
             ViewModel = this.DataContext as FuturesGoldViewModel;
             // The shell service is fetched on every load. Delivery and the empty-list link open
             // pages through it.
-            this.shellModuleService = ModuleManager.ModuleDic[ModuleName.Shell.ToString()];
+            this.shellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             ViewModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ViewModel_PropertyChanged);
         }
         void dgPosition_Loaded(object sender, RoutedEventArgs e)

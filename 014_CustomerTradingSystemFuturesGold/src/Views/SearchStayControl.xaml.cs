@@ -5,7 +5,6 @@ using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.FuturesGold.Models;
 using CustomerTradingSystem.FuturesGold.ViewModels;
 using CustomerTradingSystem.FuturesGold.ViewModels.ViewModels;
-using Microsoft.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -15,11 +14,11 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridTemplateColumn = Microsoft.Windows.Controls.DataGridTemplateColumn;
-using DataGridTextColumn = Microsoft.Windows.Controls.DataGridTextColumn;
-using DataGridLength = Microsoft.Windows.Controls.DataGridLength;
-using DataGridLengthUnitType = Microsoft.Windows.Controls.DataGridLengthUnitType;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridTemplateColumn = System.Windows.Controls.DataGridTemplateColumn;
+using DataGridTextColumn = System.Windows.Controls.DataGridTextColumn;
+using DataGridLength = System.Windows.Controls.DataGridLength;
+using DataGridLengthUnitType = System.Windows.Controls.DataGridLengthUnitType;
 
 namespace CustomerTradingSystem.FuturesGold.Views.Views
 {
@@ -300,7 +299,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
                     ViewModel.m_RepealWindowInBatch.DataContext = null;
                 }
             });
-            ViewModel.m_RepealWindowInBatch.ContentPresenter.Content = ViewModel.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_BatchRepealResultView);
+            ViewModel.m_RepealWindowInBatch.ContentPresenter.Content = ViewModel.m_FuturesGoldModuleService.ShowView(ViewNames.FuturesGold_RepealResult);
             ViewModel.m_RepealWindowInBatch.ShowDialog();
         }
 
@@ -314,7 +313,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
                 this.ViewModel.batchResult.BackToZero();
                 ViewModel.isBatchRepeal = true;
                 IModuleService tranShellModuleService
-                                = ModuleManager.ModuleDic[ModuleName.TransShell_Module.ToString()]; ;
+                                = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]; ;
                 //显示加载
                 tranShellModuleService.ShowLoading(true);
                 // The loading indicator is shown first, and the loop is posted at Background

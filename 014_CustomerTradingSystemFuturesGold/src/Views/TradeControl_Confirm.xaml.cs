@@ -16,7 +16,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
     {
         private Window TransShellWindowInstance
         {
-            get { return ModuleManager.ModuleDic[ModuleName.Futures.ToString()].GetMainWindow(); }
+            get { return ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()].GetMainWindow(); }
         }
 
         private AxINPUTCONTROLLib.AxAxInputControl m_InputPwdControl = new AxINPUTCONTROLLib.AxAxInputControl();

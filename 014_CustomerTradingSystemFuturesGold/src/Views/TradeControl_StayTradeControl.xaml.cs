@@ -1,4 +1,3 @@
-using CustomerTradingSystem.Common.Common;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.Views.Views;
@@ -119,7 +118,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
         {
             // The comparison stops a loop. The view model's PropertyChanged handler sets IsChecked
             // on these buttons, which raises Checked again; without the check, each pass would
-            // write Trade_Orientation again. The codes are 10 for 买入开仓, 20 for 买入平仓, 11 for 卖出开仓
+            // write Trade_Orientation again. The codes are 10 for 买入开仓, 20 for 卖出开仓, 11 for 买入平仓
             // and 21 for 卖出平仓.
             if (ViewModel.Trade_Orientation != 10)
             {
@@ -415,7 +414,7 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
                     }
 
                     // Type 0 starts at 买入开仓 and shows the trade-way choice only in the full window
-                    // outside picture mode. Type 1 forces 卖出开仓 in mode 2; any other type forces
+                    // outside picture mode. Type 1 forces 买入平仓 in mode 2; any other type forces
                     // 买入开仓 in mode 2. In both forced cases the trade-way choice is hidden.
                     if (ViewModel.CurApply_Type.type_num == 0)
                     {
