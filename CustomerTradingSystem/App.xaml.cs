@@ -50,7 +50,8 @@ namespace CustomerTradingSystem
                 new TransShell.Views.Services.TransShellModuleService(),
                 new QuotaShell.Views.Services.QuotaShellModuleService(),
                 new MetalAccrual.Views.Services.MetalAccrualModuleService(),
-                new RealGold.Views.Services.RealGoldModuleService()
+                new RealGold.Views.Services.RealGoldModuleService(),
+                new FuturesGold.Views.Services.FuturesGoldModuleService()
             };
             foreach (IModuleService service in services)
             {
