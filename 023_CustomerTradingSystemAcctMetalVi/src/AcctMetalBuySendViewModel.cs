@@ -16,13 +16,13 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
         public AcctMetalBuySendViewModel()
         {
             //当前视图的缺省产品当前设置为‘买卖配送’
-            CurrentProduct = Products.买卖配送;
+            CurrentProduct = Products.AcctMetalBuySend;
             // Uses the price display mode already held for this product in the running session;
             // otherwise the default PriceMode is saved to user config and recorded as both the
             // running and the saved mode, so later views of this product find it.
-            if (GlobalValues.RunPriceMode.ContainsKey(Products.买卖配送.ToString()))
+            if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetalBuySend.ToString()))
             {
-                PriceMode = GlobalValues.RunPriceMode[Products.买卖配送.ToString()];  //当前视图的边显价格模式设置为当前品种的价格模式
+                PriceMode = GlobalValues.RunPriceMode[Products.AcctMetalBuySend.ToString()];  //当前视图的边显价格模式设置为当前品种的价格模式
             }
             else
             {
@@ -30,21 +30,21 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                 UserDataUtility.SaveUserDataConfig(UserDataUtility.ACCTMetalBuySendPriceModeKey, PriceMode);
                 // This key was just found missing, but the add-or-update form still avoids a
                 // duplicate-key exception on Add.
-                if (GlobalValues.RunPriceMode.ContainsKey(Products.买卖配送.ToString()))
-                    GlobalValues.RunPriceMode[Products.买卖配送.ToString()] = PriceMode;
+                if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetalBuySend.ToString()))
+                    GlobalValues.RunPriceMode[Products.AcctMetalBuySend.ToString()] = PriceMode;
                 else
-                    GlobalValues.RunPriceMode.Add(Products.买卖配送.ToString(), PriceMode);
-                if (GlobalValues.SavedPriceMode.ContainsKey(Products.买卖配送.ToString()))
-                    GlobalValues.SavedPriceMode[Products.买卖配送.ToString()] = PriceMode;
+                    GlobalValues.RunPriceMode.Add(Products.AcctMetalBuySend.ToString(), PriceMode);
+                if (GlobalValues.SavedPriceMode.ContainsKey(Products.AcctMetalBuySend.ToString()))
+                    GlobalValues.SavedPriceMode[Products.AcctMetalBuySend.ToString()] = PriceMode;
                 else
-                    GlobalValues.SavedPriceMode.Add(Products.买卖配送.ToString(), PriceMode);
+                    GlobalValues.SavedPriceMode.Add(Products.AcctMetalBuySend.ToString(), PriceMode);
             }
 
             //设置价格模式下的边显位置
-            if (GlobalValues.RunPicPricePosition.ContainsKey(Products.买卖配送.ToString()))
+            if (GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctMetalBuySend.ToString()))
             {
                 // Without a stored position, PicPricePosition keeps its existing value.
-                PicPricePosition = GlobalValues.RunPicPricePosition[Products.买卖配送.ToString()];
+                PicPricePosition = GlobalValues.RunPicPricePosition[Products.AcctMetalBuySend.ToString()];
             }
 
             //初始化视图数据

@@ -1,5 +1,4 @@
 using CustomerTradingSystem.AcctMetal.Models;
-using CustomerTradingSystem.AcctMetal.ViewModels.Handlers;
 using CustomerTradingSystem.AcctMetal.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
@@ -17,12 +16,12 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
         public AcctMetalSendBuyViewModel()
         {
             // Runs before the price-mode lookup so the mode keys below are read for this product.
-            CurrentProduct = Products.AcctMetal;
+            CurrentProduct = Products.AcctMetalSendBuy;
 
             // 设置当前产品的运行价格模式
-            if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetal.ToString()))
+            if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetalSendBuy.ToString()))
             {
-                PriceMode = GlobalValues.RunPriceMode[Products.AcctMetal.ToString()];
+                PriceMode = GlobalValues.RunPriceMode[Products.AcctMetalSendBuy.ToString()];
             }
             else
             {
@@ -30,29 +29,29 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                 // run and saved maps, so the next screen for this product finds it under the same
                 // key.
                 UserDataUtility.SaveUserDataConfig(UserDataUtility.ACCTMetalSendBuyPriceModeKey, PriceMode);
-                if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetal.ToString()))
+                if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetalSendBuy.ToString()))
                 {
-                    GlobalValues.RunPriceMode[Products.AcctMetal.ToString()] = PriceMode;
+                    GlobalValues.RunPriceMode[Products.AcctMetalSendBuy.ToString()] = PriceMode;
                 }
                 else
                 {
-                    GlobalValues.RunPriceMode.Add(Products.AcctMetal.ToString(), PriceMode);
+                    GlobalValues.RunPriceMode.Add(Products.AcctMetalSendBuy.ToString(), PriceMode);
                 }
 
-                if (GlobalValues.SavedPriceMode.ContainsKey(Products.AcctMetal.ToString()))
+                if (GlobalValues.SavedPriceMode.ContainsKey(Products.AcctMetalSendBuy.ToString()))
                 {
-                    GlobalValues.SavedPriceMode[Products.AcctMetal.ToString()] = PriceMode;
+                    GlobalValues.SavedPriceMode[Products.AcctMetalSendBuy.ToString()] = PriceMode;
                 }
                 else
                 {
-                    GlobalValues.SavedPriceMode.Add(Products.AcctMetal.ToString(), PriceMode);
+                    GlobalValues.SavedPriceMode.Add(Products.AcctMetalSendBuy.ToString(), PriceMode);
                 }
             }
 
             // 设置当前产品的运行行情显示模式
-            if (GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctMetal.ToString()))
+            if (GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctMetalSendBuy.ToString()))
             {
-                PicPricePosition = GlobalValues.RunPicPricePosition[Products.AcctMetal.ToString()];
+                PicPricePosition = GlobalValues.RunPicPricePosition[Products.AcctMetalSendBuy.ToString()];
             }
 
             // Runs last, once the product, price mode and display position are set.

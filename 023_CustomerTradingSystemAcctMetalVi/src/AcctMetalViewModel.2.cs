@@ -863,10 +863,10 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    // The maximum amount is only considered for product 货解Margin when
-                    // Trade_Orientation is true, or for 解货Margin when it is false.
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                       (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    // The maximum amount is only considered for product AcctMetalBuySend when
+                    // Trade_Orientation is true, or for AcctMetalSendBuy when it is false.
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                       (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         if (StayTrade_SelectedStayType.StayTypeID == "1")
                         {
@@ -917,8 +917,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                      (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                      (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         // The maximum-amount check applies to hold types "2" and "3". The ZS total
                         // is recalculated for any selected type.
@@ -995,8 +995,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                      (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                      (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         // The check applies to hold type "4". The XH total is recalculated with
                         // the incoming value before it is stored.
@@ -1074,8 +1074,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                      (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                      (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         // CF2 shares hold type "4" with XH1, and both drive the same
                         // Trade_MaxTradeAmtVisibility.
@@ -1122,8 +1122,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                       (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                       (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         if (StayTrade_SelectedStayType.StayTypeID == "6")
                         {
@@ -1171,8 +1171,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                       (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                       (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         if (StayTrade_SelectedStayType.StayTypeID == "6")
                         {
@@ -1217,8 +1217,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                       (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                       (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         if (StayTrade_SelectedStayType.StayTypeID == "6")
                         {
@@ -1263,8 +1263,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 if (StayTrade_SelectedStayType != null)
                 {
-                    if ((CurrentProduct == Products.货解Margin && Trade_Orientation) ||
-                       (CurrentProduct == Products.解货Margin && !Trade_Orientation))
+                    if ((CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation) ||
+                       (CurrentProduct == Products.AcctMetalSendBuy && !Trade_Orientation))
                     {
                         if (StayTrade_SelectedStayType.StayTypeID == "6")
                         {

@@ -6,7 +6,6 @@ using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.Views;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.Common.ViewModels.Services;
-using CustomerTradingSystem.Common.ViewModels.ViewInterface;
 using CustomerTradingSystem.AcctMetal.Models;
 using System.ComponentModel;
 using System.Data;
@@ -302,7 +301,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     m_AccountApplyWindow.DataContext = null;
                 }
             };
-            m_AccountApplyWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.AccountExchangeApplyView);
+            m_AccountApplyWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.AcctMetal_SearchAccountApply);
             //以模式对话窗口打开
             m_AccountApplyWindow.ShowDialog();
         }
@@ -699,11 +698,11 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                 }
             }
 
-            if (CurrentProduct == Products.AccountGoldT0Cny)
+            if (CurrentProduct == Products.AcctMetalBuySend)
             {
                 Trade_Orientation = false;
             }
-            else if (CurrentProduct == Products.AccountGoldT0Usd)
+            else if (CurrentProduct == Products.AcctMetalSendBuy)
             {
                 Trade_Orientation = true;
             }
@@ -870,7 +869,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         m_RepealWindow.DataContext = null;
                     }
                 };
-                m_RepealWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.ResProRepealView);
+                m_RepealWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.AcctMetal_RepealConfirm);
                 // The countdown starts before ShowDialog because ShowDialog blocks until the
                 // window closes. Starting it afterwards would begin counting only once the dialog
                 // is gone.

@@ -47,7 +47,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     this.WriteTradeLog("[用户名：" + GlobalValues.LoginedName + "]，确认撤销一笔账户贵金属挂单交易。[挂单编号:" + m_Repeal_CommissionId + "]，交易成功。");
                     this.Pro_Repeal_IsSuccess = true;
                     this.Pro_Repeal_ResultTipMsg = acctMetalRepealResultResponse.TipsMsg;
-                    this.m_RepealWindow.ContentPresenter.Content = this.m_AcctMetalModuleService.ShowView(ViewNames.ACCTMETAL_TRADE_RESULTVIEW);
+                    this.m_RepealWindow.ContentPresenter.Content = this.m_AcctMetalModuleService.ShowView(ViewNames.AcctMetal_RepealResult);
                 }
                 else
                 {
@@ -56,7 +56,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     // The message uses "<br>" as its line break, and a missing code or message
                     // shows as empty text.
                     this.Pro_Repeal_ResultTipMsg = "信息代码：" + acctMetalRepealResultResponse.ErrorCode + "<br>提示信息：" + acctMetalRepealResultResponse.ErrorMsg;
-                    this.m_RepealWindow.ContentPresenter.Content = this.m_AcctMetalModuleService.ShowView(ViewNames.ACCTMETAL_TRADE_RESULTVIEW);
+                    this.m_RepealWindow.ContentPresenter.Content = this.m_AcctMetalModuleService.ShowView(ViewNames.AcctMetal_RepealResult);
                     this.WriteRuntimeLog("调用方法[RepealResult]异常。AcctMetalRepealResultResponse返回TradeFlag不为0。");
                 }
             }

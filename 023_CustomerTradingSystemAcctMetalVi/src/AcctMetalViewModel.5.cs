@@ -208,10 +208,10 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
 
                     /***20110204增加交易数量检查，限买卖方向 交易数量检查目前公用是获取操作，获取后在这儿不用再次获取 **********/
                     double YDDretPrdBlance = GetProAmt(false, Trade_SelectedProductYDD1, 0);
-                    if (CurrentProduct == Products.Discuss)
+                    if (CurrentProduct == Products.AcctMetalBuySend)
                     {
 
-                        // For Discuss buys, the amount is checked against the slot's displayed
+                        // For AcctMetalBuySend buys, the amount is checked against the slot's displayed
                         // maximum tradable amount. The check runs only if both the account balance
                         // and the maximum parse as numbers; Account_Balance must parse, but its
                         // value is not compared.
@@ -304,9 +304,9 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                         double stayTransPrice_maxvalue = GetProAmt(false, Trade_SelectedProductYDD1, 1);
                         bool stayTransMaxEnableYDD = true;
-                        // The exemption applies only to Discuss sells and StandardGold buys, and
+                        // The exemption applies only to AcctMetalBuySend sells and AcctMetalSendBuy buys, and
                         // only when the holding value is known, meaning not -1.
-                        if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                        if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                         {
                             if (!(stayTransPrice_maxvalue == -1))
                             {
@@ -441,7 +441,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         {
                             /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                             bool stayTransMinEnableYDD = true;
-                            if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                            if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                             {
                                 if (!(stayTransPrice_maxvalue == -1))
                                 {
@@ -587,7 +587,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
 
                     /***20110204增加交易数量检查，限买卖方向 交易数量检查目前公用是获取操作，获取后在这儿不用再次获取 **********/
                     double YDDretPrdBlance = GetProAmt(false, Trade_SelectedProductYDD2, 0);
-                    if (CurrentProduct == Products.Discuss)
+                    if (CurrentProduct == Products.AcctMetalBuySend)
                     {
 
                         if (Trade_Orientation)
@@ -674,7 +674,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                         double stayTransPrice_maxvalue = GetProAmt(false, Trade_SelectedProductYDD2, 1);
                         bool stayTransMaxEnableYDD = true;
-                        if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                        if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                         {
                             if (!(stayTransPrice_maxvalue == -1))
                             {
@@ -800,7 +800,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         {
                             /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                             bool stayTransMinEnableYDD = true;
-                            if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                            if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                             {
                                 if (!(stayTransPrice_maxvalue == -1))
                                 {
@@ -935,7 +935,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
 
                     /***20110204增加交易数量检查，限买卖方向 交易数量检查目前公用是获取操作，获取后在这儿不用再次获取 **********/
                     double YDDretPrdBlance = GetProAmt(false, Trade_SelectedProductYDD3, 0);
-                    if (CurrentProduct == Products.Discuss)
+                    if (CurrentProduct == Products.AcctMetalBuySend)
                     {
 
                         if (Trade_Orientation)
@@ -1022,7 +1022,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                         double stayTransPrice_maxvalue = GetProAmt(false, Trade_SelectedProductYDD3, 1);
                         bool stayTransMaxEnableYDD = true;
-                        if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                        if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                         {
                             if (!(stayTransPrice_maxvalue == -1))
                             {
@@ -1147,7 +1147,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         {
                             /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                             bool stayTransMinEnableYDD = true;
-                            if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                            if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                             {
                                 if (!(stayTransPrice_maxvalue == -1))
                                 {
@@ -1281,7 +1281,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     /***20110204增加交易数量检查，限买卖方向 交易数量检查目前公用是获取操作，获取后在这儿不用再次获取 **********/
                     double YDDretPrdBlance = GetProAmt(false, Trade_SelectedProductYDD4, 0);
                     
-                    if (CurrentProduct == Products.Discuss)
+                    if (CurrentProduct == Products.AcctMetalBuySend)
                     {
 
                         if (Trade_Orientation)
@@ -1368,7 +1368,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                         double stayTransPrice_maxvalue = GetProAmt(false, Trade_SelectedProductYDD4, 1);
                         bool stayTransMaxEnableYDD = true;
-                        if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                        if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                         {
                             if (!(stayTransPrice_maxvalue == -1))
                             {
@@ -1492,7 +1492,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         {
                             /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                             bool stayTransMinEnableYDD = true;
-                            if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                            if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                             {
                                 if (!(stayTransPrice_maxvalue == -1))
                                 {
@@ -1740,10 +1740,10 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 return;
                             }
                         }
-                        // For Discuss only, the second loop price may not be lower than the first
+                        // For AcctMetalBuySend only, the second loop price may not be lower than the first
                         // on a buy, and may not be higher than the first on a sell. Equal prices
                         // pass in both directions.
-                        if (CurrentProduct == Products.Discuss)
+                        if (CurrentProduct == Products.AcctMetalBuySend)
                         {
                             if (Trade_Orientation)
                             {
@@ -1985,7 +1985,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
 
                 /*****************20110204增加交易数量检查，限买卖方向增加账户余额比较*****************/
                 double retPrdBlance = GetProAmt(false, 0);
-                if (CurrentProduct == Products.Discuss)
+                if (CurrentProduct == Products.AcctMetalBuySend)
                 {
 
                     if (Trade_Orientation)
@@ -2004,7 +2004,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             double accountBalcnce;
                             if (double.TryParse(Account_Balance.Replace(",", string.Empty), out accountBalcnce))
                             {
-                                // For immediate Discuss buys, the cost is the live price times the
+                                // For immediate AcctMetalBuySend buys, the cost is the live price times the
                                 // amount, compared with the account balance. For example, 400 × 3
                                 // = 1200 fails against a balance of 1000. The price and the
                                 // displayed total are also refreshed as a side effect. Standing
@@ -2138,7 +2138,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                     bool stayTransMaxEnable = true;
                     double stayTransPrice_maxvalue = GetProAmt(false, 1);
-                    if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                    if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                     {
                         if (!(stayTransPrice_maxvalue == -1))
                         {
@@ -2172,7 +2172,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                     Trade_TransAmt = "";
                                     this.Trade_TransAmtFocus = true;
 
-                                    if (CurrentProduct == Products.StandardGold)
+                                    if (CurrentProduct == Products.AcctMetalSendBuy)
                                     {
 
                                     }
@@ -2204,7 +2204,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 {
                                     Trade_TransAmt = "";
                                     this.Trade_TransAmtFocus = true;
-                                    if (CurrentProduct == Products.Discuss)
+                                    if (CurrentProduct == Products.AcctMetalBuySend)
                                     {
 
                                     }
@@ -2235,7 +2235,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 {
                                     Trade_TransAmt = "";
                                     this.Trade_TransAmtFocus = true;
-                                    if (CurrentProduct == Products.StandardGold)
+                                    if (CurrentProduct == Products.AcctMetalSendBuy)
                                     {
 
                                     }
@@ -2266,7 +2266,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 {
                                     Trade_TransAmt = "";
                                     this.Trade_TransAmtFocus = true;
-                                    if (CurrentProduct == Products.Discuss)
+                                    if (CurrentProduct == Products.AcctMetalBuySend)
                                     {
 
                                     }
@@ -2307,7 +2307,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     {
                         /**** 20110204 增加处理客户端未请求前的临时值 给任意交易独立使用并保留*****/
                         bool stayTransMinEnable = true;
-                        if (CurrentProduct == Products.Discuss && Trade_Orientation == false || CurrentProduct == Products.StandardGold && Trade_Orientation == true)
+                        if (CurrentProduct == Products.AcctMetalBuySend && Trade_Orientation == false || CurrentProduct == Products.AcctMetalSendBuy && Trade_Orientation == true)
                         {
                             if (!(stayTransPrice_maxvalue == -1))
                             {
@@ -2497,7 +2497,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             m_TradeWindow.DataContext = null;
                         }
                     };
-                    m_TradeWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.AcctMetalTradeConfirmView1);//默认确认页面为买
+                    m_TradeWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.AcctMetal_TradeConfirm);//默认确认页面为买
                     // The lock timer must start before ShowDialog, because ShowDialog blocks until
                     // the window is closed.
                     InitLockPriceTimer();
@@ -2521,8 +2521,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     resubmitParam.Add("tradePrice", tradePrice.ToString());
 
                     OpenBrowseUrl = resp.ActionPage;
-                    IModuleService m_frameWork = ModuleManager.ModuleDic[ModuleName.CTS_GoldPortalSystem.ToString()];//框架模块对象
-                    m_frameWork.ShowWebBrowserWindow(OpenBrowseUrl, ModuleName.AcctMetalModule.ToString());//不带头 的浏览器window。//方法参数：加载地址，模块名
+                    IModuleService m_frameWork = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];//框架模块对象
+                    m_frameWork.ShowWebBrowserWindow(OpenBrowseUrl, ModuleName.ACCTMETAL.ToString());//不带头 的浏览器window。//方法参数：加载地址，模块名
                 }
                 else//echo以return ""的方式返回
                 {
@@ -2737,10 +2737,10 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             }
                         }
                     }
-                    // A StandardGold one-to-many order is always sent as a sell, whatever
+                    // An AcctMetalSendBuy one-to-many order is always sent as a sell, whatever
                     // direction was chosen. This happens after the direction-dependent checks have
                     // already run.
-                    if (CurrentProduct == Products.StandardGold)
+                    if (CurrentProduct == Products.AcctMetalSendBuy)
                     {
                         oderOrientation = "2";
                     }
@@ -2884,7 +2884,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             m_TradeWindow.DataContext = null;
                         }
                     };
-                    m_TradeWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.AcctMetalTradeConfirmView1);//默认确认页面为买
+                    m_TradeWindow.ContentPresenter.Content = m_AcctMetalModuleService.ShowView(ViewNames.AcctMetal_TradeConfirm);//默认确认页面为买
                     // This flag is set before ShowDialog so that the confirmation view sees it
                     // while the window is open.
                     StayTrade_IsConfirmClick = true;

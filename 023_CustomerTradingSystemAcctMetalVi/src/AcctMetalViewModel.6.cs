@@ -7,15 +7,10 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using CustomerTradingSystem.AcctMetal.Models;
-using CustomerTradingSystem.AcctMetal.Models.MessageEntities;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
-using CustomerTradingSystem.Common.ViewModels.Commands;
-using CustomerTradingSystem.Common.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.Views;
 using CustomerTradingSystem.Common.Views.Views;
-using CustomerTradingSystem.Common.Models.MessageEntities;
-using CustomerTradingSystem.AcctMetal.ViewModels.Popups;
 using System.Timers;
 
 namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
@@ -866,7 +861,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
         public static void SimDrawWatermark(UserControl view)
         {
             ImageBrush backbrush = new ImageBrush();
-            backbrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/res/SimBackground.png"));
+            backbrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/CustomerTradingSystem.Common.Views;component/Resources/Images/Blank.png"));
             backbrush.Stretch = Stretch.Uniform;
             view.Background = backbrush;
         }

@@ -272,7 +272,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
         {
             // "1" means account metal and "2" the other product. The same encoding is used for
             // quote requests.
-            string ProType = (this.CurrentProduct == Products.MetalAccount ? "1" : "2");
+            string ProType = (this.CurrentProduct == Products.AcctMetalBuySend ? "1" : "2");
             string Operate_Type = (this.Trade_Orientation ? "1" : "2");
 
             int productPointDigit = 0;

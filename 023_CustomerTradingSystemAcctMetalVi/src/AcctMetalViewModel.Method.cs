@@ -223,7 +223,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             if (!GlobalValues.TransQuoteDataGetType)//http请求方式取
             {
                 string ProType = "";
-                if (this.CurrentProduct == Products.MetalAccount)
+                if (this.CurrentProduct == Products.AcctMetalBuySend)
                 {
                     ProType = "1";
                 }
@@ -237,7 +237,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             {
                 // In feed mode 0 selects account metal and 1 the other product. The HTTP path uses
                 // "1"/"2" instead.
-                AcctMetalQuoteResp = AcctMetalRequest.AcctMetalQuoteRequestFromQuotas(m_RegProductList, this.CurrentProduct == Products.MetalAccount ? 0 : 1);
+                AcctMetalQuoteResp = AcctMetalRequest.AcctMetalQuoteRequestFromQuotas(m_RegProductList, this.CurrentProduct == Products.AcctMetalBuySend ? 0 : 1);
             }
 
             if (AcctMetalQuoteResp == null)
@@ -521,7 +521,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
 
             this.Trade_SelectedProduct = prd;
 
-            if (this.CurrentProduct == Products.MetalAccount)
+            if (this.CurrentProduct == Products.AcctMetalBuySend)
             {
                 // investAcctStat "2" reverses the default direction, and the two products use
                 // opposite defaults.
@@ -534,7 +534,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                     this.Trade_Orientation = true;
                 }
             }
-            else if (this.CurrentProduct == Products.MetalFutures)
+            else if (this.CurrentProduct == Products.AcctMetalSendBuy)
             {
                 if (AcctMetalValues.investAcctStat == "2")
                 {

@@ -243,7 +243,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             // registered, so both modules must be in ModuleManager.ModuleDic before this view
             // model is initialised.
             m_AcctMetalModuleService = ModuleManager.ModuleDic[ModuleName.ACCTMETAL.ToString()];
-            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TRANSSHELL.ToString()];
+            m_TransShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             IsShowBrowser = false;
             // IsShowBrowser is reset to false before InitAcctMetalInfo runs, so only that call can
             // turn it on; when it does, quote, trade, stay-type and order-type data are never
@@ -374,32 +374,32 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             }
             set
             {
-                // Only silver and gold write the chosen mode into the process-wide
+                // Only the two AcctMetal products write the chosen mode into the process-wide
                 // GlobalValues.RunPriceMode keyed by product name, so the choice survives for
                 // those two products; any other product only updates the local field.
-                if (CurrentProduct == Products.ACCT_SILVER_AG)
+                if (CurrentProduct == Products.AcctMetalBuySend)
                 {
                     // ContainsKey guards the Add, because Dictionary.Add throws ArgumentException
                     // on a duplicate key.
-                    if (GlobalValues.RunPriceMode.ContainsKey(Products.ACCT_SILVER_AG.ToString()))
+                    if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetalBuySend.ToString()))
                     {
-                        GlobalValues.RunPriceMode[Products.ACCT_SILVER_AG.ToString()] = value;
+                        GlobalValues.RunPriceMode[Products.AcctMetalBuySend.ToString()] = value;
                     }
                     else
                     {
-                        GlobalValues.RunPriceMode.Add(Products.ACCT_SILVER_AG.ToString(), value);
+                        GlobalValues.RunPriceMode.Add(Products.AcctMetalBuySend.ToString(), value);
                     }
 
                 }
-                else if (CurrentProduct == Products.ACCT_GOLD_AG)
+                else if (CurrentProduct == Products.AcctMetalSendBuy)
                 {
-                    if (GlobalValues.RunPriceMode.ContainsKey(Products.ACCT_GOLD_AG.ToString()))
+                    if (GlobalValues.RunPriceMode.ContainsKey(Products.AcctMetalSendBuy.ToString()))
                     {
-                        GlobalValues.RunPriceMode[Products.ACCT_GOLD_AG.ToString()] = value;
+                        GlobalValues.RunPriceMode[Products.AcctMetalSendBuy.ToString()] = value;
                     }
                     else
                     {
-                        GlobalValues.RunPriceMode.Add(Products.ACCT_GOLD_AG.ToString(), value);
+                        GlobalValues.RunPriceMode.Add(Products.AcctMetalSendBuy.ToString(), value);
                     }
                 }
                 // Assigning a value always raises PropertyChanged, even when it equals the current
@@ -421,28 +421,28 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             set
             {
                 // Mirrors PriceMode: the chart price position is kept per product in
-                // GlobalValues.RunPicPricePosition, and only for silver and gold.
-                if (CurrentProduct == Products.ACCT_SILVER_AG)
+                // GlobalValues.RunPicPricePosition, and only for the two AcctMetal products.
+                if (CurrentProduct == Products.AcctMetalBuySend)
                 {
-                    if (GlobalValues.RunPicPricePosition.ContainsKey(Products.ACCT_SILVER_AG.ToString()))
+                    if (GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctMetalBuySend.ToString()))
                     {
-                        GlobalValues.RunPicPricePosition[Products.ACCT_SILVER_AG.ToString()] = value;
+                        GlobalValues.RunPicPricePosition[Products.AcctMetalBuySend.ToString()] = value;
                     }
                     else
                     {
-                        GlobalValues.RunPicPricePosition.Add(Products.ACCT_SILVER_AG.ToString(), value);
+                        GlobalValues.RunPicPricePosition.Add(Products.AcctMetalBuySend.ToString(), value);
                     }
 
                 }
-                else if (CurrentProduct == Products.ACCT_GOLD_AG)
+                else if (CurrentProduct == Products.AcctMetalSendBuy)
                 {
-                    if (GlobalValues.RunPicPricePosition.ContainsKey(Products.ACCT_GOLD_AG.ToString()))
+                    if (GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctMetalSendBuy.ToString()))
                     {
-                        GlobalValues.RunPicPricePosition[Products.ACCT_GOLD_AG.ToString()] = value;
+                        GlobalValues.RunPicPricePosition[Products.AcctMetalSendBuy.ToString()] = value;
                     }
                     else
                     {
-                        GlobalValues.RunPicPricePosition.Add(Products.ACCT_GOLD_AG.ToString(), value);
+                        GlobalValues.RunPicPricePosition.Add(Products.AcctMetalSendBuy.ToString(), value);
                     }
                 }
                 m_PicPricePosition = value;
@@ -463,10 +463,9 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
             set
             {
                 m_QuotaZoneHeight = value;
-                // Silver saves under its own user config key and every other product, not just
-                // gold, shares the second key, so layout heights for all non-silver products
-                // overwrite each other.
-                if (CurrentProduct == Products.ACCT_SILVER_AG)
+                // AcctMetalBuySend saves under its own user config key and AcctMetalSendBuy under
+                // the second key.
+                if (CurrentProduct == Products.AcctMetalBuySend)
                 {
                     UserDataUtility.SaveUserDataConfig(UserDataUtility.ACCTMetalBuySendQuotaZoneHeightKey, value);
                 }

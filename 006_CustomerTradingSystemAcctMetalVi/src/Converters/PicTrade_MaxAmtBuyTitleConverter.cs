@@ -26,11 +26,11 @@ namespace CustomerTradingSystem.AcctMetal.Views.Converters
             {
                 // A non-null value that is not a Products value makes this cast throw.
                 var tmpProduct = (Products)value;
-                if (tmpProduct == Products.Buyme)
+                if (tmpProduct == Products.AcctMetalBuySend)
                 {
                     return "可买";
                 }
-                else if (tmpProduct == Products.Sale)
+                else if (tmpProduct == Products.AcctMetalSendBuy)
                 {
                     return "可卖";
                 }

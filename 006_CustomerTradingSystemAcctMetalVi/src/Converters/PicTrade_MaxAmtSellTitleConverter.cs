@@ -15,11 +15,11 @@ namespace CustomerTradingSystem.AcctMetal.Views.Converters
             if (value != null)
             {
                 Products p = (Products)value;
-                if (p == Products.PreciousMetalMachineSales)
+                if (p == Products.AcctMetalSendBuy)
                 {
                     return "可卖";
                 }
-                else if (p == Products.PreciousMetalMachineBuy)
+                else if (p == Products.AcctMetalBuySend)
                 {
                     return "可买";
                 }

@@ -15,16 +15,16 @@ namespace CustomerTradingSystem.AcctMetal.Views.Converters
                 // The cast assumes a non-null value is a Products; any other type throws
                 // InvalidCastException instead of falling back to the opening label.
                 Products selltype = (Products)value;
-                if (selltype == Products.AuTd)
+                if (selltype == Products.AcctMetalBuySend)
                 {
                     return "客户买开";
                 }
-                else if (selltype == Products.AuTdjj)
+                else if (selltype == Products.AcctMetalSendBuy)
                 {
                     return "客户买平";
                 }
             }
-            // Null and every product other than AuTdjj get the opening label.
+            // Null and every product other than AcctMetalSendBuy get the opening label.
             return "客户买开";
         }
 

@@ -16,11 +16,11 @@ namespace CustomerTradingSystem.AcctMetal.Views.Converters
             if (value != null)
             {
                 Products p = (Products)value;
-                if (p == Products.PreciousMetalMachineSales)
+                if (p == Products.AcctMetalSendBuy)
                 {
                     return "1";
                 }
-                else if (p == Products.PreciousMetalMachineBuy)
+                else if (p == Products.AcctMetalBuySend)
                 {
                     return "0";
                 }

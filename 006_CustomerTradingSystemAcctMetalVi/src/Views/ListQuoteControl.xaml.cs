@@ -1,6 +1,7 @@
 using CustomerTradingSystem.AcctMetal.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
+using CustomerTradingSystem.Common.Views.Views;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -49,7 +50,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         {
             if (e.ChangedButton == MouseButton.Left)
             {
-                Microsoft.Windows.Controls.DataGridRow dataGridRow = sender as Microsoft.Windows.Controls.DataGridRow;
+                System.Windows.Controls.DataGridRow dataGridRow = sender as System.Windows.Controls.DataGridRow;
                 CustomerTradingSystem.AcctMetal.Models.Quote quoteP = dataGridRow.Item as CustomerTradingSystem.AcctMetal.Models.Quote;
                 ViewModel.Quote_SelectedProduct = quoteP;
             }
@@ -62,14 +63,14 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         /// </summary>
         private void row_MouseEnter(object sender, RoutedEventArgs e)
         {
-            Microsoft.Windows.Controls.DataGridRow row = sender as Microsoft.Windows.Controls.DataGridRow;
+            System.Windows.Controls.DataGridRow row = sender as System.Windows.Controls.DataGridRow;
             DependencyObject obj = null;
             DependencyObject obj1 = null;
             DependencyObject obj2 = null;
             try
             {
             obj = VisualTreeHelper.GetChild(row, 0);
-            while (!(obj == null || obj.GetType() == typeof(Microsoft.Windows.Controls.DataGridCellsPanel)))
+            while (!(obj == null || obj.GetType() == typeof(System.Windows.Controls.DataGridCellsPanel)))
             {
                 obj = VisualTreeHelper.GetChild(obj, 0);
             }
@@ -113,14 +114,14 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         /// </summary>
         private void row_MouseLeave(object sender, RoutedEventArgs e)
         {
-            Microsoft.Windows.Controls.DataGridRow row = sender as Microsoft.Windows.Controls.DataGridRow;
+            System.Windows.Controls.DataGridRow row = sender as System.Windows.Controls.DataGridRow;
             DependencyObject obj = null;
             DependencyObject obj1 = null;
             DependencyObject obj2 = null;
             try
             {
             obj = VisualTreeHelper.GetChild(row, 0);
-            while (!(obj == null || obj.GetType() == typeof(Microsoft.Windows.Controls.DataGridCellsPanel)))
+            while (!(obj == null || obj.GetType() == typeof(System.Windows.Controls.DataGridCellsPanel)))
             {
                 obj = VisualTreeHelper.GetChild(obj, 0);
             }
@@ -167,19 +168,19 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         private void SellBuyClickHandle(object sender)
         {
             Button button = sender as Button;
-            Microsoft.Windows.Controls.DataGridCell cell = button.TemplatedParent as Microsoft.Windows.Controls.DataGridCell;
+            System.Windows.Controls.DataGridCell cell = button.TemplatedParent as System.Windows.Controls.DataGridCell;
             DependencyObject obj = VisualTreeHelper.GetParent(cell);
-            while (!(obj == null || obj.GetType() == typeof(Microsoft.Windows.Controls.DataGridRow)))
+            while (!(obj == null || obj.GetType() == typeof(System.Windows.Controls.DataGridRow)))
             {
                 obj = VisualTreeHelper.GetParent(obj);
             }
-            if (obj.GetType() != typeof(Microsoft.Windows.Controls.DataGridRow))
+            if (obj.GetType() != typeof(System.Windows.Controls.DataGridRow))
             {
                 CTSMessageBox.Show("暂时不支持带入交易价格，请在交易区手动输入。");
                 WriteRuntimeLog("点击买入价格出错，未找到所在行DataGridRow。");
                 return;
             }
-            Microsoft.Windows.Controls.DataGridRow dataGridRow = obj as Microsoft.Windows.Controls.DataGridRow;
+            System.Windows.Controls.DataGridRow dataGridRow = obj as System.Windows.Controls.DataGridRow;
             CustomerTradingSystem.AcctMetal.Models.Quote quoteP = dataGridRow.Item as CustomerTradingSystem.AcctMetal.Models.Quote;
             ViewModel.Quote_SelectedProduct = quoteP;
         }

@@ -106,35 +106,35 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             // read without a null check.
             ViewModel = this.DataContext as AcctMetalViewModel;
             string str;
-            if (ViewModel.CurrentProduct == Products.PreciousMetalMachineSales)
+            if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
             {
-                if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.PreciousMetalMachineSales.ToString()))
+                if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctMetalSendBuy.ToString()))
                 {
                     str = this.SavePicPricePosition();
                     UserDataUtility.SaveUserDataConfig(UserDataUtility.ACCTMetalBuySendPicPricePositionKey, str);
-                    if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.PreciousMetalMachineSales.ToString()))
+                    if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.AcctMetalSendBuy.ToString()))
                     {
-                        GlobalValues.SavedPicPricePosition[Products.PreciousMetalMachineSales.ToString()] = str;
+                        GlobalValues.SavedPicPricePosition[Products.AcctMetalSendBuy.ToString()] = str;
                     }
                     else
                     {
-                        GlobalValues.SavedPicPricePosition.Add(Products.PreciousMetalMachineSales.ToString(), str);
+                        GlobalValues.SavedPicPricePosition.Add(Products.AcctMetalSendBuy.ToString(), str);
                     }
                 }
             }
-            else if (ViewModel.CurrentProduct == Products.PreciousMetalMachineBuy)
+            else if (ViewModel.CurrentProduct == Products.AcctMetalBuySend)
             {
-                if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.PreciousMetalMachineBuy.ToString()))
+                if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctMetalBuySend.ToString()))
                 {
                     str = this.SavePicPricePosition();
                     UserDataUtility.SaveUserDataConfig(UserDataUtility.ACCTMetalSendBuyPicPricePositionKey, str);
-                    if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.PreciousMetalMachineBuy.ToString()))
+                    if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.AcctMetalBuySend.ToString()))
                     {
-                        GlobalValues.SavedPicPricePosition[Products.PreciousMetalMachineBuy.ToString()] = str;
+                        GlobalValues.SavedPicPricePosition[Products.AcctMetalBuySend.ToString()] = str;
                     }
                     else
                     {
-                        GlobalValues.SavedPicPricePosition.Add(Products.PreciousMetalMachineBuy.ToString(), str);
+                        GlobalValues.SavedPicPricePosition.Add(Products.AcctMetalBuySend.ToString(), str);
                     }
                 }
             }

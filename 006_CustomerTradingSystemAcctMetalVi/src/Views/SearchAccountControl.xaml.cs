@@ -49,9 +49,9 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             // Account data is fetched before Account_MarginAcctNum is read below.
             ViewModel.GetAccountData();
 
-            if (ViewModel.CurrentProduct == Products.Accumulate)
+            if (ViewModel.CurrentProduct == Products.AcctMetalBuySend)
             {
-                // For Accumulate, the four row definitions from index 5 are removed, so the margin
+                // For AcctMetalBuySend, the four row definitions from index 5 are removed, so the margin
                 // account, margin and ratio rows take no space.
                 grid_Account_Balance.Visibility = Visibility.Visible;
                 grid_Account_GuaraBalance.Visibility = Visibility.Collapsed;
@@ -60,7 +60,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 gridAccount.RowDefinitions.RemoveRange(5, 4);
             }
             // 金保理财
-            else if (ViewModel.CurrentProduct == Products.GoldMargin)
+            else if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
             {
                 grid_Account_Balance.Visibility = Visibility.Visible;
                 grid_Account_GuaraBalance.Visibility = Visibility.Visible;
@@ -79,7 +79,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             searchAccount_USDproportion.Visibility = Visibility.Visible;
             tbAccount_USDproportion.Visibility = Visibility.Collapsed;
 
-            if (ViewModel.CurrentProduct == Products.GoldMargin)
+            if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
             {
                 //金保理财
                 //隐藏margin账户保证金查询

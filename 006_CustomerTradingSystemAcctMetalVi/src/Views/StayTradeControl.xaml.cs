@@ -672,7 +672,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 {
                     rbOrientation2.IsChecked = !ViewModel.Trade_Orientation;
                 }
-                if (ViewModel.CurrentProduct == Products.PalladiumMetal)
+                if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
                 {
                     if (ViewModel.Trade_Orientation != true)
                     {
@@ -1011,11 +1011,11 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 }
             }
             
-            // The label reads sell only for palladium or platinum with Trade_Orientation true.
+            // The label reads sell only for either product with Trade_Orientation true.
             // Every other product or direction reads buy.
             if (e.PropertyName == "Trade_Orientation")
             {
-                if ((ViewModel.CurrentProduct == Products.PalladiumMetal && ViewModel.Trade_Orientation == true) || (ViewModel.CurrentProduct == Products.PlatinumMetal && ViewModel.Trade_Orientation == true))
+                if ((ViewModel.CurrentProduct == Products.AcctMetalSendBuy && ViewModel.Trade_Orientation == true) || (ViewModel.CurrentProduct == Products.AcctMetalBuySend && ViewModel.Trade_Orientation == true))
                 {
                     this.PriceNameDir.Text = "卖出";
                 }
@@ -1083,14 +1083,14 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                         Trade_DirectionShow.Text = "首笔挂单交易类型：";
                     }
                     // Type "6" hides the main product picker, average price and amount, because
-                    // the four product slots carry those values. Only palladium swaps in the
+                    // the four product slots carry those values. Only AcctMetalSendBuy swaps in the
                     // multi-product direction row.
                     if (ViewModel.StayTrade_SelectedStayType.StayTypeID == "6")
                     {
                         txt_TradeProductsShow.Visibility = Visibility.Collapsed;
                         txt_TradeAvgPrice.Visibility = Visibility.Collapsed;
                         txt_TransAmt.Visibility = Visibility.Collapsed;
-                        if (ViewModel.CurrentProduct == Products.PalladiumMetal)
+                        if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
                         {
                             TradeDirection.Visibility = Visibility.Collapsed;
                             TradeDirectionYDD.Visibility = Visibility.Visible;
@@ -1280,9 +1280,9 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             cbTradeSecondProduct.SelectedIndex = 0;
             cbTradeThirdProduct.SelectedIndex = 0;
             cbTradeForthProduct.SelectedIndex = 0;
-            // The default direction depends on the metal: platinum starts with Trade_Orientation
+            // The default direction depends on the product: AcctMetalBuySend starts with Trade_Orientation
             // true and every other product starts with false.
-            if (ViewModel.CurrentProduct == Products.PlatinumMetal)
+            if (ViewModel.CurrentProduct == Products.AcctMetalBuySend)
             {
                 this.ViewModel.Trade_Orientation = true;
             }
@@ -1316,9 +1316,9 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
 
             TradeDirection.Visibility = Visibility.Visible;
             TradeDirectionYDD.Visibility = Visibility.Collapsed;
-            // Palladium labels the average price as the opening average and every other metal
+            // AcctMetalSendBuy labels the average price as the opening average and the other product
             // labels it as the buy average. The four slot labels follow the main label.
-            if (ViewModel.CurrentProduct == Products.PalladiumMetal)
+            if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
             {
                 this.TradeAvgPriceShow.Text = "开仓均价：";
                 this.TradeAvgPriceShowYDD1.Text = "开仓均价：";

@@ -1,7 +1,6 @@
 using System;
 using CustomerTradingSystem.AcctMetal.ViewModels.ViewModels;
 using CustomerTradingSystem.AcctMetal.Models;
-using CustomerTradingSystem.Common.ViewModels.Commands;
 using CustomerTradingSystem.Common.ViewModels.Services;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.Views.Views;
@@ -29,7 +28,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
 
             // The shell module service is resolved once here and used later to open the agreement
             // page from the pending-order switch.
-            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransactionShell.ToString()];
+            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
         }
 
         void TradeControl_Unloaded(object sender, System.Windows.RoutedEventArgs e)
@@ -186,7 +185,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 // The left button opens the agreement page and the switch then continues. Cancel
                 // reverts TradeType to live trading, and the PropertyChanged handler re-checks the
                 // live radio button.
-                if (result == CTSMessageBoxResult.Left)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     m_transShellModuleService.OpenWebBrowser(AcctMetalValues.SignAgreementPage);
                 }

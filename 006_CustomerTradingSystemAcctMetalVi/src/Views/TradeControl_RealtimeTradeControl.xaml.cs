@@ -153,7 +153,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                     this.rbOrientation2.IsChecked = !ViewModel.Trade_Orientation;
                 }
 
-                if (ViewModel.CurrentProduct == Products.XH_JinTtan)   // 金条
+                if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)   // 金条
                 {
                     if (ViewModel.Trade_Orientation == false)// 卖出
                     {
@@ -363,9 +363,9 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             //交易方向
             if (isResetTradeOrientation == true)
             {
-                // For PH_JinTtan, investAcctStat "2" defaults to sell and any other state defaults
+                // For AcctMetalBuySend, investAcctStat "2" defaults to sell and any other state defaults
                 // to buy. All other products use the reverse.
-                if (ViewModel.CurrentProduct == Products.PH_JinTtan)
+                if (ViewModel.CurrentProduct == Products.AcctMetalBuySend)
                 {
                     if (AcctMetalValues.investAcctStat == "2")
                     {
@@ -401,9 +401,9 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             ViewModel.isSmallModeResetProduct = true;
 
 
-            // The average-price label reads "开仓均价" only for XH_JinTtan and "买入均价" for every other
+            // The average-price label reads "开仓均价" only for AcctMetalSendBuy and "买入均价" for every other
             // product.
-            if (ViewModel.CurrentProduct == Products.XH_JinTtan)   // 金条
+            if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)   // 金条
             {
                 this.TradeAvgPriceShow.Text = "开仓均价：";
             }

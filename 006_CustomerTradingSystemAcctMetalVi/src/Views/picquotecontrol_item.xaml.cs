@@ -132,7 +132,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 ViewModel.PropertyChanged += AcctMetalViewModel_PropertyChanged;
             }
             tbCashSign.MouseLeftButtonUp += tbCashSign_Click;
-            shellModuleService = ModuleManager.ModuleDic[ModuleName.Shell.ToString()];
+            shellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             gdFull.MouseLeftButtonUp += gdFull_Click;
             // "1" is passed to CheckTradeTime as given; the result drives the closed-market
             // overlay bound to IsUnTradeTime.
@@ -296,7 +296,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         }
         /// <summary>
         /// Picks one of two module-level view models by the quote's product direction; null when
-        /// there is no quote or the direction is neither Buyme nor Sale, so callers that skip the
+        /// there is no quote or the direction is neither AcctMetalBuySend nor AcctMetalSendBuy, so callers that skip the
         /// check can throw.
         /// </summary>
         private AcctMetalViewModel ViewModel
@@ -305,13 +305,13 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             {
                 if (m_Quote != null)
                 {
-                    if (m_Quote.CurrentProduct == Products.Buyme)
+                    if (m_Quote.CurrentProduct == Products.AcctMetalBuySend)
                     {
-                        return ((AcctMetalModuleService)ModuleManager.ModuleDic[ModuleName.AcctMetal.ToString()]).AcctMetalBuySendViewModel;
+                        return ((AcctMetalModuleService)ModuleManager.ModuleDic[ModuleName.ACCTMETAL.ToString()]).AcctMetalBuySendViewModel;
                     }
-                    else if (m_Quote.CurrentProduct == Products.Sale)
+                    else if (m_Quote.CurrentProduct == Products.AcctMetalSendBuy)
                     {
-                        return ((AcctMetalModuleService)ModuleManager.ModuleDic[ModuleName.AcctMetal.ToString()]).AcctMetalSendBuyViewModel;
+                        return ((AcctMetalModuleService)ModuleManager.ModuleDic[ModuleName.ACCTMETAL.ToString()]).AcctMetalSendBuyViewModel;
                     }
                 }
                 return null;
@@ -360,7 +360,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         private void btnBuy_Click(object sender, RoutedEventArgs e)
         {
             //点击“买入”按钮，只有当交易产品合约是买入合约时，才判定风险提示；当交易产品合约是卖出合约时不判定风险提示
-            if (ViewModel.CurrentProduct == Products.Buyme)
+            if (ViewModel.CurrentProduct == Products.AcctMetalBuySend)
             {
                 // Any status other than "0" shows risk tips; a true result from showRiskTips
                 // cancels the click.
@@ -397,7 +397,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         private void btnSell_Click(object sender, RoutedEventArgs e)
         {
             //点击“卖出”按钮，只有当交易产品合约是卖出合约时，才判定风险提示；当交易产品合约是买入合约时不判定风险提示
-            if (ViewModel.CurrentProduct == Products.Sale)
+            if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
             {
                 if (!GlobalValues.RiskStatus.Equals("0"))
                 {
@@ -572,7 +572,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
 
         #region 右键最大金额
         /// <summary>
-        /// Direction comes from the tile's product: Buyme asks for the buy maximum, otherwise the
+        /// Direction comes from the tile's product: AcctMetalBuySend asks for the buy maximum, otherwise the
         /// sell maximum. A null product from the lookup throws on cashSigns.
         /// </summary>
         private void tbTradeMaxBuyAmt_Click(object sender, RoutedEventArgs e)
@@ -613,7 +613,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                         ViewModel.Trade_SelectedProduct = tmpProduct;
                         ViewModel.Trade_CashSign = this.m_Quote.CashSign;
 
-                        if (ViewModel.CurrentProduct == Products.Buyme)
+                        if (ViewModel.CurrentProduct == Products.AcctMetalBuySend)
                         {
                             ViewModel.Trade_Orientation = true;
                         }
@@ -627,7 +627,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                         // products, possibly an updated cash sign copied back below.
                         ViewModel.OnTradeMaxAmt("");
 
-                        if (ViewModel.CurrentProduct == Products.Sale)
+                        if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
                         {
                             this.m_Quote.CashSign = ViewModel.Trade_CashSign;
                         }
@@ -655,7 +655,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                     ViewModel.Trade_SelectedProduct = tmpProduct;
                     ViewModel.Trade_CashSign = this.m_Quote.CashSign;
 
-                    if (ViewModel.CurrentProduct == Products.Sale)
+                    if (ViewModel.CurrentProduct == Products.AcctMetalSendBuy)
                     {
                         ViewModel.Trade_Orientation = true;
                     }
