@@ -51,7 +51,8 @@ namespace CustomerTradingSystem
                 new QuotaShell.Views.Services.QuotaShellModuleService(),
                 new MetalAccrual.Views.Services.MetalAccrualModuleService(),
                 new RealGold.Views.Services.RealGoldModuleService(),
-                new FuturesGold.Views.Services.FuturesGoldModuleService()
+                new FuturesGold.Views.Services.FuturesGoldModuleService(),
+                new AcctMetal.Views.Services.AcctMetalModuleService()
             };
             foreach (IModuleService service in services)
             {
