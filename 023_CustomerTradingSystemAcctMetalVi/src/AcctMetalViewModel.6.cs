@@ -861,7 +861,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
         public static void SimDrawWatermark(UserControl view)
         {
             ImageBrush backbrush = new ImageBrush();
-            backbrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/CustomerTradingSystem.Common.Views;component/Resources/Images/Blank.png"));
+            backbrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/res/SimBackground.png"));
             backbrush.Stretch = Stretch.Uniform;
             view.Background = backbrush;
         }
