@@ -7,10 +7,8 @@ using System.Text.RegularExpressions;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Forex.Models;
-using CustomerTradingSystem.Forex.ViewModels.Services;
 using CustomerTradingSystem.Common.ViewModels.Services;
 using System.Timers;
-using CustomerTradingSystem.Common.Common.Requests;
 using CustomerTradingSystem.Common.Views.Views;
 using System.ComponentModel;
 
@@ -755,6 +753,40 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
         /// <returns></returns>
         private List<ForexAccountBalance> GetAccount_Balance_Handle(bool isShowMessage, ForexAccountResponse forexAccountResponse, bool isShowResult)
         {
+            if (forexAccountResponse == null)
+            {
+                WriteRuntimeLog("调用方法[GetAccount_Balance]异常。forexAccountResponse为null，超时或网络异常。");
+                if (isShowMessage)
+                {
+                    CTSMessageBox.Show(TipMessages.NetError);
+                }
+            }
+            else if (forexAccountResponse.TradeFlag == "0")
+            {
+                List<ForexAccountBalance> accountBalance = forexAccountResponse.Balances;
+                if (accountBalance != null && accountBalance.Count > 0)
+                {
+                    if (isShowResult)
+                    {
+                        // 每个币种一行：币种展示信息：可用资金
+                        List<string> lines = new List<string>();
+                        foreach (ForexAccountBalance b in accountBalance)
+                        {
+                            lines.Add((string.IsNullOrEmpty(b.currTypeDis) ? b.currTypeCN : b.currTypeDis) + "：" + b.usableAmt);
+                        }
+                        CTSMessageBox.Show(string.Join(Environment.NewLine, lines.ToArray()));
+                    }
+                    return accountBalance;
+                }
+            }
+            else
+            {
+                WriteRuntimeLog("调用方法[GetAccount_Balance]异常。forexAccountResponse返回TradeFlag不为0。TradeFlag=" + forexAccountResponse.TradeFlag);
+                if (isShowMessage)
+                {
+                    CTSMessageBox.Show(ForexTipMessages.SearchBalanceError);
+                }
+            }
             return null;
         }
 

@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Forex.Models;
-using CustomerTradingSystem.Forex.ViewModels.Services;
 using CustomerTradingSystem.Common.ViewModels.Services;
 using System.Windows;
-using CustomerTradingSystem.Common.ViewModels.Proxy;
 using CustomerTradingSystem.Common.Models;
-using CustomerTradingSystem.Forex.Models.Proxy;
-using CustomerTradingSystem.Forex.Models.Models;
 using CustomerTradingSystem.Common.Views.Views;
 using System.Text.RegularExpressions;
-using CustomerTradingSystem.Forex.Models.ReadLocal;
 using System.Windows.Threading;
 using System.Windows.Controls;
 
@@ -1071,7 +1066,7 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
                         }
                         Trade_VerifyInputOK = false;
                     };
-                    m_TradeWindow.ContentPresenter.Content = m_ForexModuleService.ShowView(ViewNames.ExchageTradeVeriyRealPrice_View);
+                    m_TradeWindow.ContentPresenter.Content = m_ForexModuleService.ShowView(ViewNames.Forex_VerifyInput);
                     m_TradeWindow.ShowDialog();
                     if (!Trade_VerifyInputOK) return;
                     if (ctrVCode != null)
@@ -1135,7 +1130,7 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
                             m_TradeWindow.DataContext = null;
                         }
                     };
-                    m_TradeWindow.ContentPresenter.Content = m_ForexModuleService.ShowView(ViewNames.ExchageTradeConfirm_View);
+                    m_TradeWindow.ContentPresenter.Content = m_ForexModuleService.ShowView(ViewNames.Forex_TradeConfirm);
                     // The lock timer is started before the modal window opens. Closing the window
                     // stops the timer.
                     InitLockPriceTimer();
@@ -1165,8 +1160,8 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
                     // Flag "10" sends the user to the server's ActionPage in the main module's
                     // browser window, using the parameters collected above.
                     OpenBrowseUrl = forexRealTradeResponse.ActionPage;
-                    IModuleService moduleService = ModuleManager.ModuleDic[ModuleName.Main.ToString()];
-                    moduleService.ShowWebBrowserWindow(OpenBrowseUrl, ModuleName.Forex.ToString());
+                    IModuleService moduleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
+                    moduleService.ShowWebBrowserWindow(OpenBrowseUrl, ModuleName.FOREX.ToString());
                     #endregion
                 }
                 else
@@ -1444,7 +1439,7 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
 
                         }
                     };
-                    m_TradeWindow.ContentPresenter.Content = m_ForexModuleService.ShowView(ViewNames.ExchageTradeConfirm_View);
+                    m_TradeWindow.ContentPresenter.Content = m_ForexModuleService.ShowView(ViewNames.Forex_TradeConfirm);
                     StayTrade_IsConfirmClick = true;
                     m_TradeWindow.ShowDialog();
                     #endregion

@@ -191,7 +191,7 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
         }
         public void OntradeTip()
         {
-            var chargeMoudle = ModuleManager.ModuleDic[ModuleName.Home.ToString()];
+            var chargeMoudle = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
             var tsWindow = chargeMoudle.GetMainWindow();
             if (tsWindow != null)
             {

@@ -5,7 +5,6 @@ using System.Windows;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.ViewModels.Services;
-using CustomerTradingSystem.Common.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.Forex.ViewModels.ViewModels;
 using CustomerTradingSystem.Forex.Views.Views;
@@ -29,7 +28,7 @@ namespace CustomerTradingSystem.Forex.Views.Services
 
         public ForexModuleService()
         {
-            this.DisplayName = ModuleName.Forex.ToString();
+            this.DisplayName = ModuleName.FOREX.ToString();
         }
 
         /// <summary>
@@ -53,12 +52,12 @@ namespace CustomerTradingSystem.Forex.Views.Services
             UserControl userControl = null;
 
             // Looked up on every call, even for cases that never use it, so a missing
-            // CustomerTrading entry in ModuleDic throws before any screen is built.
-            IModuleService forwardModuleService = ModuleManager.ModuleDic[ModuleName.CustomerTrading.ToString()];
+            // TransShellModule entry in ModuleDic throws before any screen is built.
+            IModuleService forwardModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             switch (view)
             {
-                case ViewNames.Forex:
+                case ViewNames.Forex_Trade:
                     // A new view model replaces the field on each Forex request without disposing
                     // the old one; CloseView only releases the latest instance.
                     forexViewModel = new ForexViewModel();
@@ -73,10 +72,10 @@ namespace CustomerTradingSystem.Forex.Views.Services
                     {
                         if (forexViewModel.IsShowBrowser)
                         {
-                            // The browser page comes from the CustomerTrading module, not this
+                            // The browser page comes from the TransShellModule service, not this
                             // one, and the field still holds this view model although no control
                             // is bound to it.
-                            userControl = forwardModuleService.ShowWebBrowser(ViewNames.Title, forexViewModel.OpenBrowseUrl);
+                            userControl = forwardModuleService.ShowWebBrowser(ViewNames.ServerPage, forexViewModel.OpenBrowseUrl);
                         }
                         else
                         {
@@ -95,13 +94,13 @@ namespace CustomerTradingSystem.Forex.Views.Services
                 case ViewNames.Forex_TradeResult:                  // 取引結果画面表示
                     userControl = new TradeControl_Result();
                     break;
-                case ViewNames.Forex_SearchStayRepealConfirm:      // 繰越気配取消確認 
+                case ViewNames.Forex_RepealConfirm:      // 繰越気配取消確認 
                     userControl = new SearchStayControl_RepealConfirm();
                     break;
-                case ViewNames.Forex_SearchStayRepealResult:       // 繰越気配取消結果
+                case ViewNames.Forex_RepealResult:       // 繰越気配取消結果
                     userControl = new SearchStayControl_RepealResult();
                     break;
-                case ViewNames.Forex_VerityInput:                  // パスワード入力画面表示
+                case ViewNames.Forex_VerifyInput:                  // パスワード入力画面表示
                     userControl = new TradeControl_VerifyInput();
                     break;
             }

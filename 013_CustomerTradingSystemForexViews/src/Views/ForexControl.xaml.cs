@@ -62,7 +62,7 @@ namespace CustomerTradingSystem.Forex.Views.Views
             // product is not found below. The wait box never stays open.
             GlobalValues.isQuickTransDone = true;
             // 一键交易页面加载完关闭等待框
-            IModuleService tradeModuleService = ModuleManager.ModuleDic[ModuleName.TradeModule.ToString()];
+            IModuleService tradeModuleService = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
             tradeModuleService.ShowLoading(false);
 
             ForexTradeProduct talbe = null;

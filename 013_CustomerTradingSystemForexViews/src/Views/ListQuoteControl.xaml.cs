@@ -2,17 +2,16 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Microsoft.Windows.Controls;
 using System.Windows.Media;
 using CustomerTradingSystem.Forex.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Forex.Models;
 using CustomerTradingSystem.Common.Views.Views;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridCell = Microsoft.Windows.Controls.DataGridCell;
-using DataGridCellsPanel = Microsoft.Windows.Controls.DataGridCellsPanel;
-using DataGridTemplateColumn = Microsoft.Windows.Controls.DataGridTemplateColumn;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridCell = System.Windows.Controls.DataGridCell;
+using DataGridCellsPanel = System.Windows.Controls.DataGridCellsPanel;
+using DataGridTemplateColumn = System.Windows.Controls.DataGridTemplateColumn;
 
 namespace CustomerTradingSystem.Forex.Views.Views
 {

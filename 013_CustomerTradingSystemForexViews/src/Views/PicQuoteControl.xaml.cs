@@ -154,22 +154,22 @@ namespace CustomerTradingSystem.Forex.Views.Views
             // Subscribed on every load, so a control loaded more than once receives PriceType
             // changes once per load.
             ViewModel.PropertyChanged += new PropertyChangedEventHandler(ViewModel_PropertyChanged);
-            if (ViewModel.CurrentProduct == Common.Models.Products.SpotForex)
+            if (ViewModel.CurrentProduct == Common.Models.Products.Forex)
             {
                 // Runs only for spot forex and only while RunPicPricePosition holds no entry for
                 // it. The starting order is then written both to the user config and to
                 // SavedPicPricePosition, updating the key if present or adding it if not.
-                if (!Common.Models.GlobalValues.RunPicPricePosition.ContainsKey(Common.Models.Products.SpotForex.ToString()))
+                if (!Common.Models.GlobalValues.RunPicPricePosition.ContainsKey(Common.Models.Products.Forex.ToString()))
                 {
                     string savepicvalue = SavePicPricePosition();
                     Common.ViewModels.UserDataUtility.SaveUserDataConfig(Common.ViewModels.UserDataUtility.ForexPicPricePositionKey, savepicvalue);
-                    if (Common.Models.GlobalValues.SavedPicPricePosition.ContainsKey(Common.Models.Products.SpotForex.ToString()))
+                    if (Common.Models.GlobalValues.SavedPicPricePosition.ContainsKey(Common.Models.Products.Forex.ToString()))
                     {
-                        Common.Models.GlobalValues.SavedPicPricePosition[Common.Models.Products.SpotForex.ToString()] = savepicvalue;
+                        Common.Models.GlobalValues.SavedPicPricePosition[Common.Models.Products.Forex.ToString()] = savepicvalue;
                     }
                     else
                     {
-                        Common.Models.GlobalValues.SavedPicPricePosition.Add(Common.Models.Products.SpotForex.ToString(), savepicvalue);
+                        Common.Models.GlobalValues.SavedPicPricePosition.Add(Common.Models.Products.Forex.ToString(), savepicvalue);
                     }
                 }
             }

@@ -14,6 +14,7 @@ using CustomerTradingSystem.Common.Views;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.ViewModels.Services;
+using CustomerTradingSystem.Common.Models;
 
 namespace CustomerTradingSystem.Forex.Views.Views
 {
@@ -128,7 +129,7 @@ namespace CustomerTradingSystem.Forex.Views.Views
             }
             tbCashSign.MouseLeftButtonUp += new MouseButtonEventHandler(tbCashSign_Click);
 
-            shellModuleService = ModuleManager.ModuleDic[ModuleName.ShellModule.ToString()];
+            shellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             gdFull.MouseLeftButtonUp += new MouseButtonEventHandler(gdFull_Click);
             m_Quote.IsUnTradeTime = !ViewModel.CheckTradeTime(m_Quote.TradeTime);
         }
@@ -311,7 +312,7 @@ namespace CustomerTradingSystem.Forex.Views.Views
                 {
                     if (m_Quote.CurrentProduct == Products.Forex)
                     {
-                        ForexModuleService service = ModuleManager.ModuleDic[ModuleName.ForexModule.ToString()] as ForexModuleService;
+                        ForexModuleService service = ModuleManager.ModuleDic[ModuleName.FOREX.ToString()] as ForexModuleService;
                         return service.ForexViewModel;
                     }
                 }

@@ -16,8 +16,8 @@ using CustomerTradingSystem.Forex.Models;
 using CustomerTradingSystem.Forex.ViewModels.ViewModels;
 using CustomerTradingSystem.Forex.ViewModels;
 
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridTextColumn = Microsoft.Windows.Controls.DataGridTextColumn;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridTextColumn = System.Windows.Controls.DataGridTextColumn;
 
 namespace CustomerTradingSystem.Forex.Views.Views
 {
@@ -398,16 +398,16 @@ namespace CustomerTradingSystem.Forex.Views.Views
                     {
                         double WidthBuf1 = dgStay.Columns[i].Width.DisplayValue;
                         double WidthBuf3 = WidthBuf1;
-                        dgStay.Columns[i].Width = new Microsoft.Windows.Controls.DataGridLength(0, Microsoft.Windows.Controls.DataGridLengthUnitType.SizeToCells);
+                        dgStay.Columns[i].Width = new System.Windows.Controls.DataGridLength(0, System.Windows.Controls.DataGridLengthUnitType.SizeToCells);
                         double WidthBuf2 = dgStay.Columns[i].Width.DisplayValue;
                         if (WidthBuf3 < WidthBuf2)
                             WidthBuf3 = WidthBuf2;
 
-                        dgStay.Columns[i].Width = new Microsoft.Windows.Controls.DataGridLength(0, Microsoft.Windows.Controls.DataGridLengthUnitType.SizeToHeader);
+                        dgStay.Columns[i].Width = new System.Windows.Controls.DataGridLength(0, System.Windows.Controls.DataGridLengthUnitType.SizeToHeader);
                         double WidthBuf4 = dgStay.Columns[i].Width.DisplayValue;
                         if (WidthBuf3 < WidthBuf4)
                             WidthBuf3 = WidthBuf4;
-                        dgStay.Columns[i].Width = new Microsoft.Windows.Controls.DataGridLength(0, Microsoft.Windows.Controls.DataGridLengthUnitType.Auto);
+                        dgStay.Columns[i].Width = new System.Windows.Controls.DataGridLength(0, System.Windows.Controls.DataGridLengthUnitType.Auto);
                         double WidthBuf5 = dgStay.Columns[i].Width.DisplayValue;
                         if (WidthBuf3 < WidthBuf5)
                             WidthBuf3 = WidthBuf5;

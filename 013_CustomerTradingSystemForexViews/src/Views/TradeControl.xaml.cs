@@ -28,7 +28,7 @@ namespace CustomerTradingSystem.Forex.Views.Views
             this.Unloaded += new RoutedEventHandler(TradeControl_Unloaded);
             // The indexer throws KeyNotFoundException if the TransShell module is not registered
             // before this control is constructed.
-            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShell.ToString()];
+            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
         }
 
         /// <summary>
