@@ -52,7 +52,8 @@ namespace CustomerTradingSystem
                 new MetalAccrual.Views.Services.MetalAccrualModuleService(),
                 new RealGold.Views.Services.RealGoldModuleService(),
                 new FuturesGold.Views.Services.FuturesGoldModuleService(),
-                new AcctMetal.Views.Services.AcctMetalModuleService()
+                new AcctMetal.Views.Services.AcctMetalModuleService(),
+                new Forex.Views.Services.ForexModuleService()
             };
             foreach (IModuleService service in services)
             {
