@@ -12,7 +12,7 @@ using CustomerTradingSystem.AcctOT.Models;
 namespace CustomerTradingSystem.AcctOT.Views.Converters
 {
     /// <summary>
-    /// Maps a product to a column string: GoldT gives "1", Future gives "0", and any other or null
+    /// Maps a product to a column string: AcctOTBuySend gives "1", AcctOTSendBuy gives "0", and any other or null
     /// value gives "1". ConvertBack always returns "1".
     /// </summary>
     public class PicTrade_OrientationSendColumnConverter : System.Windows.Data.IValueConverter
@@ -24,11 +24,11 @@ namespace CustomerTradingSystem.AcctOT.Views.Converters
                 // This is an unboxing cast, so a non-null value that is not a Products throws
                 // InvalidCastException.
                 Products product = (Products)value;
-                if (product == Products.GoldT)
+                if (product == Products.AcctOTBuySend)
                 {
                     return "1";
                 }
-                else if (product == Products.Future)
+                else if (product == Products.AcctOTSendBuy)
                 {
                     return "0";
                 }
@@ -159,7 +159,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Converters
     }
 
     /// <summary>
-    /// GoldT and unknown or null products get "买入开仓"; Future gets "买入平仓".
+    /// AcctOTBuySend and unknown or null products get "买入开仓"; AcctOTSendBuy gets "买入平仓".
     /// </summary>
     public class TradeOrientationBuyTitleConverter : System.Windows.Data.IValueConverter
     {
@@ -168,11 +168,11 @@ namespace CustomerTradingSystem.AcctOT.Views.Converters
             if (value != null)
             {
                 Products product = (Products)value;
-                if (product == Products.GoldT)
+                if (product == Products.AcctOTBuySend)
                 {
                     return "买入开仓";
                 }
-                else if (product == Products.Future)
+                else if (product == Products.AcctOTSendBuy)
                 {
                     return "买入平仓";
                 }

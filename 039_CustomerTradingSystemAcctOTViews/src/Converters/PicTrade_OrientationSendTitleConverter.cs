@@ -14,17 +14,17 @@ namespace CustomerTradingSystem.AcctOT.Views.Converters
                 // A non-null value that is not a Products throws an InvalidCastException here.
                 Products products = (Products)value;
 
-                if (products == Products.Flat)
+                if (products == Products.AcctOTBuySend)
                 {
                     return "客户卖平";
                 }
-                if (products == Products.Open)
+                if (products == Products.AcctOTSendBuy)
                 {
                     return "客户卖开";
                 }
             }
-            // Null and any Products value other than Flat or Open fall back to the same title as
-            // Flat.
+            // Null and any Products value other than AcctOTBuySend or AcctOTSendBuy fall back to the same
+            // title as AcctOTBuySend.
             return "客户卖平";
         }
 

@@ -100,11 +100,11 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                 ViewModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(AcctOTViewModel_PropertyChanged);
             }
 
-            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.SHELLMODULE.ToString()];
+            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             gdFull.MouseLeftButtonUp += new System.Windows.Input.MouseButtonEventHandler(gdFull_Click);
             // ViewModel is dereferenced without a check, so the quote's CurrentProduct must be
-            // SHENG or SONG by the time the tile loads.
+            // AcctOTBuySend or AcctOTSendBuy by the time the tile loads.
             m_Quote.IsUnTradeTime = !ViewModel.CheckTradeTime(m_Quote.TradeTime);
 
             //查额度控制添加默认值
@@ -248,7 +248,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
 
         /// <summary>
         /// Resolved on every access from m_Quote.CurrentProduct. It is null when there is no quote
-        /// or the product is neither SHENG nor SONG. It can change when a combo replaces m_Quote.
+        /// or the product is neither AcctOTBuySend nor AcctOTSendBuy. It can change when a combo replaces m_Quote.
         /// </summary>
         AcctOTViewModel ViewModel
         {
@@ -256,13 +256,13 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             {
                 if (m_Quote != null)
                 {
-                    if (m_Quote.CurrentProduct == Products.SHENG)
+                    if (m_Quote.CurrentProduct == Products.AcctOTBuySend)
                     {
-                        return ((AcctOTModuleService)ModuleManager.ModuleDic[ModuleName.ACCTOTMODULE.ToString()]).AcctOTBuySendViewModel;
+                        return ((AcctOTModuleService)ModuleManager.ModuleDic[ModuleName.ACCTOT.ToString()]).AcctOTBuySendViewModel;
                     }
-                    else if (m_Quote.CurrentProduct == Products.SONG)
+                    else if (m_Quote.CurrentProduct == Products.AcctOTSendBuy)
                     {
-                        return ((AcctOTModuleService)ModuleManager.ModuleDic[ModuleName.ACCTOTMODULE.ToString()]).AcctOTSendBuyViewModel;
+                        return ((AcctOTModuleService)ModuleManager.ModuleDic[ModuleName.ACCTOT.ToString()]).AcctOTSendBuyViewModel;
                     }
                     else
                     {
@@ -325,10 +325,10 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
         /// </summary>
         private void btnBuy_Click(object sender, RoutedEventArgs e)
         {
-            if (ViewModel.CurrentProduct == Products.SHENG && AcctOTValues.OpenAcctFlag == "1")
+            if (ViewModel.CurrentProduct == Products.AcctOTBuySend && AcctOTValues.OpenAcctFlag == "1")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show(string.Empty, AcctOTValues.OpenAcctFlagTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Confirm)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     // Small windows are closed first, then the main shell is shown and brought to
                     // the front, and only then is the account-opening page opened in it.
@@ -351,10 +351,10 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
         /// </summary>
         private void btnSell_Click(object sender, RoutedEventArgs e)
         {
-            if (ViewModel.CurrentProduct == Products.SONG && AcctOTValues.OpenAcctFlag == "1")
+            if (ViewModel.CurrentProduct == Products.AcctOTSendBuy && AcctOTValues.OpenAcctFlag == "1")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show(string.Empty, AcctOTValues.OpenAcctFlagTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Confirm)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     CommonViewModel.TransCloseSmallWindowBroadcast();
                     Window shellWindow = m_transShellModuleService.GetMainWindow();
@@ -420,7 +420,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             if (AcctOTValues.OpenAcctFlag == "1")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show(string.Empty, AcctOTValues.OpenAcctFlagTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Confirm)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     CommonViewModel.TransCloseSmallWindowBroadcast();
                     Window shellWindow = m_transShellModuleService.GetMainWindow();
@@ -437,7 +437,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             if (!ViewModel.isSmallWindowMode && ViewModel.Trade_SelectedProduct.ISGas == "1" && AcctOTValues.GasOpenTips != "0")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show(string.Empty, AcctOTValues.GasOpenTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Confirm)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     ViewModel.StayTrade_IsConfirmClick = true;
                     m_transShellModuleService.OpenWebBrowser(AcctOTValues.GasOpenPath);
@@ -514,7 +514,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             if (AcctOTValues.OpenAcctFlag == "1")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show(string.Empty, AcctOTValues.OpenAcctFlagTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Confirm)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     CommonViewModel.TransCloseSmallWindowBroadcast();
                     Window shellWindow = m_transShellModuleService.GetMainWindow();
@@ -531,7 +531,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                 AcctOTTradeProduct product = ViewModel.GetAcctOTProductFromID(m_Quote.productID);
                 ViewModel.Trade_SelectedProduct = product;
                 ViewModel.Trade_CashSign = m_Quote.CashSign;
-                if (ViewModel.CurrentProduct == Products.SHENG)
+                if (ViewModel.CurrentProduct == Products.AcctOTBuySend)
                 {
                     ViewModel.Trade_Orientation = true;
                 }
@@ -545,9 +545,9 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                 //最大交易
                 ViewModel.OnTradeMaxAmt();
 
-                // Only for SONG is the cash sign copied back from the view model after the
+                // Only for AcctOTSendBuy is the cash sign copied back from the view model after the
                 // max-amount call. The sell-side handler does not copy it.
-                if (ViewModel.CurrentProduct == Products.SONG)
+                if (ViewModel.CurrentProduct == Products.AcctOTSendBuy)
                 {
                     m_Quote.CashSign = ViewModel.Trade_CashSign;//更新item
                 }
@@ -567,9 +567,9 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                 AcctOTTradeProduct product = ViewModel.GetAcctOTProductFromID(m_Quote.productID);
                 ViewModel.Trade_SelectedProduct = product;
                 ViewModel.Trade_CashSign = m_Quote.CashSign;
-                // Orientation is the mirror of the buy-max handler: true for SONG, false
+                // Orientation is the mirror of the buy-max handler: true for AcctOTSendBuy, false
                 // otherwise.
-                if (ViewModel.CurrentProduct == Products.SONG)
+                if (ViewModel.CurrentProduct == Products.AcctOTSendBuy)
                 {
                     ViewModel.Trade_Orientation = true;
                 }

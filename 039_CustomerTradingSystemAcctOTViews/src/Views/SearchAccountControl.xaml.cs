@@ -54,7 +54,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             ViewModel.GetAccountData();
 
             //非期权显示持仓保证金
-            if (ViewModel.CurrentProduct == Products.GoldT)
+            if (ViewModel.CurrentProduct == Products.AcctOTBuySend)
             {
                 this.grid_Account_Balance.Visibility = System.Windows.Visibility.Visible;
                 this.grid_Account_GuaraBalance.Visibility = System.Windows.Visibility.Collapsed;
@@ -64,7 +64,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                 // row (row 3).
                 this.gridAccount.RowDefinitions.RemoveRange(4, 4);
             }
-            else if (ViewModel.CurrentProduct == Products.Future)
+            else if (ViewModel.CurrentProduct == Products.AcctOTSendBuy)
             {
                 this.grid_Account_Balance.Visibility = System.Windows.Visibility.Visible;
                 this.grid_Account_GuaraBalance.Visibility = System.Windows.Visibility.Visible;
@@ -82,7 +82,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             this.searchAccount_USDproportion.Visibility = System.Windows.Visibility.Visible;
             this.tbAccount_USDproportion.Visibility = System.Windows.Visibility.Collapsed;
 
-            if (ViewModel.CurrentProduct == Products.Future)
+            if (ViewModel.CurrentProduct == Products.AcctOTSendBuy)
             {
                 //保证金子账号
                 if (!string.IsNullOrEmpty(ViewModel.Account_MarginAcctNum))

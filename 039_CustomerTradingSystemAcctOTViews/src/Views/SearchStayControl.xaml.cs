@@ -2,7 +2,6 @@ using CustomerTradingSystem.AcctOT.Models;
 using CustomerTradingSystem.AcctOT.ViewModels;
 using CustomerTradingSystem.AcctOT.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.Views.Views;
-using Microsoft.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,10 +9,10 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridTextColumn = Microsoft.Windows.Controls.DataGridTextColumn;
-using DataGridLength = Microsoft.Windows.Controls.DataGridLength;
-using DataGridLengthUnitType = Microsoft.Windows.Controls.DataGridLengthUnitType;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridTextColumn = System.Windows.Controls.DataGridTextColumn;
+using DataGridLength = System.Windows.Controls.DataGridLength;
+using DataGridLengthUnitType = System.Windows.Controls.DataGridLengthUnitType;
 
 namespace CustomerTradingSystem.AcctOT.Views.Views
 {

@@ -53,7 +53,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
 
             // The shell service is looked up by name, so that entry has to be registered before
             // this control loads.
-            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModuleService.ToString()];
+            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             // Small-window mode always forces immediate trading. Otherwise the control takes the
             // mode stored for the trade region.
@@ -156,7 +156,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             if (AcctOTValues.OpenAcctFlag == "1")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show("", AcctOTValues.OpenAcctFlagTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Yes)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     m_transShellModuleService.OpenWebBrowser(AcctOTValues.OpenAcctFlagPath);
                 }

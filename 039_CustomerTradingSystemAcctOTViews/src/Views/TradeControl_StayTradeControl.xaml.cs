@@ -37,7 +37,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             this.Unloaded += new RoutedEventHandler(TradeControl_StayTradeControl_Unloaded);
             // The trading shell module must already be registered under this name when either
             // constructor runs.
-            this.m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TradingShellModule.ToString()];
+            this.m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
         }
 
         public TradeControl_StayTradeControl(Boolean isPicTrade)
@@ -50,7 +50,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
 
             this.Loaded += new RoutedEventHandler(TradeControl_StayTradeControl_Loaded);
             this.Unloaded += new RoutedEventHandler(TradeControl_StayTradeControl_Unloaded);
-            this.m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TradingShellModule.ToString()];
+            this.m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
         private void rbOrientation1_Checked(object sender, RoutedEventArgs e)
         {
             // Picking this side also re-decides the quota bubble. For this side it can show only
-            // when CurrentProduct is Geh1m5, Silver_TD or Silver_RMBTD; for any other product it
+            // when CurrentProduct is AcctOTBuySend; for any other product it
             // is hidden.
             if (!ViewModel.Trade_Orientation)
             {
@@ -229,9 +229,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             if (AcctOTValues.QueryLimitSwitch == "001")
             {
                 // 配置额度查询气泡
-                if (ViewModel.CurrentProduct == Products.Geh1m5
-                    || ViewModel.CurrentProduct == Products.Silver_TD
-                    || ViewModel.CurrentProduct == Products.Silver_RMBTD)
+                if (ViewModel.CurrentProduct == Products.AcctOTBuySend)
                 {
                     if (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true)
                     {
@@ -279,8 +277,8 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
         /// <param name="e"></param>
         private void rbOrientation2_Checked(object sender, RoutedEventArgs e)
         {
-            // This is the other side of the pair. Here the bubble can show only for XAU_TD, Gek1m5
-            // or XAG_RMBTD, which is a different set of products from rbOrientation1.
+            // This is the other side of the pair. Here the bubble can show only for AcctOTSendBuy,
+            // the other product from rbOrientation1.
             if (ViewModel.Trade_Orientation)
             {
                 ViewModel.Trade_Orientation = false;
@@ -289,9 +287,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             if (AcctOTValues.QueryLimitSwitch == "001")
             {
                 // 配置额度查询气泡
-                if (ViewModel.CurrentProduct == Products.XAU_TD
-                    || ViewModel.CurrentProduct == Products.Gek1m5
-                    || ViewModel.CurrentProduct == Products.XAG_RMBTD)
+                if (ViewModel.CurrentProduct == Products.AcctOTSendBuy)
                 {
                     if (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true)
                     {
@@ -385,9 +381,9 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                     rbOrientation2.IsChecked = !ViewModel.Trade_Orientation;
                 }
 
-                // Both branches clear the tooltip, so for XAU_TD the direction makes no
+                // Both branches clear the tooltip, so for AcctOTSendBuy the direction makes no
                 // difference.
-                if (this.ViewModel.CurrentProduct == Products.XAU_TD)
+                if (this.ViewModel.CurrentProduct == Products.AcctOTSendBuy)
                 {
                     if (ViewModel.Trade_Orientation == false)
                     {
@@ -569,7 +565,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             this.ViewModel.Trade_StayTransPrice_ZS = "";
 
             //默认买入
-            if (this.ViewModel.CurrentProduct == Products.Geh1m5)
+            if (this.ViewModel.CurrentProduct == Products.AcctOTBuySend)
             {
                 this.ViewModel.Trade_Orientation = true;
             }
