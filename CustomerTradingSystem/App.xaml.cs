@@ -53,7 +53,8 @@ namespace CustomerTradingSystem
                 new RealGold.Views.Services.RealGoldModuleService(),
                 new FuturesGold.Views.Services.FuturesGoldModuleService(),
                 new AcctMetal.Views.Services.AcctMetalModuleService(),
-                new Forex.Views.Services.ForexModuleService()
+                new Forex.Views.Services.ForexModuleService(),
+                new AcctOT.Views.Services.AcctOTModuleService()
             };
             foreach (IModuleService service in services)
             {
