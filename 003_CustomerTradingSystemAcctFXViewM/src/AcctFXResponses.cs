@@ -467,30 +467,10 @@ namespace CustomerTradingSystem.AcctFX.ViewModels
     }
 
     /// <summary>
-    /// 在线交易长行情数据
+    /// 在线交易长行情数据：Common.ViewModels.AcctFXTradeLongResponse 的字段之外，本模块另读的字段
     /// </summary>
-    public class AcctFXTradeLongResponse
+    public class AcctFXTradeLongResponse : CustomerTradingSystem.Common.ViewModels.AcctFXTradeLongResponse
     {
-        /// <summary>
-        /// 交易返回标志
-        /// </summary>
-        public string TradeFlag { get; set; }
-
-        /// <summary>
-        /// 错误码
-        /// </summary>
-        public string ErrorCode { get; set; }
-
-        /// <summary>
-        /// 错误信息
-        /// </summary>
-        public string ErrorMsg { get; set; }
-
-        /// <summary>
-        /// 跳转
-        /// </summary>
-        public string ActionPage { get; set; }
-
         /// <summary>
         /// 杠杆倍数开关
         /// </summary>
@@ -502,134 +482,14 @@ namespace CustomerTradingSystem.AcctFX.ViewModels
         public string QueryLimitPage { get; set; }
 
         /// <summary>
-        /// 默认持外汇产品跳转地址
-        /// </summary>
-        public string MyProPage { get; set; }
-
-        /// <summary>
-        /// 账户资金页面
-        /// </summary>
-        public string MyAcctInfo { get; set; }
-
-        /// <summary>
         /// 双账户账户资金
         /// </summary>
         public string MyAcctInfoDw { get; set; }
 
         /// <summary>
-        /// 交易标准计算价位页面
-        /// </summary>
-        public string CountPricePath { get; set; }
-
-        /// <summary>
-        /// 设为默认页面
-        /// </summary>
-        public string MakeDefaultPath { get; set; }
-
-        /// <summary>
-        /// 实时交易页面
-        /// </summary>
-        public string immTran { get; set; }
-
-        /// <summary>
-        /// 即时交易页面
-        /// </summary>
-        public string comTran { get; set; }
-
-        /// <summary>
-        /// Kept as a string, as are all amounts here, so parsing and rounding are left to whoever
-        /// reads it.
-        /// </summary>
-        public string acctFxSMSfeeAmount { get; set; }
-        /// <summary>
-        /// 费用名称
-        /// </summary>
-        public string FeeName { get; set; }
-
-        /// <summary>
-        /// 手机号
-        /// </summary>
-        public string mobileNum { get; set; }
-
-        /// <summary>
-        /// 储蓄卡账户（日文）
-        /// </summary>
-        public string AcctFxCardAcctNo { get; set; }
-
-        /// <summary>
-        /// 储蓄卡账户（日文）
-        /// </summary>
-        public string AcctFxAcctNo { get; set; }
-
-        /// <summary>
         /// 保证金专用账户(日文)
         /// </summary>
         public string AcctFxMarginNo { get; set; }
-
-        /// <summary>
-        /// 开户日期
-        /// </summary>
-        public string AcctFxOpenDate { get; set; }
-
-        /// <summary>
-        /// 是否黑名单，是为1，否为0
-        /// </summary>
-        public string isAcctFxBlacklist { get; set; }
-
-        /// <summary>
-        /// 是否显示我的外汇产品
-        /// </summary>
-        public string MyProActive { get; set; }
-
-        /// <summary>
-        /// 是否显示我的外汇已委托产品
-        /// </summary>
-        public string MyResProActive { get; set; }
-
-        /// <summary>
-        /// 是否显示外汇产品限价委托撤销
-        /// </summary>
-        public string MyRepealActive { get; set; }
-
-        /// <summary>
-        /// 我的委托页面
-        /// </summary>
-        public string QueryResPage { get; set; }
-
-        /// <summary>
-        /// 限价委托页面
-        /// </summary>
-        public string RepealPage { get; set; }
-
-        /// <summary>
-        /// 标价时间
-        /// </summary>
-        public string refreshTime { get; set; }
-
-        /// <summary>
-        /// 交易日期
-        /// </summary>
-        public string TradeDate { get; set; }
-
-        /// <summary>
-        /// 提示信息
-        /// </summary>
-        public string acctFXTradeTimeErrorMsg { get; set; }
-
-        /// <summary>
-        /// 买入单位
-        /// </summary>
-        public string AcctFXUnit { get; set; }
-
-        /// <summary>
-        /// 外汇委托类型
-        /// </summary>
-        public string ComAllType { get; set; }
-
-        /// <summary>
-        /// 外汇委托有效时间
-        /// </summary>
-        public string AllEntrustTime { get; set; }
 
         /// <summary>
         /// 能否交易Flag

@@ -1,6 +1,4 @@
 using CustomerTradingSystem.AcctFX.Models;
-using CustomerTradingSystem.AcctFX.ViewModels.INotify;
-using CustomerTradingSystem.AcctFX.ViewModels.Services;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.ViewModels.Services;

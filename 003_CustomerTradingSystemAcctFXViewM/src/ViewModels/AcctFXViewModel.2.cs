@@ -5,11 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using AxInterop.INPUTCONTROLLib;
+using AxINPUTCONTROLLib;
 using CustomerTradingSystem.Common.Models;
-using CustomerTradingSystem.Common.Models.Modules;
 using CustomerTradingSystem.Common.ViewModels;
-using CustomerTradingSystem.Common.ViewModels.Modules;
 using CustomerTradingSystem.Common.Views;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.AcctFX.Models;
@@ -107,7 +105,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
                     // It runs whenever the confirmation window closes, whether the user closes it
                     // or the timeout does.
                     m_TradeWindow.CloseEvent += _TradeOverTimeHandler;
-                    m_TradeWindow.ContentPresenter.Content = m_AcctFXModuleService.ShowView(ViewNames.AcctFX_RealTradeConfirm);
+                    m_TradeWindow.ContentPresenter.Content = m_AcctFXModuleService.ShowView(ViewNames.AcctFX_TradeConfirm);
                     // The countdown starts before ShowDialog because ShowDialog blocks until the
                     // window closes. Starting it afterwards would mean it only ran once the window
                     // was already gone.
@@ -227,7 +225,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
                     {
                         // This assumes m_TradeWindow is the confirmation window that is still
                         // open. TradeResult is only meaningful while that window is showing.
-                        m_TradeWindow.ContentPresenter.Content = m_AcctFXModuleService.ShowView(ViewNames.AcctFX_HtmlResult);
+                        m_TradeWindow.ContentPresenter.Content = m_AcctFXModuleService.ShowView(ViewNames.AcctFX_TradeFavourableResult);
 
                     }
                     else

@@ -83,9 +83,9 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
                     // is made with only the main window up.
                     CommonViewModel.CloseCTSWindowsBroadcast();
                     CTSMessageBoxResult ret = CTSMessageBox.ShowWithoutTitle("尊敬的客户:" + Environment.NewLine + "       由于您的风险测评已过期或测评结果不满足产品交易要求，无法进行开仓交易，但仍可进行平仓交易。您可以点击下方确定按钮重新进行风险测评，测评结果符合现行交易规则要求则可恢复开仓交易。如点击取消或关闭提示窗，将不重新进行风险测评，您的平仓操作不受影响。", "确定", "取消", true, true);
-                    // Left is the first button, "确定". Only that opens the risk test page;
+                    // OK is the first button, "确定". Only that opens the risk test page;
                     // cancelling or closing the box still returns true.
-                    if (ret == CTSMessageBoxResult.Left)
+                    if (ret == CTSMessageBoxResult.OK)
                     {
                         m_TransShellModuleService.OpenWebBrowser(AcctFXValues.RiskTestPage);
                     }
@@ -110,7 +110,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
                 // Same flow as status "2", but shown whatever the stored risk status is, and the
                 // text has no greeting line.
                 CTSMessageBoxResult ret = CTSMessageBox.ShowWithoutTitle("       由于您挂单订立的有效期超过了风险测评结果有效期，此笔挂单订立不成功。您可以点击下方确定按钮重新进行风险测评，测评结果符合现行交易规则要求则可继续订立开仓挂单。如点击取消或关闭提示窗，将不重新进行风险测评，您的平仓挂单操作不受影响。", "确定", "取消", true, true);
-                if (ret == CTSMessageBoxResult.Left)
+                if (ret == CTSMessageBoxResult.OK)
                 {
                     m_TransShellModuleService.OpenWebBrowser(AcctFXValues.RiskTestPage);
                 }
@@ -134,7 +134,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
                 // Same text as status "2", but unlike that branch it does not depend on the stored
                 // risk status.
                 CTSMessageBoxResult ret = CTSMessageBox.ShowWithoutTitle("尊敬的客户:" + Environment.NewLine + "       由于您的风险测评已过期或测评结果不满足产品交易要求，无法进行开仓交易，但仍可进行平仓交易。您可以点击下方确定按钮重新进行风险测评，测评结果符合现行交易规则要求则可恢复开仓交易。如点击取消或关闭提示窗，将不重新进行风险测评，您的平仓操作不受影响。", "确定", "取消", true, true);
-                if (ret == CTSMessageBoxResult.Left)
+                if (ret == CTSMessageBoxResult.OK)
                 {
                     m_TransShellModuleService.OpenWebBrowser(AcctFXValues.RiskTestPage);
                 }

@@ -476,8 +476,9 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
         /// </summary>
         public void OnFavourableTradePrice(object param)
         {
-            // Precious metals are sent as trader status "1" and every other product as "2".
-            string traderStatus = this.CurrentProduct == Products.FXPreciousMetal ? "1" : "2";
+            // The buy/sell product (AcctFXBuySend) is sent as trader status "1" and the two-way
+            // product as "2".
+            string traderStatus = this.CurrentProduct == Products.AcctFXBuySend ? "1" : "2";
             // Trade_Orientation true maps to transaction type "1", false to "2".
             string tranType = this.Trade_Orientation ? "1" : "2";
 
@@ -608,7 +609,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
         /// </summary>
         public void OntradeTip()
         {
-            IModuleService mkmodule = ModuleManager.ModuleDic[ModuleName.AcctFXModule.ToString()];
+            IModuleService mkmodule = ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()];
             Window w = mkmodule.GetMainWindow();
             if (w != null)
             {
@@ -842,7 +843,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
         /// </summary>
         public virtual void OnResPro_More()
         {
-            PoductMenuPage _ResPro_MorePage = this.ResPro_MorePage;
+            string _ResPro_MorePage = this.ResPro_MorePage;
             m_TransShellModuleService.OpenPoductMenuPage(_ResPro_MorePage, true);
         }
        

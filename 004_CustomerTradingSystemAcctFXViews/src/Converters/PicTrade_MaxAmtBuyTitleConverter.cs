@@ -10,7 +10,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Converters
     {
 
         /// <summary>
-        /// C2G gives "可买", G2C gives "可卖", and null or other products give "可买". A non-Products
+        /// AcctFXBuySend gives "可买", AcctFXDouble gives "可卖", and null or other products give "可买". A non-Products
         /// value throws on the cast.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -18,11 +18,11 @@ namespace CustomerTradingSystem.AcctFX.Views.Converters
             if (value != null)
             {
                 Products p = (Products)value;
-                if (p == Products.C2G)
+                if (p == Products.AcctFXBuySend)
                 {
                     return "可买";
                 }
-                else if (p == Products.G2C)
+                else if (p == Products.AcctFXDouble)
                 {
                     return "可卖";
                 }

@@ -9,7 +9,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Converters
 {
 
     /// <summary>
-    /// Maps a Products value to the customer's buy-side caption: open for FX, close for FXCLOSE.
+    /// Maps a Products value to the customer's buy-side caption: open for AcctFXBuySend, close for AcctFXDouble.
     /// </summary>
     public class PicTrade_OrientationBuyTitleConverter : IValueConverter
     {
@@ -19,11 +19,11 @@ namespace CustomerTradingSystem.AcctFX.Views.Converters
             {
                 // A non-null value that is not a Products throws InvalidCastException.
                 Products pro = (Products)value;
-                if (pro == Products.FX)
+                if (pro == Products.AcctFXBuySend)
                 {
                     return "客户买开";
                 }
-                else if (pro == Products.FXCLOSE)
+                else if (pro == Products.AcctFXDouble)
                 {
                     return "客户买平";
                 }

@@ -17,11 +17,11 @@ namespace CustomerTradingSystem.AcctFX.Views.Converters
             {
                 Products porduct = (Products)value;
                 //客户卖平
-                if (porduct == Products.AcctFXCloseCommon)
+                if (porduct == Products.AcctFXBuySend)
                 {
                     return "客户卖平";
                 }
-                else if(porduct == Products.AcctFXPlacePendingCommon) //客户卖开
+                else if(porduct == Products.AcctFXDouble) //客户卖开
                 {
                     return "客户卖开";
                 }

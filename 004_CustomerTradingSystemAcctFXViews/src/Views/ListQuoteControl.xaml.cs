@@ -7,10 +7,9 @@ using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.AcctFX.ViewModels.ViewModels;
 using CustomerTradingSystem.AcctFX.Models;
-using Microsoft.Windows.Controls;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridCell = Microsoft.Windows.Controls.DataGridCell;
-using DataGridCellsPanel = Microsoft.Windows.Controls.DataGridCellsPanel;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridCell = System.Windows.Controls.DataGridCell;
+using DataGridCellsPanel = System.Windows.Controls.DataGridCellsPanel;
 
 namespace CustomerTradingSystem.AcctFX.Views.Views
 {

@@ -4,11 +4,8 @@ using System.Windows.Input;
 using CustomerTradingSystem.AcctFX.ViewModels;
 using CustomerTradingSystem.AcctFX.ViewModels.ViewModels;
 using CustomerTradingSystem.AcctFX.Models;
-using CustomerTradingSystem.AcctFX.Views.Views.PicPrice;
 using CustomerTradingSystem.Common.Models;
-using CustomerTradingSystem.Common.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.ViewModels;
-using CustomerTradingSystem.AcctFX.Views.Views.PicTrade;
 using System.Windows.Threading;
 using CustomerTradingSystem.Common.Views.Views;
 
@@ -99,19 +96,19 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             ViewModel = this.DataContext as AcctFXViewModel;
 
             //每日第一次登陆客户端保存图形报价拖动顺序到配置文件
-            if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctFXCloseCommon.ToString()))
+            if (!GlobalValues.RunPicPricePosition.ContainsKey(Products.AcctFXBuySend.ToString()))
             {
                 // Runs only while RunPicPricePosition lacks this product's key. The order goes to
                 // the user config and SavedPicPricePosition.
                 string pos = SavePicPricePosition();
                 UserDataUtility.SaveUserDataConfig(UserDataUtility.ACCTFXPicPricePositionKey, pos);
-                if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.AcctFXCloseCommon.ToString()))
+                if (GlobalValues.SavedPicPricePosition.ContainsKey(Products.AcctFXBuySend.ToString()))
                 {
-                    GlobalValues.SavedPicPricePosition[Products.AcctFXCloseCommon.ToString()] = pos;
+                    GlobalValues.SavedPicPricePosition[Products.AcctFXBuySend.ToString()] = pos;
                 }
                 else
                 {
-                    GlobalValues.SavedPicPricePosition.Add(Products.AcctFXCloseCommon.ToString(), pos);
+                    GlobalValues.SavedPicPricePosition.Add(Products.AcctFXBuySend.ToString(), pos);
                 }
             }
         }

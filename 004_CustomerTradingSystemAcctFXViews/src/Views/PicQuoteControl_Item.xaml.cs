@@ -3,7 +3,6 @@ using CustomerTradingSystem.AcctFX.Views.Services;
 using CustomerTradingSystem.AcctFX.Views.Views;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
-using CustomerTradingSystem.Common.ViewModels.Loader;
 using CustomerTradingSystem.Common.ViewModels.Services;
 using CustomerTradingSystem.Common.Views.Views;
 using System;
@@ -53,7 +52,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
         private bool m_IsPC = false;
         /// <summary>
         /// Resolved again on every access from the current quote's product. It is null while
-        /// m_Quote is null, or when the product is neither AcctFX_Buy nor AcctFX_Sell, so the same
+        /// m_Quote is null, or when the product is neither AcctFXBuySend nor AcctFXDouble, so the same
         /// tile can talk to different view models after a product switch.
         /// </summary>
         private ViewModels.ViewModels.AcctFXViewModel ViewModel
@@ -62,13 +61,13 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             {
                 if (m_Quote != null)
                 {
-                    if (m_Quote.CurrentProduct == Products.AcctFX_Buy)
+                    if (m_Quote.CurrentProduct == Products.AcctFXBuySend)
                     {
-                        return ((AcctFXModuleService)ModuleManager.ModuleDic[ModuleName.AcctFX.ToString()]).AcctFXBuySendViewModel;
+                        return ((AcctFXModuleService)ModuleManager.ModuleDic[ModuleName.ACCTFX.ToString()]).AcctFXBuySendViewModel;
                     }
-                    else if (m_Quote.CurrentProduct == Products.AcctFX_Sell)
+                    else if (m_Quote.CurrentProduct == Products.AcctFXDouble)
                     {
-                        return ((AcctFXModuleService)ModuleManager.ModuleDic[ModuleName.AcctFX.ToString()]).AcctFXDoubleViewModel;
+                        return ((AcctFXModuleService)ModuleManager.ModuleDic[ModuleName.ACCTFX.ToString()]).AcctFXDoubleViewModel;
                     }
                 }
                 return null;
@@ -153,7 +152,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             }
 
             //加载模块服务
-            m_transShellModuleService = (IModuleService)ModuleManager.ModuleDic[ModuleName.Common.ToString()];
+            m_transShellModuleService = (IModuleService)ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             //控制是否是休市中
             gdFull.MouseLeftButtonUp += new MouseButtonEventHandler(gdFull_Click);
@@ -366,10 +365,10 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                 }
             }
 
-            // The account-opening prompt blocks only the buy side of AcctFX_Buy (and the sell side
-            // of AcctFX_Sell below). Either answer abandons the trade; OK first closes small
+            // The account-opening prompt blocks only the buy side of AcctFXBuySend (and the sell side
+            // of AcctFXDouble below). Either answer abandons the trade; OK first closes small
             // windows, shows and raises the main window, then opens the account-opening page.
-            if (ViewModel.CurrentProduct == Products.AcctFX_Buy && AcctFXValues.OpenAcctFlag == "1")
+            if (ViewModel.CurrentProduct == Products.AcctFXBuySend && AcctFXValues.OpenAcctFlag == "1")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show("", AcctFXValues.OpenAcctFlagTips, "确定", "取消");
                 switch (result)
@@ -400,7 +399,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                 }
             }
 
-            if (ViewModel.CurrentProduct == Products.AcctFX_Sell && AcctFXValues.OpenAcctFlag == "1")
+            if (ViewModel.CurrentProduct == Products.AcctFXDouble && AcctFXValues.OpenAcctFlag == "1")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show("", AcctFXValues.OpenAcctFlagTips, "确定", "取消");
                 switch (result)
@@ -573,7 +572,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                 AcctFXTradeProduct product = this.ViewModel.GetAcctFXProductFromID(m_Quote.proID);
                 this.ViewModel.Trade_SelectedProduct = product;
                 //买入方向
-                if (ViewModel.CurrentProduct == Products.AcctFX_Buy)
+                if (ViewModel.CurrentProduct == Products.AcctFXBuySend)
                 {
                     ViewModel.Trade_Orientation = true;
                 }
@@ -600,7 +599,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                 AcctFXTradeProduct product = this.ViewModel.GetAcctFXProductFromID(m_Quote.proID);
                 this.ViewModel.Trade_SelectedProduct = product;
                 //卖出方向
-                if (ViewModel.CurrentProduct == Products.AcctFX_Buy)
+                if (ViewModel.CurrentProduct == Products.AcctFXBuySend)
                 {
                     ViewModel.Trade_Orientation = false;
                 }

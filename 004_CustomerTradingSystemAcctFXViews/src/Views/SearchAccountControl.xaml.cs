@@ -10,7 +10,6 @@ using CustomerTradingSystem.Common.ViewModels;
 using CustomerTradingSystem.Common.Models;
 using System.Windows.Controls.Primitives;
 using System.ComponentModel;
-using CustomerTradingSystem.Common.Views.Controls;
 using CustomerTradingSystem.AcctFX.ViewModels.ViewModels;
 using CustomerTradingSystem.AcctFX.ViewModels;
 
@@ -54,15 +53,15 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             ViewModel.GetAccountData();
             //部分初始值
             ViewModel.Account_BalanceVisibility = System.Windows.Visibility.Visible;
-            // C2G hides the guarantee balance. G2C relabels the balance as the fund account's.
-            if (ViewModel.CurrentProduct == Products.C2G)
+            // AcctFXBuySend hides the guarantee balance. AcctFXDouble relabels the balance as the fund account's.
+            if (ViewModel.CurrentProduct == Products.AcctFXBuySend)
             {
                 grid_Account_GuaraBalance.Visibility = System.Windows.Visibility.Collapsed;
-                // For C2G, drop rows 3–5 so only 4 rows remain. WPF places children whose Grid.Row
+                // For AcctFXBuySend, drop rows 3–5 so only 4 rows remain. WPF places children whose Grid.Row
                 // exceeds the row count in the last row, so row 6 content lands in row 3.
                 gridAccount.RowDefinitions.RemoveRange(3, 3);
             }
-            else if (ViewModel.CurrentProduct == Products.G2C)
+            else if (ViewModel.CurrentProduct == Products.AcctFXDouble)
             {
                 grid_Account_GuaraBalance.Visibility = System.Windows.Visibility.Visible;
                 tbAccount_Balance.Text = "资金账户可用资金：";
@@ -73,7 +72,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             searchAccount_RMBproportion.Visibility = Visibility.Visible;
             tbAccount_RMBproportion.Visibility = Visibility.Collapsed;
 
-            if (ViewModel.CurrentProduct == Products.G2C)
+            if (ViewModel.CurrentProduct == Products.AcctFXDouble)
             {
                 if (!string.IsNullOrEmpty(ViewModel.Account_MarginAcctNum))
                 {

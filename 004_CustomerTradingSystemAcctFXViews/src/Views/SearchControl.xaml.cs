@@ -1,7 +1,6 @@
 using CustomerTradingSystem.AcctFX.ViewModels.ViewModels;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
-using CustomerTradingSystem.Common.Views.Converters;
 using CustomerTradingSystem.Common.Views.Views;
 using System;
 using System.Windows.Controls;
@@ -87,7 +86,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
         /// </summary>
         private void tabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ModuleBase module = ModuleManager.ModuleDic[ModuleName.AcctFX.ToString()];
+            Common.ViewModels.Services.IModuleService module = ModuleManager.ModuleDic[ModuleName.ACCTFX.ToString()];
             (tabControl.Items[0] as TabItem).Content = null;   //账户
             (tabControl.Items[1] as TabItem).Content = null;   //持仓
             (tabControl.Items[2] as TabItem).Content = null;   //挂单

@@ -6,16 +6,14 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using CustomerTradingSystem.AcctFX.ViewModels;
 using CustomerTradingSystem.AcctFX.ViewModels.ViewModels;
-using Microsoft.Windows.Controls;
 using CustomerTradingSystem.AcctFX.Models;
 using CustomerTradingSystem.Common.Views.Views;
 using CustomerTradingSystem.Common.Models;
 using CustomerTradingSystem.Common.ViewModels;
-using CustomerTradingSystem.Common.ViewModels.ViewModels;
-using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
-using DataGridTextColumn = Microsoft.Windows.Controls.DataGridTextColumn;
-using DataGridLength = Microsoft.Windows.Controls.DataGridLength;
-using DataGridLengthUnitType = Microsoft.Windows.Controls.DataGridLengthUnitType;
+using DataGridRow = System.Windows.Controls.DataGridRow;
+using DataGridTextColumn = System.Windows.Controls.DataGridTextColumn;
+using DataGridLength = System.Windows.Controls.DataGridLength;
+using DataGridLengthUnitType = System.Windows.Controls.DataGridLengthUnitType;
 
 namespace CustomerTradingSystem.AcctFX.Views.Views
 {

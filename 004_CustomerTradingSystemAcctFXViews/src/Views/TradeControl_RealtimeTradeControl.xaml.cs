@@ -79,20 +79,20 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                 Reset(false, true);
             }
 
-            if (ViewModel.CurrentProduct == Products.AU)
+            if (ViewModel.CurrentProduct == Products.AcctFXDouble)
             {
                 avgPrice.Text = "开仓均价：";
             }
 
-            // The quota link only shows when the switch is "001", and then only for USD with
-            // Trade_Orientation true or AU with it false.
+            // The quota link only shows when the switch is "001", and then only for AcctFXBuySend with
+            // Trade_Orientation true or AcctFXDouble with it false.
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if ((ViewModel.CurrentProduct == Products.USD) && (ViewModel.Trade_Orientation == true))
+                if ((ViewModel.CurrentProduct == Products.AcctFXBuySend) && (ViewModel.Trade_Orientation == true))
                 {
                     queryLimit.Visibility = Visibility.Visible;
                 }
-                else if ((ViewModel.CurrentProduct == Products.AU) && (ViewModel.Trade_Orientation == false))
+                else if ((ViewModel.CurrentProduct == Products.AcctFXDouble) && (ViewModel.Trade_Orientation == false))
                 {
                     queryLimit.Visibility = Visibility.Visible;
                 }
@@ -117,10 +117,10 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             {
                 ViewModel.Trade_Orientation = true;
             }
-            // When the switch is on, this side shows the quota link for USD only.
+            // When the switch is on, this side shows the quota link for AcctFXBuySend only.
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if(ViewModel.CurrentProduct==Products.USD)
+                if(ViewModel.CurrentProduct==Products.AcctFXBuySend)
                 {
                     queryLimit.Visibility = Visibility.Visible;
                 }
@@ -142,11 +142,11 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             {
                 ViewModel.Trade_Orientation = false;
             }
-            // This is the mirror of the other side: the quota link is hidden for USD and shown for
+            // This is the mirror of the other side: the quota link is hidden for AcctFXBuySend and shown for
             // every other product.
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if (ViewModel.CurrentProduct == Products.USD)
+                if (ViewModel.CurrentProduct == Products.AcctFXBuySend)
                 {
                     queryLimit.Visibility = Visibility.Collapsed;
                 }
@@ -290,9 +290,9 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             if (isResetTradeOrientation == true)
             {
                 // The default side depends on both the product and OpenAcctFlag. With the flag
-                // "1", USD starts on false and other products on true. Without the flag, the sides
+                // "1", AcctFXBuySend starts on false and other products on true. Without the flag, the sides
                 // are reversed.
-                if (ViewModel.CurrentProduct == Products.USD)
+                if (ViewModel.CurrentProduct == Products.AcctFXBuySend)
                 {
                     if ("1".Equals(AcctFXValues.OpenAcctFlag))
                     {
@@ -345,12 +345,12 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
 
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if ((ViewModel.CurrentProduct == Products.USD) && (ViewModel.Trade_Orientation == true))
+                if ((ViewModel.CurrentProduct == Products.AcctFXBuySend) && (ViewModel.Trade_Orientation == true))
                 {
                     queryLimit.Visibility = Visibility.Visible;
                     ViewModel.QueryLimitEnable = true;
                 }
-                else if ((ViewModel.CurrentProduct == Products.AU) && (ViewModel.Trade_Orientation == false))
+                else if ((ViewModel.CurrentProduct == Products.AcctFXDouble) && (ViewModel.Trade_Orientation == false))
                 {
                     queryLimit.Visibility = Visibility.Visible;
                     ViewModel.QueryLimitEnable = true;

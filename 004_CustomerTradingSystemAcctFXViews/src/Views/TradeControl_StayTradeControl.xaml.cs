@@ -103,17 +103,17 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
 			}
 
 
-            if (ViewModel.CurrentProduct == Products.WT_WH)
+            if (ViewModel.CurrentProduct == Products.AcctFXDouble)
             {
                 avgPrice.Text = "开仓均价：";
             }
 
-            // The quota link is shown only when the switch is "001" and either the product is HL_L
-            // with Trade_Orientation true or WT_WH with it false. The same rule appears in
+            // The quota link is shown only when the switch is "001" and either the product is AcctFXBuySend
+            // with Trade_Orientation true or AcctFXDouble with it false. The same rule appears in
             // rbOrientation1_Checked and btRest_Click, so keep all three in step.
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if ((ViewModel.CurrentProduct == Products.HL_L && ViewModel.Trade_Orientation) || (ViewModel.CurrentProduct == Products.WT_WH && !ViewModel.Trade_Orientation))
+                if ((ViewModel.CurrentProduct == Products.AcctFXBuySend && ViewModel.Trade_Orientation) || (ViewModel.CurrentProduct == Products.AcctFXDouble && !ViewModel.Trade_Orientation))
                 {
                     queryLimit.Visibility = Visibility.Visible;
                 }
@@ -141,7 +141,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
 
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if ((ViewModel.CurrentProduct == Products.HL_L && ViewModel.Trade_Orientation) || (ViewModel.CurrentProduct == Products.WT_WH && !ViewModel.Trade_Orientation))
+                if ((ViewModel.CurrentProduct == Products.AcctFXBuySend && ViewModel.Trade_Orientation) || (ViewModel.CurrentProduct == Products.AcctFXDouble && !ViewModel.Trade_Orientation))
                 {
                     queryLimit.Visibility = Visibility.Visible;
                 }
@@ -163,11 +163,11 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                 ViewModel.Trade_Orientation = false;
             }
 
-            // Trade_Orientation is false here, so HL_L hides the quota link and every other
+            // Trade_Orientation is false here, so AcctFXBuySend hides the quota link and every other
             // product shows it.
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if (ViewModel.CurrentProduct == Products.HL_L)
+                if (ViewModel.CurrentProduct == Products.AcctFXBuySend)
                 {
                     queryLimit.Visibility = Visibility.Hidden;
                 }
@@ -305,7 +305,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
 		/// when it is false the current product's trading time is checked instead. isResetTradeStay
 		/// selects the first order type, and isResetTradeAmtAndCashSign clears the amount. Every
 		/// call also selects the first expiry, clears prices and totals, sets the direction to true
-		/// for HL_L and false otherwise, shows the hints, turns SMS confirmation on and reloads the
+		/// for AcctFXBuySend and false otherwise, shows the hints, turns SMS confirmation on and reloads the
 		/// mobile number.
 		/// </summary>
 		public void Reset(bool isResetProduct, bool isResetTradeStay,bool isResetTradeAmtAndCashSign)
@@ -356,7 +356,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
 			ViewModel.Trade_StayTransPrice_HL = "";
 			ViewModel.Trade_StayTransPrice_ZS = "";
 			// This write raises PropertyChanged, which moves the direction radio buttons to match.
-			if (ViewModel.CurrentProduct == Products.HL_L)
+			if (ViewModel.CurrentProduct == Products.AcctFXBuySend)
 			{
 				ViewModel.Trade_Orientation = true;
 			}
@@ -396,7 +396,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
 
             if (AcctFXValues.QueryLimitSwitch == "001")
             {
-                if ((ViewModel.CurrentProduct == Products.HL_L && ViewModel.Trade_Orientation) || (ViewModel.CurrentProduct == Products.WT_WH && !ViewModel.Trade_Orientation))
+                if ((ViewModel.CurrentProduct == Products.AcctFXBuySend && ViewModel.Trade_Orientation) || (ViewModel.CurrentProduct == Products.AcctFXDouble && !ViewModel.Trade_Orientation))
                 {
                     queryLimit.Visibility = Visibility.Visible;
                     ViewModel.QueryLimitEnable = true;
