@@ -54,7 +54,8 @@ namespace CustomerTradingSystem
                 new FuturesGold.Views.Services.FuturesGoldModuleService(),
                 new AcctMetal.Views.Services.AcctMetalModuleService(),
                 new Forex.Views.Services.ForexModuleService(),
-                new AcctOT.Views.Services.AcctOTModuleService()
+                new AcctOT.Views.Services.AcctOTModuleService(),
+                new AcctFX.Views.Services.AcctFXModuleService()
             };
             foreach (IModuleService service in services)
             {
