@@ -48,10 +48,10 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Services
             UserControl newUsercontrol = null;
             // The main module must already be registered under its name, or this lookup throws for
             // every view.
-            IModuleService mainServer = ModuleManager.ModuleDic[ModuleName.CustomerTradingSystemMain.ToString()];
+            IModuleService mainServer = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             switch (view)
             {
-                case ViewNames.ForeignTwoView:
+                case ViewNames.ForeignTwo_Trade:
                     // Every request for the main view builds a new view model, and CloseView
                     // disposes only the latest one.
                     foreignTwoViewModel = new ForeignTwoViewModel();
@@ -69,7 +69,7 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Services
                         if (foreignTwoViewModel.IsShowBrowser)
                         {
                             //打开浏览器
-                            newUsercontrol = mainServer.ShowWebBrowser(ViewNames.Main, foreignTwoViewModel.OpenBrowseUrl);
+                            newUsercontrol = mainServer.ShowWebBrowser(ViewNames.ServerPage, foreignTwoViewModel.OpenBrowseUrl);
                         }
                         else
                         {
@@ -78,21 +78,21 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Services
                         }
                     }
                     break;
-                case ViewNames.ForeignTwoViewSubmitNewowOrderConfirm:
+                case ViewNames.ForeignTwo_TradeConfirm:
                     // The confirm, result and verify controls are created without a DataContext
                     // here.
                     newUsercontrol = new TradeControl_Confirm();
                     break;
-                case ViewNames.ForeignTwoViewSubmitNewowOrderResult:
+                case ViewNames.ForeignTwo_TradeResult:
                     newUsercontrol = new TradeControl_Result();
                     break;
-                case ViewNames.ForeignTwoViewSearchStayConfirm:
+                case ViewNames.ForeignTwo_RepealConfirm:
                     newUsercontrol = new SearchStayControl_RepealConfirm();
                     break;
-                case ViewNames.ForeignTwoViewSearchStayResult:
+                case ViewNames.ForeignTwo_RepealResult:
                     newUsercontrol = new SearchStayControl_RepealResult();
                     break;
-                case ViewNames.ForeignTwoViewSubmitNewowOrderVerityInput:
+                case ViewNames.ForeignTwo_VerifyInput:
                     newUsercontrol = new TradeControl_VerifyInput();
                     break;
             }

@@ -156,7 +156,7 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
             tbCashSign.MouseLeftButtonUp += tbCashSign_Click;
             // Shell service is looked up each load and dropped on unload; the account-opening
             // prompts use it.
-            shellModuleService = (IModuleService)(ModuleManager.ModuleDic[ModuleName.Shell.ToString()]);
+            shellModuleService = (IModuleService)(ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()]);
             //-单击事件 交易
             gdFull.MouseLeftButtonUp += gdFull_Click;
             // Runs after the optional ViewModel check above but dereferences ViewModel directly,
@@ -349,7 +349,7 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
             if (ForeignTwoValues.isLoadForeignTwoAcct == "7")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show("", ForeignTwoValues.ForeignTwoTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Yes)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     shellModuleService.OpenWebBrowser(ForeignTwoValues.ForeignOpenPath);
                 }
@@ -402,7 +402,7 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
             if (ForeignTwoValues.isLoadForeignTwoAcct == "7")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show("", ForeignTwoValues.ForeignTwoTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Yes)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     CommonViewModel.TransCloseSmallWindowBroadcast();
                     Window win = shellModuleService.GetMainWindow();
@@ -503,7 +503,7 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
             if (ForeignTwoValues.isLoadForeignTwoAcct == "7")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show("", ForeignTwoValues.ForeignTwoTips, "确定", "取消");
-                if (result == CTSMessageBoxResult.Yes)
+                if (result == CTSMessageBoxResult.OK)
                 {
                     shellModuleService.OpenWebBrowser(ForeignTwoValues.ForeignOpenPath);
                 }

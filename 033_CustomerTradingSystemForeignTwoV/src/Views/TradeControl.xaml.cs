@@ -61,7 +61,7 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
             this.rbStayTradeTrade.Checked += rbStayTradeTrade_Checked;
 
 
-            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.Shell.ToString()];
+            m_transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
             // Small-window mode always starts in instant trading, whatever trade type the trade
             // region has stored.
             if (ViewModel.isSmallWindowMode == true)

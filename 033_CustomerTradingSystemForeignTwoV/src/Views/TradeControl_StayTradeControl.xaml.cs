@@ -85,6 +85,8 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
             {
                 this.Reset(false, true, true);
             }
+            // Reset does not touch the direction, so the direction buttons are set from the view model here.
+            this.ViewModel_PropertyChanged(this, new PropertyChangedEventArgs("Trade_Orientation"));
         }
         private void rbCashSign0_Checked(object sender, RoutedEventArgs e)
         {
@@ -273,7 +275,7 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
             this.ViewModel.Trade_TotalAmount = "";
             // For XAU the direction is always set to false, the rbOrientation2 side; for other
             // products it is kept.
-            if (this.ViewModel.CurrentProduct == Products.XAU)
+            if (this.ViewModel.CurrentProduct == Products.REALGOLD)
             {
                 this.ViewModel.Trade_Orientation = false;
             }

@@ -1,0 +1,77 @@
+using System.Windows;
+using System.Windows.Controls;
+using CustomerTradingSystem.Common.Models;
+using CustomerTradingSystem.Common.ViewModels;
+using CustomerTradingSystem.ForeignTwo.Models;
+using CustomerTradingSystem.ForeignTwo.ViewModels.ViewModels;
+
+namespace CustomerTradingSystem.ForeignTwo.Views.Views
+{
+    /// <summary>
+    /// 图块行情：每个货币对一个图块(PicQuoteControl_Item)，顺序和锁定状态保存在PicPricePosition
+    /// </summary>
+    public partial class PicQuoteControl : UserControl
+    {
+        private ForeignTwoViewModel ViewModel;
+
+        public PicQuoteControl()
+        {
+            InitializeComponent();
+            this.Loaded += new RoutedEventHandler(PicQuoteControl_Loaded);
+            this.Unloaded += new RoutedEventHandler(PicQuoteControl_Unloaded);
+            CommonViewModel.TransShellCloseEvent += CommonViewModel_TransShellCloseEvent;
+            CommonViewModel.TransSavePicPositionEvent += CommonViewModel_TransShellCloseEvent;
+        }
+
+        private void CommonViewModel_TransShellCloseEvent()
+        {
+            SavePicPricePosition();
+        }
+
+        private void PicQuoteControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            ViewModel = this.DataContext as ForeignTwoViewModel;
+            //本次运行尚无图块顺序时，把当前顺序写入用户配置
+            string productKey = Products.ForeignTwo.ToString();
+            if (!GlobalValues.RunPicPricePosition.ContainsKey(productKey))
+            {
+                string savedPPP = SavePicPricePosition();
+                UserDataUtility.SaveUserDataConfig(UserDataUtility.ForeignTwoPicPricePositionKey, savedPPP);
+                if (GlobalValues.SavedPicPricePosition.ContainsKey(productKey))
+                {
+                    GlobalValues.SavedPicPricePosition[productKey] = savedPPP;
+                }
+                else
+                {
+                    GlobalValues.SavedPicPricePosition.Add(productKey, savedPPP);
+                }
+            }
+        }
+
+        private void PicQuoteControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            CommonViewModel.TransShellCloseEvent -= CommonViewModel_TransShellCloseEvent;
+            CommonViewModel.TransSavePicPositionEvent -= CommonViewModel_TransShellCloseEvent;
+            SavePicPricePosition();
+            ViewModel = null;
+        }
+
+        /// <summary>
+        /// 图块顺序：货币对代码以"###"连接，锁定的图块加"|1"，如 "A|1###B###C"
+        /// </summary>
+        private string SavePicPricePosition()
+        {
+            string savedPPP = string.Empty;
+            foreach (Quote obj in lstDropPanel.Items)
+            {
+                string item = obj.IsLock ? obj.Procode + "|1" : obj.Procode;
+                savedPPP = savedPPP == string.Empty ? item : savedPPP + "###" + item;
+            }
+            if (ViewModel != null)
+            {
+                ViewModel.PicPricePosition = savedPPP;
+            }
+            return savedPPP;
+        }
+    }
+}
