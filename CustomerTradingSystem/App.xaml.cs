@@ -55,7 +55,8 @@ namespace CustomerTradingSystem
                 new AcctMetal.Views.Services.AcctMetalModuleService(),
                 new Forex.Views.Services.ForexModuleService(),
                 new AcctOT.Views.Services.AcctOTModuleService(),
-                new AcctFX.Views.Services.AcctFXModuleService()
+                new AcctFX.Views.Services.AcctFXModuleService(),
+                new ForeignTwo.Views.Services.ForeignTwoModuleService()
             };
             foreach (IModuleService service in services)
             {
