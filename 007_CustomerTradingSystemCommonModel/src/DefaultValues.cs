@@ -47,8 +47,8 @@ namespace CustomerTradingSystem.Common.Models
 
         #region 系统名称与菜单
 
-        public static readonly string SystemTitle = "工银e投资";
-        public static readonly string QuotaShellWindowTitle = "工银e投资";
+        public static readonly string SystemTitle = "示例投资终端";
+        public static readonly string QuotaShellWindowTitle = "示例投资终端";
         public static readonly string simulationGameMenuKey = "SimulationGame";
         public static readonly string simulationGameAllKey = "SimulationGameAll";
         public static readonly string simulationGamePersonalKey = "SimulationGamePersonal";
