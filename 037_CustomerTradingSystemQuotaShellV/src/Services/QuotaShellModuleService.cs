@@ -75,6 +75,9 @@ namespace CustomerTradingSystem.QuotaShell.Views.Services
             // 窗体自己的Closing/Closed处理仍要读取视图模型，所以在Closed之后才释放
             quotaShellWindow.Closed += new EventHandler(quotaShellWindow_Closed);
             quotaShellViewModel.InitWin32Control();
+            // 行情窗口是客户端的主窗口：它关闭时程序退出，隐藏待用的交易小窗口不再让程序留驻
+            Application.Current.MainWindow = quotaShellWindow;
+            Application.Current.ShutdownMode = ShutdownMode.OnMainWindowClose;
             quotaShellWindow.Show();
             return true;
         }
