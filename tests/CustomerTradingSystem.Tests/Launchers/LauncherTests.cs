@@ -133,6 +133,27 @@ namespace CustomerTradingSystem.Tests.Launchers
             Assert.Equal("1.27.0.0", ReadVersion(Path.Combine(InstallRoot, "UpdaterNEW", "UpdaterVersion.dll"), "CustomerTradingSystem.UpdaterVersion.VersionValues"));
         }
 
+        [Fact]
+        public void EachLauncherHoldsTheBamlItsAppLoadsAtStart()
+        {
+            // StartupUri="MainWindow.xaml" (Starter) and LoadComponent("/Resources/Index.xaml") (all four).
+            Assert.Contains("mainwindow.baml", BamlNames("Starter/CustomerTradingSystem_Starter.exe"));
+            foreach (string exe in new[] { "Starter/CustomerTradingSystem_Starter.exe", "UpdaterNEW/CustomerTradingSystem_Updater.exe", "UpdaterNEW/CustomerTradingSystem_UpdaterUAC.exe", "Repair/CustomerTradingSystem_Repair.exe" })
+            {
+                Assert.Contains("resources/index.baml", BamlNames(exe));
+            }
+        }
+
+        private static string[] BamlNames(string exe)
+        {
+            var assembly = Assembly.Load(File.ReadAllBytes(Path.Combine(InstallRoot, exe)));
+            string name = assembly.GetManifestResourceNames().Single(n => n.EndsWith(".g.resources"));
+            using (var reader = new System.Resources.ResourceReader(assembly.GetManifestResourceStream(name)))
+            {
+                return reader.Cast<System.Collections.DictionaryEntry>().Select(e => (string)e.Key).ToArray();
+            }
+        }
+
         private static string ReadVersion(string path, string typeName)
         {
             var assembly = Assembly.Load(File.ReadAllBytes(path));
