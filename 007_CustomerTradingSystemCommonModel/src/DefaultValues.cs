@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 
 namespace CustomerTradingSystem.Common.Models
@@ -117,9 +118,10 @@ namespace CustomerTradingSystem.Common.Models
         /// </summary>
         public static readonly bool IsCheckCertificate = true;
         /// <summary>
-        /// 信任的根证书公钥（十六进制）
+        /// 信任的根证书公钥（十六进制，EncodedKeyValue.Format(false)的形式）：配置文件appSettings的RootCertPublicKeys，
+        /// 多个以逗号分隔，未配置时为空
         /// </summary>
-        public static readonly string[] rootCertPubkey = new string[0];
+        public static readonly string[] rootCertPubkey = (ConfigurationManager.AppSettings["RootCertPublicKeys"] ?? string.Empty).Split(new[] { ',', ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
         #endregion
     }

@@ -155,7 +155,10 @@ namespace CustomerTradingSystem.Common.Models
         /// true-交易行情由交易请求获取；false-由行情引擎获取
         /// </summary>
         public static bool TransQuoteDataGetType = true;
-        public static bool isQuickTransDone = false;
+        /// <summary>
+        /// true-无进行中的快捷交易，可开始下一笔
+        /// </summary>
+        public static bool isQuickTransDone = true;
         public static Window TransSmallWindow
         {
             get { return WindowValues.TransSmallWindow; }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using CustomerTradingSystem.Common.Models;
@@ -8,7 +7,7 @@ using CustomerTradingSystem.Common.ViewModels;
 namespace CustomerTradingSystem.Common.Views.Views
 {
     /// <summary>
-    /// 交易小窗口：图形或列表报价方式，置顶显示。关闭时只隐藏，同一实例可再次显示；
+    /// 交易小窗口：图形或列表报价方式，置顶显示。打开期间由交易端模块服务登记并复用，关闭后再次打开时新建；
     /// 关闭按钮和交易关闭小窗口广播触发CloseEvent，由订阅者清理后关闭
     /// </summary>
     public partial class CTSSmallWindow : Window
@@ -86,13 +85,12 @@ namespace CustomerTradingSystem.Common.Views.Views
         }
 
         /// <summary>
-        /// 关闭改为隐藏，以便再次显示
+        /// 关闭后不再接收关闭小窗口广播
         /// </summary>
-        protected override void OnClosing(CancelEventArgs e)
+        protected override void OnClosed(EventArgs e)
         {
-            base.OnClosing(e);
-            e.Cancel = true;
-            Hide();
+            base.OnClosed(e);
+            CommonViewModel.TransCloseSmallWindowEvent -= RequestClose;
         }
 
         private void RequestClose()
@@ -103,7 +101,7 @@ namespace CustomerTradingSystem.Common.Views.Views
             }
             else
             {
-                Hide();
+                Close();
             }
         }
 

@@ -66,6 +66,12 @@ namespace CustomerTradingSystem.Tests.Common
         }
 
         [Fact]
+        public void TrustedRootKeysAreReadFromTheConfigInTheFormTheCertificateCheckCompares()
+        {
+            Assert.Equal(new[] { "3082010A0282010100AB", "3082010A0282010100CD" }, DefaultValues.rootCertPubkey);
+        }
+
+        [Fact]
         public void ServerTimeRunsFromTheLastSync()
         {
             DateTime server = DateTime.Now.AddHours(-3);

@@ -264,6 +264,22 @@ namespace CustomerTradingSystem.TransShell.Views.Services
             if (transShellViewModel != null)
             {
                 transShellViewModel.m_SmallWindow = (CTSSmallWindow)o;
+                // 登记打开的小窗口，供行情端菜单、锁屏和超时判断；关闭后移除
+                GlobalValues.TransSmallWindow = transShellViewModel.m_SmallWindow;
+                transShellViewModel.m_SmallWindow.Closed -= SmallWindow_Closed;
+                transShellViewModel.m_SmallWindow.Closed += SmallWindow_Closed;
+            }
+        }
+
+        private void SmallWindow_Closed(object sender, EventArgs e)
+        {
+            if (transShellViewModel != null && transShellViewModel.m_SmallWindow == sender)
+            {
+                transShellViewModel.m_SmallWindow = null;
+            }
+            if (GlobalValues.TransSmallWindow == sender)
+            {
+                GlobalValues.TransSmallWindow = null;
             }
         }
 
