@@ -250,9 +250,9 @@ namespace CustomerTradingSystem.AcctMetal.Models
                 OnPropertyChanged("IsLock");
             }
         }
-        private string m_CashSign = string.Empty;
+        private string m_CashSign = "1";
         /// <summary>
-        /// 钞汇标志（"0"/"1"，或品种cashSigns列表中的值）
+        /// 钞汇标志（"0"/"1"，或品种cashSigns列表中的值）；默认"1"，人民币品种取行情时设为"0"，与报价块的Reset一致
         /// </summary>
         public string CashSign
         {

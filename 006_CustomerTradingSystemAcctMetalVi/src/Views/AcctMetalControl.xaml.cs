@@ -1,6 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using CustomerTradingSystem.AcctMetal.ViewModels.ViewModels;
+using CustomerTradingSystem.Common.Models;
+using CustomerTradingSystem.Common.ViewModels;
+using CustomerTradingSystem.Common.ViewModels.Services;
 
 namespace CustomerTradingSystem.AcctMetal.Views.Views
 {
@@ -15,6 +18,33 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         {
             InitializeComponent();
             Loaded += AcctMetalControl_Loaded;
+            Unloaded += AcctMetalControl_Unloaded;
+            CommonViewModel.TransQuickTradeEvent += new CommonViewModel.TransQuickTradeHandle(CommonViewModel_TransQuickTradeEvent);
+        }
+
+        /// <summary>
+        /// 行情窗口一键交易：把产品和方向带入下单（本模块无小窗，交易窗口收起时显示交易窗口）
+        /// </summary>
+        private void CommonViewModel_TransQuickTradeEvent(string productId, bool isOpened, bool orientation, string priceShow)
+        {
+            IModuleService transShellModuleService = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
+            if (transShellModuleService.getWindowVisiblity() == Visibility.Collapsed)
+            {
+                transShellModuleService.ShellWindowVisiblity(Visibility.Visible);
+            }
+            if (ViewModel != null && !string.IsNullOrEmpty(productId))
+            {
+                ViewModel.QuickTradeInfo(productId, orientation, true);
+            }
+
+            //快速交易完成，关闭行情窗口的加载提示
+            GlobalValues.isQuickTransDone = true;
+            ModuleManager.ModuleDic[ModuleName.QuotaShellModule.ToString()].ShowLoading(false);
+        }
+
+        void AcctMetalControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            CommonViewModel.TransQuickTradeEvent -= CommonViewModel_TransQuickTradeEvent;
         }
 
         void AcctMetalControl_Loaded(object sender, RoutedEventArgs e)

@@ -29,6 +29,13 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             Unloaded += SearchPositionControl_Unloaded;
         }
 
+        void dgPosition_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // SelectionChanged bubbles: marking it handled keeps row selection from reaching the
+            // search tabs' TabControl handler.
+            e.Handled = true;
+        }
+
         void SearchPositionControl_Unloaded(object sender, RoutedEventArgs e)
         {
             ViewModel = null;

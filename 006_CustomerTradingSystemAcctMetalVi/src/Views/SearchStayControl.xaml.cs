@@ -30,6 +30,13 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             Unloaded += SearchStayControl_Unloaded;
         }
 
+        void dgStay_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // SelectionChanged bubbles: marking it handled keeps row selection from reaching the
+            // search tabs' TabControl handler.
+            e.Handled = true;
+        }
+
         void SearchStayControl_Unloaded(object sender, RoutedEventArgs e)
         {
             if (ViewModel != null)

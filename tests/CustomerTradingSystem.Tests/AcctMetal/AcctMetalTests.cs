@@ -30,11 +30,13 @@ namespace CustomerTradingSystem.Tests.AcctMetal
         public void QuoteReplyKeepsTheCashSignTextAndShowsDashesForMissingPrices()
         {
             var reply = CommonHelper.JsonDeserialize<AcctMetalQuoteResponse>(
-                "{\"TradeFlag\":\"0\",\"ProductIcoll\":[{\"productID\":\"P1\",\"buyRate\":\"385.10\",\"sellRate\":\"\",\"middPrice\":null,\"CashSign\":\"2\"}]}");
+                "{\"TradeFlag\":\"0\",\"ProductIcoll\":[{\"productID\":\"P1\",\"buyRate\":\"385.10\",\"sellRate\":\"\",\"middPrice\":null,\"CashSign\":\"2\"},{\"productID\":\"P2\"}]}");
             Quote quote = reply.ProductIcoll[0];
             Assert.Equal("--", quote.sellRate);
             Assert.Equal("--", quote.middPrice);
             Assert.Equal("2", quote.CashSign);
+            // A quote the reply gives no sign for starts as the tile's Reset() sets it for a non-RMB product.
+            Assert.Equal("1", reply.ProductIcoll[1].CashSign);
         }
 
         [Fact]
