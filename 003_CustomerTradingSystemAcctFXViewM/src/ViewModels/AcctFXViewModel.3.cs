@@ -57,7 +57,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
                 // Single-button notice; its result is not read, and other CTS windows stay open in
                 // this branch.
                 CTSMessageBox.ShowWithoutTitle("尊敬的客户：" + Environment.NewLine + "       我行已于2021年8月15日启用新版账户外汇产品介绍和交易规则，如您继续进行相关操作或未办理相关业务的注销手续，将视为您同意接受新版产品介绍和交易规则，具体内容详见我行官网公告，感谢您的理解与支持！", "我知道了", "", false, false);
-
+                CommonRequest.updateAcctFXTipFlagRequest();
                 return true;
             }
             else if (status.Equals("2"))

@@ -565,6 +565,11 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
                         }
                     }
                 }
+                if (levels.Count == 0 && value != null)
+                {
+                    // 无档次的币种（如"请选择"）取基准价档（level不在1-7），报价刷新仍按所选档次更新买入/卖出价
+                    levels.Add(new ForexPreferential { currType = value.currType, selectText = value.currCNName, msg = string.Empty });
+                }
                 PreferLevels = levels;
                 SelectedPreferLevel = levels.Count > 0 ? levels[0] : null;
             }
