@@ -24,10 +24,12 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
 
         void SearchStayControl_RepealConfirm_Loaded(object sender, RoutedEventArgs e)
         {
-            // The tips panel starts Collapsed, and this only ever shows it, never hides it again.
+            // The tips panel starts Collapsed; in a batch it takes the single result line's place,
+            // and this never switches back.
             if (IsShowTipsInBatch)
             {
                 tipsInBatch.Visibility = Visibility.Visible;
+                tbResult.Visibility = Visibility.Collapsed;
             }
         }
     }
