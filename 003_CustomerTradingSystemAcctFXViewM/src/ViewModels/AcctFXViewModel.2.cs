@@ -244,7 +244,7 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
 
                     
                     // 如果错误码=93006987，跳转到机构客户风险承受能力评估问卷调查页面
-                    if (acctFXRealTradeResultResponse.ErrorCode.Equals("93006987"))
+                    if ("93006987".Equals(acctFXRealTradeResultResponse.ErrorCode))
                     {
                         // The risk-assessment code gets its own page, and the result view is not
                         // loaded into the window on this branch. The live branch checks only
@@ -308,12 +308,12 @@ namespace CustomerTradingSystem.AcctFX.ViewModels.ViewModels
 
                     
                     // 如果错误码=5863，跳转到个人投资者风险承受能力评估问卷调查页面
-                    if (acctFXStayTradeResultResponse.ErrorCode.Equals("5863"))
+                    if ("5863".Equals(acctFXStayTradeResultResponse.ErrorCode))
                     {
                         showRiskTips("3");
                     }
                     // 如果错误码=93006987，跳转到机构客户风险承受能力评估问卷调查页面
-                    else if (acctFXStayTradeResultResponse.ErrorCode.Equals("93006987"))
+                    else if ("93006987".Equals(acctFXStayTradeResultResponse.ErrorCode))
                     {
                         showRiskTips("4");
                     }                    
