@@ -114,6 +114,7 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
             gridAccount_BalanceLoading.Visibility = Visibility.Visible;
             // Drop elements from an earlier query so a re-query does not stack rows.
             sim_gridAccount_BalanceResult.Children.Clear();
+            sim_gridAccount_BalanceResult.RowDefinitions.Clear();
             // Queued on the UI dispatcher, so the controls can be touched directly inside the
             // delegate.
             Application.Current.Dispatcher.BeginInvoke(new Action(delegate
@@ -136,6 +137,13 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                             // count of rows added. The claim link keeps it in Tag to find the same
                             // entry in m_Balances.
                             gridAccount_BalanceResultAddChild(sim_gridAccount_BalanceResult, balance, balances.IndexOf(balance));
+                        }
+                        else
+                        {
+                            // An empty auto-height row keeps row indexes aligned with list positions.
+                            RowDefinition emptyRow = new RowDefinition();
+                            emptyRow.Height = GridLength.Auto;
+                            sim_gridAccount_BalanceResult.RowDefinitions.Add(emptyRow);
                         }
                     }
                     // Same condition that adds claim links per row, so the limit note appears only
