@@ -86,6 +86,8 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
         /// </summary>
         private void tabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (e.OriginalSource != tabControl)
+                return;
             Common.ViewModels.Services.IModuleService module = ModuleManager.ModuleDic[ModuleName.ACCTFX.ToString()];
             (tabControl.Items[0] as TabItem).Content = null;   //账户
             (tabControl.Items[1] as TabItem).Content = null;   //持仓
