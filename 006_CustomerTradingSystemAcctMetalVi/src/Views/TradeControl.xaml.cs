@@ -177,14 +177,16 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             {
                 // A true result from showRiskTips stops the switch.
                 if (ViewModel.showRiskTips("1"))
+                {
+                    rbRealTimeTrade.IsChecked = true;
                     return;
+                }
             }
             if (AcctMetalValues.investAcctStat == "2")
             {
                 CTSMessageBoxResult result = CTSMessageBox.Show("提示", AcctMetalValues.SignAgreementTips, "确定", "取消");
                 // The left button opens the agreement page and the switch then continues. Cancel
-                // reverts TradeType to live trading, and the PropertyChanged handler re-checks the
-                // live radio button.
+                // reverts TradeType to live trading and re-checks the live radio button.
                 if (result == CTSMessageBoxResult.OK)
                 {
                     m_transShellModuleService.OpenWebBrowser(AcctMetalValues.SignAgreementPage);
@@ -192,6 +194,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 else
                 {
                     ViewModel.TradeType = true;
+                    rbRealTimeTrade.IsChecked = true;
                     return;
                 }
             }
