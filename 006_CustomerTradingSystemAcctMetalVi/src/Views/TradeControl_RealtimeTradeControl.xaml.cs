@@ -456,7 +456,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 // Both the maximum-amount and average-price lookups require the selected product
                 // to have non-empty cashSigns. Otherwise a message is shown and no request is
                 // made.
-                if (string.IsNullOrEmpty(ViewModel.Trade_SelectedProduct.cashSigns))
+                if (ViewModel.Trade_SelectedProduct == null || string.IsNullOrEmpty(ViewModel.Trade_SelectedProduct.cashSigns))
                 {
                     CTSMessageBox.Show(AcctMetalTipMessages.CashSign_Error1);
                 }
@@ -477,7 +477,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         {
             if (ViewModel != null)
             {
-                if (string.IsNullOrEmpty(ViewModel.Trade_SelectedProduct.cashSigns))
+                if (ViewModel.Trade_SelectedProduct == null || string.IsNullOrEmpty(ViewModel.Trade_SelectedProduct.cashSigns))
                 {
                     CTSMessageBox.Show(AcctMetalTipMessages.CashSign_Error1);
                 }
