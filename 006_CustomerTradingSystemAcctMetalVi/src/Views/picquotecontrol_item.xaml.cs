@@ -215,6 +215,10 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                                 this.Focus();
                                 m_IsPC = true;
                             }
+                            else
+                            {
+                                m_IsPC = false;
+                            }
                         }
                         if (ViewModel.IsQuickTrade)
                         {
@@ -573,7 +577,7 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         #region 右键最大金额
         /// <summary>
         /// Direction comes from the tile's product: AcctMetalBuySend asks for the buy maximum, otherwise the
-        /// sell maximum. A null product from the lookup throws on cashSigns.
+        /// sell maximum. A null product from the lookup shows an error message.
         /// </summary>
         private void tbTradeMaxBuyAmt_Click(object sender, RoutedEventArgs e)
         {
@@ -604,7 +608,11 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
                 if (ViewModel != null)
                 {
                     AcctMetalTradeProduct tmpProduct = ViewModel.GetAcctMetalProductFromID(this.m_Quote.productID);
-                    if (string.IsNullOrEmpty(tmpProduct.cashSigns))
+                    if (tmpProduct == null)
+                    {
+                        CTSMessageBox.Show(AcctMetalTipMessages.Trade_Error1);
+                    }
+                    else if (string.IsNullOrEmpty(tmpProduct.cashSigns))
                     {
                         CTSMessageBox.Show(AcctMetalTipMessages.CashSign_Error1);
                     }
@@ -646,7 +654,11 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
             if (ViewModel != null)
             {
                 AcctMetalTradeProduct tmpProduct = ViewModel.GetAcctMetalProductFromID(this.m_Quote.productID);
-                if (string.IsNullOrEmpty(tmpProduct.cashSigns))
+                if (tmpProduct == null)
+                {
+                    CTSMessageBox.Show(AcctMetalTipMessages.Trade_Error1);
+                }
+                else if (string.IsNullOrEmpty(tmpProduct.cashSigns))
                 {
                     CTSMessageBox.Show(AcctMetalTipMessages.CashSign_Error1);
                 }
