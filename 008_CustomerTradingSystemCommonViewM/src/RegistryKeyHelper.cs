@@ -169,7 +169,7 @@ namespace CustomerTradingSystem.Common.ViewModels
                 // failed, passing this zero value back.
                 ptr = default(IntPtr);
                 //指针不为空
-                if (Wow64DisableWow64FsRedirection(ref ptr))
+                Wow64DisableWow64FsRedirection(ref ptr);
                 {
                     //弹出访问
                     RegOpenKeyEx(HKEY_LOCAL_MACHINE, subKeyName, 0, finalKey, out pKeyHandle);
