@@ -94,7 +94,7 @@ namespace CustomerTradingSystem.Common.Views.Views
 
         void tabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (isControl)
+            if (isControl && e.OriginalSource == tabControl)
             {
                 m_TabSelectionCount++;
                 // With the default limit of 10, the eleventh switch inside one counting period
