@@ -115,6 +115,11 @@ namespace CustomerTradingSystem.Common.Views.Views
             if (string.IsNullOrEmpty(Text) && !string.IsNullOrEmpty(Watermark))
             {
                 _textBinding = BindingOperations.GetBinding(this, TextProperty);
+                BindingExpression textExpression = BindingOperations.GetBindingExpression(this, TextProperty);
+                if (textExpression != null && textExpression.IsDirty)
+                {
+                    textExpression.UpdateSource();
+                }
                 BindingOperations.ClearBinding(this, TextProperty);
                 Foreground = new SolidColorBrush(Colors.Gray);
                 Text = Watermark;
@@ -134,7 +139,10 @@ namespace CustomerTradingSystem.Common.Views.Views
                 this.ClearValue(Control.ForegroundProperty);
                 // Clearing Text here raises OnTextChanged again, which is harmless only because
                 // _isWatermarked was set to false just before.
-                Text = "";
+                if (Text == Watermark)
+                {
+                    Text = "";
+                }
                 if (_textBinding != null)
                 {
                     // Reattaching the saved binding pulls the current source value back into Text,
