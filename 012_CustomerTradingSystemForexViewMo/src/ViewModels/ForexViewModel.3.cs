@@ -690,6 +690,13 @@ namespace CustomerTradingSystem.Forex.ViewModels.ViewModels
                         }
                         if (checkMinValue)
                         {
+                            if (transAmt < minStr)
+                            {
+                                this.Trade_TransAmt = "";
+                                this.Trade_TransAmtFocus = true;
+                                CTSMessageBox.Show(ForexTipMessages.Trade_CheckError66);
+                                return;
+                            }
                             if (double.TryParse(Trade_Step, out double xcfbl))
                             {
                                 if (xcfbl != 0)
