@@ -97,6 +97,11 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
                 }
                 // Name matching works because each TextBlock name holds exactly one of ask1-5 or
                 // bid1-5. An unmatched name leaves the price empty.
+                if (m_Quote == null)
+                {
+                    CTSMessageBox.Show(FuturesGoldTipMessages.Trade_Error1);
+                    return;
+                }
                 if (s.Contains("ask5"))
                 {
                     stayTransPrice = m_Quote.ask5;
