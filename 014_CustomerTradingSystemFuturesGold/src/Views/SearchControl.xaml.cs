@@ -99,6 +99,10 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
         /// </summary>
         private void tabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (!ReferenceEquals(e.OriginalSource, tabControl))
+            {
+                return;
+            }
             var st = ModuleManager.ModuleDic[ModuleName.TransShellModule.ToString()];
 
             (tabControl.Items[0] as TabItem).Content = null;
