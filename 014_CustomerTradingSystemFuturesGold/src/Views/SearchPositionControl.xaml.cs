@@ -253,12 +253,10 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
             if (ktBeginIndexInDataGrid != 0)//有买卖盘行情，其他没开行情都没有买卖盘信息
             {
                 FrameworkElement element = dgPosition.Columns[ktBeginIndexInDataGrid].GetCellContent(dgPosition.Items[0]);
-                Window window = Window.GetWindow(element);
-
                 // The column's left edge is taken from the first row, since every row shares the
                 // same column positions. A click left of the 空头持仓量 column counts as SellOut, and a
                 // click at or right of it counts as BuyIn.
-                Point point = element.TransformToAncestor(window).Transform(new Point(0, 0));
+                Point point = element.PointToScreen(new Point(0, 0));
                 if (clickPoint.X < point.X)
                 {
                     ViewModel.PositionOrientation_OnClickSection = (int)Trade_Orientation.SellOut;
