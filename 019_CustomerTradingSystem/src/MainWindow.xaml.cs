@@ -179,6 +179,11 @@ namespace CustomerTradingSystem
                     {
                         string bakPath = System.IO.Path.Combine(sBakFileDir, fileName);
                         string localPath = System.IO.Path.Combine(GolbalData.LocalClientDir, fileName);
+                        if (!System.IO.File.Exists(bakPath))
+                        {
+                            System.IO.File.Delete(localPath);
+                            continue;
+                        }
                         if (comRegistFileList.Contains(localPath))
                         {
                             Controler.RunExeWaitExit("Regsvr32.exe", string.Format("/u /s \"{0}\"", localPath));
