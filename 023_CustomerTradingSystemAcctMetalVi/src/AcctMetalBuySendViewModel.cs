@@ -303,15 +303,16 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 if (!String.IsNullOrEmpty(Trade_StayTransPrice_YDD1))
                                 {
                                     double tBuyPrice;
-                                    if (double.TryParse(Trade_StayTransPrice_YDD1, out tBuyPrice))
+                                    double tStepYDD1;
+                                    if (double.TryParse(Trade_StayTransPrice_YDD1, out tBuyPrice) && double.TryParse(Trade_StepYDD1, out tStepYDD1) && tStepYDD1 != 0)
                                     {
                                         Trade_MaxTradeAmtVisibility_YDD1 = Visibility.Collapsed;
 
                                         double tMaxBuyAmount = tAccountBalance / tBuyPrice;
 
                                         //向下取整
-                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / double.Parse(Trade_StepYDD1));
-                                        tMaxBuyAmount *= double.Parse(Trade_StepYDD1);
+                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / tStepYDD1);
+                                        tMaxBuyAmount *= tStepYDD1;
                                         if (tMaxBuyAmount < 0 || tBuyPrice <= 0)
                                             tMaxBuyAmount = 0;
 
