@@ -819,9 +819,13 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                 // resets on every selection, even when the same type is picked again.
                 Trade_ResetWithoutTradeStay = false;
                 m_StayTrade_SelectedStayType = value;
-                // The selected hold type must not be null, because its StayTypeID is read here
-                // without a check. Hold type "6" takes the YDD time setup and all other types take
-                // the regular one.
+                // A null hold type only raises the change notification. Hold type "6" takes the
+                // YDD time setup and all other types take the regular one.
+                if (value == null)
+                {
+                    this.OnPropertyChanged("StayTrade_SelectedStayType");
+                    return;
+                }
                 if (value.StayTypeID == "6")
                 {
                     InitStayTimeYDD();
