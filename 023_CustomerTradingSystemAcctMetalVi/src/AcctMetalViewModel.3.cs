@@ -685,7 +685,7 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
 
             //选中T+0人民币账户金条的时候和人民币模拟黄金（30分钟）的时候，人民币镑别显示，美元镑别不显示
             //选中T+0美元账户金条的时候和美元模拟黄金（30分钟）的时候，美元镑别显示，人民币镑别不显示
-            if (!TradeType && StayTrade_SelectedStayType.StayTypeID == "6")
+            if (!TradeType && StayTrade_SelectedStayType != null && StayTrade_SelectedStayType.StayTypeID == "6")
             {
                 //交易币种，001：人民币  014：美元  （账户贵金属叫法不同）
                 if (Trade_SelectedProduct.tradeCurr == "001")
