@@ -157,10 +157,9 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             foreach (var prodStayTime in tmpProdStayTime1.Split('@'))
                             {
                                 //检查挂单信息1-5
-                                if (tmpProdStayTime2 == null
-                                    || (tmpProdStayTime2.IndexOf(prodStayTime) != -1
-                                        && (tmpProdStayTime3 == null || tmpProdStayTime3.IndexOf(prodStayTime) != -1)
-                                        && (tmpProdStayTime4 == null || tmpProdStayTime4.IndexOf(prodStayTime) != -1)))
+                                if ((tmpProdStayTime2 == null || tmpProdStayTime2.IndexOf(prodStayTime) != -1)
+                                    && (tmpProdStayTime3 == null || tmpProdStayTime3.IndexOf(prodStayTime) != -1)
+                                    && (tmpProdStayTime4 == null || tmpProdStayTime4.IndexOf(prodStayTime) != -1))
                                 {
                                     // Kept periods are joined with "|" so they can be split apart
                                     // again below; the trailing "|" is removed before splitting.
@@ -170,15 +169,13 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                         }
                         else if (tmpProdStayTime2 != null)
                         {
-                            // This condition is not the same as the three-list check above: with
-                            // lists 2, 3 and 4 present, an entry found in list 4 is kept even if
-                            // list 3 lacks it.
+                            // This condition follows the same rule as the check above: an entry
+                            // is kept only if every later non-null list contains it.
                             foreach (var prodStayTime in tmpProdStayTime2.Split('@'))
                             {
                                 //检查挂单信息2-5
-                                if (tmpProdStayTime3 == null
-                                    || (tmpProdStayTime3.IndexOf(prodStayTime) != -1 && tmpProdStayTime4 == null)
-                                    || (tmpProdStayTime4 != null && tmpProdStayTime4.IndexOf(prodStayTime) != -1))
+                                if ((tmpProdStayTime3 == null || tmpProdStayTime3.IndexOf(prodStayTime) != -1)
+                                    && (tmpProdStayTime4 == null || tmpProdStayTime4.IndexOf(prodStayTime) != -1))
                                 {
                                     tmpAllStayTime = tmpAllStayTime + prodStayTime + "|";
                                 }
