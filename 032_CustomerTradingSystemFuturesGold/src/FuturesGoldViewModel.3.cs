@@ -284,10 +284,13 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
                     string sno = StayTrade_MobileNo;
                     string mno = "****";
                     // Masks the middle four digits of the phone number for display, e.g.
-                    // "12345678901" becomes "123****8901". This runs whether or not the 11-digit
-                    // check above matched.
-                    mno = sno.Substring(0, 3) + mno + sno.Substring(7, 4);
-                    FuturesGoldValues.mobilenum = mno;
+                    // "12345678901" becomes "123****8901". This runs for any number of at least
+                    // eleven characters, whether or not the 11-digit check above matched.
+                    if (sno != null && sno.Length >= 11)
+                    {
+                        mno = sno.Substring(0, 3) + mno + sno.Substring(7, 4);
+                        FuturesGoldValues.mobilenum = mno;
+                    }
                 }
                 // When the configuration flag is "1", the search area switches to item 3 after a
                 // successful order; the same rule applies to cancellations below.
