@@ -429,6 +429,7 @@ namespace CustomerTradingSystem.MetalAccrual.Views.Views
             {
                 flag = true;
             }
+            miPC.Visibility = Visibility.Visible;
             if (!string.IsNullOrEmpty(isTransfer))
             {
                 miPC.IsEnabled = true;
