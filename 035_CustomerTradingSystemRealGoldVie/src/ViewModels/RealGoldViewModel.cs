@@ -1145,7 +1145,7 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
                         if (OrderNum == 3 || OrderNum == 4 || OrderNum == 5)
                         {
                             Quote tempQuote = GetRealGoldQuoteByID(Trade_SelectedProduct.prodcode);
-                            if (!double.TryParse(tempQuote.highprice, out Trade_StayTransPrice_Temp))
+                            if (tempQuote == null || !double.TryParse(tempQuote.highprice, out Trade_StayTransPrice_Temp))
                             {
                                 Trade_StayTransPrice_Temp = -1;
                             }
@@ -1318,11 +1318,12 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
             }
             else
             {
-                // Without password verification the hosts are cleared, but ctrPWD and ctrVCode
-                // keep any controls from an earlier confirm. TradeResult checks those fields, not
-                // the hosts.
+                // Without password verification the hosts and controls are cleared, so
+                // TradeResult sends no password data.
                 ctrPWDHost = null;
                 ctrVCodeHost = null;   
+                ctrPWD = null;
+                ctrVCode = null;
             }
             TradeResult();
         }
@@ -1431,6 +1432,8 @@ namespace CustomerTradingSystem.RealGold.ViewModels.ViewModels
             {
                 ctrPWDHost = null;
                 ctrVCodeHost = null;  
+                ctrPWD = null;
+                ctrVCode = null;
             }
             RepealResult();
 
