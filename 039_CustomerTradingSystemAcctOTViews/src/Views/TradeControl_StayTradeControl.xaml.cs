@@ -143,12 +143,12 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
 
             // The quota bubble is shown only when three conditions hold. The switch must be "001".
             // The product must settle in "001" or have a name containing 人民币. The name must
-            // contain 原油, 天然气, 大豆 or 铜. Otherwise the bubble is hidden. Trade_SelectedProduct must
-            // be set here.
+            // contain 原油, 天然气, 大豆 or 铜. Otherwise the bubble is hidden. With no product
+            // selected the bubble is hidden.
             if (AcctOTValues.QueryLimitSwitch == "001")
             {
                 // 配置额度查询气泡
-                if (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true)
+                if (ViewModel.Trade_SelectedProduct != null && (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true))
                 {
                     if (ViewModel.Trade_SelectedProduct.productName.Contains("原油") == true)
                     {
