@@ -1164,12 +1164,11 @@ namespace CustomerTradingSystem.QuotaShell.ViewModels.ViewModels
                                     ConfigMenuItem leftMenuItem = (ConfigMenuItem)target[2];
                                     if (leftMenuItem != null)
                                     {
-                                        if (leftMenuItem.MenuItems != null)
+                                        if (leftMenuItem.MenuItems != null && leftMenuItem.MenuItems.Count > 0)
                                         {
                                             // When the target has children, the first child is
-                                            // marked as the left item to open. This indexes [0],
-                                            // so an item with an empty child list would throw
-                                            // here.
+                                            // marked as the left item to open. An item with an
+                                            // empty child list uses the target itself.
                                             m_OpenLeftMenuItem = leftMenuItem.MenuItems[0];
                                         }
                                         else
