@@ -104,6 +104,8 @@ namespace CustomerTradingSystem.AcctMetal.Views.Views
         /// </summary>
         void tabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (e.OriginalSource != tabControl)
+                return;
             var imodule = Common.ViewModels.ModuleManager.ModuleDic[Common.ViewModels.ModuleName.ACCTMETAL.ToString()];
 
             foreach (TabItem tabitem in tabControl.Items)
