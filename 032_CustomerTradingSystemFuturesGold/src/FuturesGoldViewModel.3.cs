@@ -238,10 +238,12 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
             }
             else
             {
-                // When the verify panel is hidden, the hosts are cleared so TradeResult cannot
-                // pick up controls left over from an earlier confirmation.
+                // When the verify panel is hidden, the hosts and controls are cleared so TradeResult
+                // cannot pick up controls left over from an earlier confirmation.
                 this.ctrPWDHost = null;
                 this.ctrVCodeHost = null;
+                this.ctrPWD = null;
+                this.ctrVCode = null;
             }
 
             // TradeResult is reached only when verification is hidden or every check above has
@@ -360,6 +362,8 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
             {
                 this.ctrPWDHost = null;
                 this.ctrVCodeHost = null;
+                this.ctrPWD = null;
+                this.ctrVCode = null;
             }
             // Batch mode sends all selected cancellations through RepealResultInBatch; otherwise a
             // single order is cancelled.

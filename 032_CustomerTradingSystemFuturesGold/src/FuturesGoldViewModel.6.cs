@@ -51,7 +51,7 @@ namespace CustomerTradingSystem.FuturesGold.ViewModels.ViewModels
             if (OrderNum == 3 || OrderNum == 4 || OrderNum == 5)//即时委托
             {
                 Quote futuresGoldQuote = GetFuturesGoldQuoteByID(Trade_SelectedProduct.prodcode);
-                price = futuresGoldQuote.higlimit;
+                price = futuresGoldQuote != null ? futuresGoldQuote.higlimit : null;
             }
 
             //未按规则传入参数。清空委托数据，不计算
