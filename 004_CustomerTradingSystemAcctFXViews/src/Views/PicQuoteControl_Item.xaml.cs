@@ -245,11 +245,15 @@ namespace CustomerTradingSystem.AcctFX.Views.Views
                         {
                             // m_IsPC marks the tile whose product was last selected. Later
                             // Trade_TransAmt changes are copied only into a tile carrying that
-                            // mark, and only Account_Pro_IsPC turning false clears it.
+                            // mark.
                             if (ViewModel.Trade_SelectedProduct.productID == m_Quote.proID)
                             {
                                 this.Focus();
                                 m_IsPC = true;
+                            }
+                            else
+                            {
+                                m_IsPC = false;
                             }
                         }
                         if (ViewModel.IsQuickTrade)

@@ -219,6 +219,10 @@ namespace CustomerTradingSystem.Forex.Views.Views
                                 this.Focus();
                                 m_IsPC = true;
                             }
+                            else
+                            {
+                                m_IsPC = false;
+                            }
                         }
 
                         if (ViewModel.IsQuickTrade)

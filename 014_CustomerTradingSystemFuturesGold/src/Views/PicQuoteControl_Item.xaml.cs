@@ -167,6 +167,10 @@ namespace CustomerTradingSystem.FuturesGold.Views.Views
                             this.Focus();
                             m_IsPC = true;
                         }
+                        else if (ViewModel.Account_Pro_IsPC)
+                        {
+                            m_IsPC = false;
+                        }
                         if (ViewModel.IsQuickTrade && ViewModel.Trade_SelectedProduct.prodcode == m_Quote.prodcode)
                         {
                             this.Focus();

@@ -128,6 +128,10 @@ namespace CustomerTradingSystem.RealGold.Views.Views
                 {
                     m_IsPC = true;
                 }
+                else if (e.PropertyName == "Trade_SelectedProduct" && ViewModel.Account_Pro_IsPC)
+                {
+                    m_IsPC = false;
+                }
                 if (e.PropertyName == "Trade_TransAmt" && ViewModel.Account_Pro_IsPC && m_IsPC)
                 {
                     m_Quote.TransAmt = ViewModel.Trade_TransAmt;

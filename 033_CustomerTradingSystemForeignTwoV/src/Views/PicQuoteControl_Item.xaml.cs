@@ -240,6 +240,10 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
                             this.Focus();
                             m_IsPC = true;
                         }
+                        else if (ViewModel.Account_Pro_IsPC)
+                        {
+                            m_IsPC = false;
+                        }
                         //选择相同币种时做快捷卖出聚焦
                         if (ViewModel.IsQuickTrade && ViewModel.Trade_SelectedCurr.currType == m_Quote.tradeCurrType)
                         {

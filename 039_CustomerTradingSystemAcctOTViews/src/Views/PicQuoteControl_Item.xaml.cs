@@ -178,6 +178,10 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                             // Trade_TransAmt from the view model.
                             m_IsPC = true;
                         }
+                        else if (ViewModel.Account_Pro_IsPC)
+                        {
+                            m_IsPC = false;
+                        }
                         //快速交易
                         if (ViewModel.IsQuickTrade
                             && ViewModel.Trade_SelectedProduct.productID == m_Quote.productID)
