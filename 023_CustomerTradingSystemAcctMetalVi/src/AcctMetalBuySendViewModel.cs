@@ -342,15 +342,16 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 if (!String.IsNullOrEmpty(Trade_StayTransPrice_YDD2))
                                 {
                                     double tBuyPrice;
-                                    if (double.TryParse(Trade_StayTransPrice_YDD2, out tBuyPrice))
+                                    double tStepYDD2;
+                                    if (double.TryParse(Trade_StayTransPrice_YDD2, out tBuyPrice) && double.TryParse(Trade_StepYDD2, out tStepYDD2) && tStepYDD2 != 0)
                                     {
                                         Trade_MaxTradeAmtVisibility_YDD2 = Visibility.Collapsed;
 
                                         double tMaxBuyAmount = tAccountBalance / tBuyPrice;
 
                                         //向下取整
-                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / double.Parse(Trade_StepYDD2));
-                                        tMaxBuyAmount *= double.Parse(Trade_StepYDD2);
+                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / tStepYDD2);
+                                        tMaxBuyAmount *= tStepYDD2;
                                         if (tMaxBuyAmount < 0 || tBuyPrice <= 0)
                                             tMaxBuyAmount = 0;
 
@@ -380,15 +381,16 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 if (!String.IsNullOrEmpty(Trade_StayTransPrice_YDD3))
                                 {
                                     double tBuyPrice;
-                                    if (double.TryParse(Trade_StayTransPrice_YDD3, out tBuyPrice))
+                                    double tStepYDD3;
+                                    if (double.TryParse(Trade_StayTransPrice_YDD3, out tBuyPrice) && double.TryParse(Trade_StepYDD3, out tStepYDD3) && tStepYDD3 != 0)
                                     {
                                         Trade_MaxTradeAmtVisibility_YDD3 = Visibility.Collapsed;
 
                                         double tMaxBuyAmount = tAccountBalance / tBuyPrice;
 
                                         //向下取整
-                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / double.Parse(Trade_StepYDD3));
-                                        tMaxBuyAmount *= double.Parse(Trade_StepYDD3);
+                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / tStepYDD3);
+                                        tMaxBuyAmount *= tStepYDD3;
                                         if (tMaxBuyAmount < 0 || tBuyPrice <= 0)
                                             tMaxBuyAmount = 0;
 
@@ -418,15 +420,16 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                                 if (!String.IsNullOrEmpty(Trade_StayTransPrice_YDD4))
                                 {
                                     double tBuyPrice;
-                                    if (double.TryParse(Trade_StayTransPrice_YDD4, out tBuyPrice))
+                                    double tStepYDD4;
+                                    if (double.TryParse(Trade_StayTransPrice_YDD4, out tBuyPrice) && double.TryParse(Trade_StepYDD4, out tStepYDD4) && tStepYDD4 != 0)
                                     {
                                         Trade_MaxTradeAmtVisibility_YDD4 = Visibility.Collapsed;
 
                                         double tMaxBuyAmount = tAccountBalance / tBuyPrice;
 
                                         //向下取整
-                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / double.Parse(Trade_StepYDD4));
-                                        tMaxBuyAmount *= double.Parse(Trade_StepYDD4);
+                                        tMaxBuyAmount = Math.Floor(tMaxBuyAmount / tStepYDD4);
+                                        tMaxBuyAmount *= tStepYDD4;
                                         if (tMaxBuyAmount < 0 || tBuyPrice <= 0)
                                             tMaxBuyAmount = 0;
 

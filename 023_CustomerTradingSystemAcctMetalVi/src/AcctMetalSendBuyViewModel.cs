@@ -329,15 +329,16 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             if (!string.IsNullOrEmpty(Trade_StayTransPrice_YDD1))//挂单价格不为空
                             {
                                 double getPrice = double.MinValue;
-                                if (double.TryParse(Trade_StayTransPrice_YDD1, out getPrice))
+                                double tStepYDD1;
+                                if (double.TryParse(Trade_StayTransPrice_YDD1, out getPrice) && double.TryParse(Trade_StepYDD1, out tStepYDD1) && tStepYDD1 != 0)
                                 {
                                     Trade_MaxTradeAmtVisibility_YDD1 = Visibility.Collapsed;
 
                                     GuaraBalance = GuaraBalance / getPrice;
                                     // Each batch row uses its own step and decimal count, since
                                     // each row can hold a different product.
-                                    GuaraBalance = System.Math.Floor(GuaraBalance / double.Parse(Trade_StepYDD1));
-                                    GuaraBalance = GuaraBalance * double.Parse(Trade_StepYDD1);
+                                    GuaraBalance = System.Math.Floor(GuaraBalance / tStepYDD1);
+                                    GuaraBalance = GuaraBalance * tStepYDD1;
                                     if (GuaraBalance < 0 || getPrice <= 0)
                                     {
                                         GuaraBalance = 0;
@@ -366,13 +367,14 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             if (!string.IsNullOrEmpty(Trade_StayTransPrice_YDD2))//挂单价格不为空
                             {
                                 double getPrice = double.MinValue;
-                                if (double.TryParse(Trade_StayTransPrice_YDD2, out getPrice))
+                                double tStepYDD2;
+                                if (double.TryParse(Trade_StayTransPrice_YDD2, out getPrice) && double.TryParse(Trade_StepYDD2, out tStepYDD2) && tStepYDD2 != 0)
                                 {
                                     Trade_MaxTradeAmtVisibility_YDD2 = Visibility.Collapsed;
 
                                     GuaraBalance = GuaraBalance / getPrice;
-                                    GuaraBalance = System.Math.Floor(GuaraBalance / double.Parse(Trade_StepYDD2));
-                                    GuaraBalance = GuaraBalance * double.Parse(Trade_StepYDD2);
+                                    GuaraBalance = System.Math.Floor(GuaraBalance / tStepYDD2);
+                                    GuaraBalance = GuaraBalance * tStepYDD2;
                                     if (GuaraBalance < 0 || getPrice <= 0)
                                     {
                                         GuaraBalance = 0;
@@ -402,13 +404,14 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             if (!string.IsNullOrEmpty(Trade_StayTransPrice_YDD3))//挂单价格不为空
                             {
                                 double getPrice = double.MinValue;
-                                if (double.TryParse(Trade_StayTransPrice_YDD3, out getPrice))
+                                double tStepYDD3;
+                                if (double.TryParse(Trade_StayTransPrice_YDD3, out getPrice) && double.TryParse(Trade_StepYDD3, out tStepYDD3) && tStepYDD3 != 0)
                                 {
                                     Trade_MaxTradeAmtVisibility_YDD3 = Visibility.Collapsed;
 
                                     GuaraBalance = GuaraBalance / getPrice;
-                                    GuaraBalance = System.Math.Floor(GuaraBalance / double.Parse(Trade_StepYDD3));
-                                    GuaraBalance = GuaraBalance * double.Parse(Trade_StepYDD3);
+                                    GuaraBalance = System.Math.Floor(GuaraBalance / tStepYDD3);
+                                    GuaraBalance = GuaraBalance * tStepYDD3;
                                     if (GuaraBalance < 0 || getPrice <= 0)
                                     {
                                         GuaraBalance = 0;
@@ -438,13 +441,14 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
                             if (!string.IsNullOrEmpty(Trade_StayTransPrice_YDD4))//挂单价格不为空
                             {
                                 double getPrice = double.MinValue;
-                                if (double.TryParse(Trade_StayTransPrice_YDD4, out getPrice))
+                                double tStepYDD4;
+                                if (double.TryParse(Trade_StayTransPrice_YDD4, out getPrice) && double.TryParse(Trade_StepYDD4, out tStepYDD4) && tStepYDD4 != 0)
                                 {
                                     Trade_MaxTradeAmtVisibility_YDD4 = Visibility.Collapsed;
 
                                     GuaraBalance = GuaraBalance / getPrice;
-                                    GuaraBalance = System.Math.Floor(GuaraBalance / double.Parse(Trade_StepYDD4));
-                                    GuaraBalance = GuaraBalance * double.Parse(Trade_StepYDD4);
+                                    GuaraBalance = System.Math.Floor(GuaraBalance / tStepYDD4);
+                                    GuaraBalance = GuaraBalance * tStepYDD4;
                                     if (GuaraBalance < 0 || getPrice <= 0)
                                     {
                                         GuaraBalance = 0;
