@@ -288,9 +288,8 @@ namespace CustomerTradingSystem.AcctMetal.ViewModels.ViewModels
 
             string Trade_WT_Amt = "";
             // The amount is sent only for an immediate trade or a stay type other than "6"; type
-            // "6" sends an empty amount. On the stay path a null StayTrade_SelectedStayType would
-            // throw.
-            if (this.TradeType || !(this.StayTrade_SelectedStayType.StayTypeID == "6"))
+            // "6" sends an empty amount.
+            if (this.TradeType || this.StayTrade_SelectedStayType == null || !(this.StayTrade_SelectedStayType.StayTypeID == "6"))
             {
                 // Scales the amount to an integer string by tradePre digits, e.g. 1.5 with 2
                 // digits becomes "150".
