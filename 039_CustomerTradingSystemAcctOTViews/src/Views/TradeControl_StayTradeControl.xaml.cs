@@ -231,7 +231,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                 // 配置额度查询气泡
                 if (ViewModel.CurrentProduct == Products.AcctOTBuySend)
                 {
-                    if (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true)
+                    if (ViewModel.Trade_SelectedProduct != null && (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true))
                     {
                         if (ViewModel.Trade_SelectedProduct.productName.Contains("原油") == true)
                         {
@@ -289,7 +289,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
                 // 配置额度查询气泡
                 if (ViewModel.CurrentProduct == Products.AcctOTSendBuy)
                 {
-                    if (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true)
+                    if (ViewModel.Trade_SelectedProduct != null && (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true))
                     {
                         if (ViewModel.Trade_SelectedProduct.productName.Contains("原油") == true)
                         {
@@ -627,7 +627,7 @@ namespace CustomerTradingSystem.AcctOT.Views.Views
             if (AcctOTValues.QueryLimitSwitch == "001")
             {
                 // 配置额度查询气泡
-                if (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true)
+                if (ViewModel.Trade_SelectedProduct != null && (ViewModel.Trade_SelectedProduct.settleCurrType == "001" || ViewModel.Trade_SelectedProduct.productName.Contains("人民币") == true))
                 {
                     if (ViewModel.Trade_SelectedProduct.productName.Contains("原油") == true)
                     {
