@@ -166,9 +166,10 @@ namespace CustomerTradingSystem.ForeignTwo.Views.Views
                 }
                 else
                 {
-                    // Setting TradeType to true also checks rbRealTimeTrade again through
-                    // PropertyChanged, which undoes the radio choice the user just made.
+                    // TradeType is still true here, so rbRealTimeTrade is checked again directly,
+                    // which undoes the radio choice the user just made.
                     ViewModel.TradeType = true;
+                    rbRealTimeTrade.IsChecked = true;
                     return;
                 }
             }
