@@ -168,7 +168,6 @@ namespace CustomerTradingSystem.Common.ViewModels
                 // Receives the old redirection state; the revert below runs even when disabling
                 // failed, passing this zero value back.
                 ptr = default(IntPtr);
-                //指针不为空
                 Wow64DisableWow64FsRedirection(ref ptr);
                 {
                     //弹出访问
