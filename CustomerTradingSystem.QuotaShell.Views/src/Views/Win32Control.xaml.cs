@@ -420,7 +420,7 @@ namespace CustomerTradingSystem.QuotaShell.Views.Views
 					nCommodity =(UI_CommodityIdent)Marshal.PtrToStructure(lParam,typeof(UI_CommodityIdent));
 					lo = NativeMethods.GetLoword((int)wParam);
 					hi = NativeMethods.GetHiword((int)wParam);
-					if (hi >= 0)
+					if ((short)hi >= 0)
 					{
 						nWorkType = 0;
 					}
